@@ -1,0 +1,47 @@
+using System.Collections;
+using System.Collections.Generic;
+
+using UnityEngine;
+
+public class Crumble : Destructible
+{
+	private List<GameObject> pieces;
+	public float piecesMass = 1;
+
+	public void Start()
+	{
+		// Collected once at Start. Every descendant except the root becomes a piece, so children
+		// added later never fall.
+		pieces = new List<GameObject>();
+		foreach (Transform arrow in gameObject.GetComponentsInChildren<Transform>())
+		{
+			if (arrow == gameObject.transform)
+				continue;
+			pieces.Add(arrow.gameObject);
+		}
+	}
+
+	public override ArrayList ResolveContact (Vector3 contactPoint, Vector3 force)
+	{
+		// After this only the pieces collide.
+		Destroy(gameObject.collider);
+		foreach (GameObject arrow in pieces)
+		{
+			// Pieces destroyed since Start leave null entries.
+			if (arrow == null)
+				continue;
+
+			if (arrow.rigidbody == null)
+			{
+				arrow.AddComponent<Rigidbody>();
+			}
+			
+			arrow.rigidbody.mass = piecesMass;
+			arrow.rigidbody.interpolation = RigidbodyInterpolation.Interpolate;
+			arrow.rigidbody.collisionDetectionMode = CollisionDetectionMode.Continuous;
+		}
+		
+		// Returns null, so the caller applies no impulse and the pieces just fall.
+		return null;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Awake is empty; the component does nothing itself.
+/// </summary>
+public class GameCircleTexture : MonoBehaviour {
+	public void Awake() {
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class LaunchMenuBehavior : MainMenuBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	public override void OnHitByRaycast()
+	{
+		// This needs an object named PlayButton with a StartButton; a raycast hit acts as a
+		// non-pad click.
+		StartButton component = GameObject.Find("PlayButton").GetComponent<StartButton>();
+		component.ClickButton(false);
+	}
+}

@@ -1,0 +1,83 @@
+using UnityEngine;
+
+public class LevelTransitionTranslationBackward : LevelTransitionTranslation
+{
+public LevelTransitionTranslationBackward(GameObject _currentLevel, GameObject _nextLevel, float _transitionDuration) : base(_currentLevel, _nextLevel, _transitionDuration)
+	{
+	}
+
+	protected override void SetupLevelSwitch()
+	{
+		this.levelDistance = nextLevel.GetComponent<Level>().width / 2;
+		if (currentLevel != null)
+			this.levelDistance += currentLevel.GetComponent<Level>().width / 2;
+		
+		this.levelDistance ++;
+		// Negated so the next level enters from the negative x side. The current level's target,
+		// -levelDistance, then lies on the positive side.
+		this.levelDistance *= -1;
+		nextLevel.transform.position = new Vector3(this.levelDistance, nextLevel.transform.position.y, nextLevel.transform.position.z);
+		Debug.Log ("Setting up level " + nextLevel);
+		
+		// Same timing as the forward transition: with a duration of 4, the phases are 0.4 s and
+		// levelTransitionTime is 3.2 s.
+		var characterTransitionRatio = 0.2f * transitionDuration / 2;
+		var levelTransitionTime = (transitionDuration - 2 * characterTransitionRatio);
+		
+		var cam = GameObject.Find("Main Camera");
+		
+		// Zoom de la camera pour preparer la transition
+		var pos = (TweenPosition) cam.AddComponent("TweenPosition");
+		pos.enabled = true;
+		pos.duration = characterTransitionRatio;
+		pos.from = cam.transform.localPosition;
+		pos.to = new Vector3(cam.transform.localPosition.x, cam.transform.localPosition.y, cam.transform.localPosition.z - 1);
+		
+		// Translation du niveau actuel afin de le cacher
+		var pos2 = (TweenPosition) currentLevel.AddComponent("TweenPosition");
+		pos2.enabled = true;
+		pos2.duration = levelTransitionTime + characterTransitionRatio;
+		pos2.method = UITweener.Method.EaseOut;
+		pos2.from = new Vector3(currentLevel.transform.position.x, currentLevel.transform.position.y, currentLevel.transform.position.z);
+		pos2.to = new Vector3(-this.levelDistance, currentLevel.transform.position.y, currentLevel.transform.position.z);
+		
+		// Translation du niveau arrivee jusque le centre de la piste
+		var pos3 = (TweenPosition) nextLevel.AddComponent("TweenPosition");
+		pos3.enabled = true;
+		pos3.duration = levelTransitionTime + characterTransitionRatio;
+		pos3.callWhenFinished = "TransitionFinished";
+		pos3.eventReceiver = Managers.Game.State.gameObject;
+		pos3.method = UITweener.Method.EaseOut;
+		// levelDistance is negative here, so this start point lies left of the current level.
+		pos3.from = new Vector3(currentLevel.transform.position.x + levelDistance, nextLevel.transform.position.y, nextLevel.transform.position.z);
+		pos3.to = new Vector3(0, nextLevel.transform.position.y, nextLevel.transform.position.z);
+		
+		// Redezoom de la camera a sa position actuelle
+		var pos4 = (TweenPosition) cam.AddComponent("TweenPosition");
+		pos4.enabled = true;
+		pos4.duration = characterTransitionRatio;
+		// Unlike the forward transition, the zoom back starts halfway through the level move, at
+		// 1.6 s in that example. The tilt back still starts at 2.8 s.
+		pos4.delay = levelTransitionTime / 2.0f;
+		pos4.to = cam.transform.localPosition;
+		pos4.from = new Vector3(cam.transform.localPosition.x, cam.transform.localPosition.y, cam.transform.localPosition.z - 1);	
+		
+		var parentLocalAngles = cam.transform.localRotation.eulerAngles;
+		
+		// Effet de traveling pour la camera
+		var ScreenShakeFocus_rotation = (TweenRotation)cam.AddComponent("TweenRotation");
+		ScreenShakeFocus_rotation.enabled = true;
+		ScreenShakeFocus_rotation.duration = characterTransitionRatio;
+		ScreenShakeFocus_rotation.method = UITweener.Method.EaseOut;
+		ScreenShakeFocus_rotation.from = new Vector3 (parentLocalAngles.x, parentLocalAngles.y, parentLocalAngles.z );
+		ScreenShakeFocus_rotation.to = new Vector3 (parentLocalAngles.x, parentLocalAngles.y, parentLocalAngles.z - 15.0f);
+
+		var ScreenShakeFocus_rotation2 = (TweenRotation)cam.AddComponent("TweenRotation");
+		ScreenShakeFocus_rotation2.enabled = true;
+		ScreenShakeFocus_rotation2.duration = characterTransitionRatio;
+		ScreenShakeFocus_rotation2.delay = levelTransitionTime - characterTransitionRatio;
+		ScreenShakeFocus_rotation2.method = UITweener.Method.EaseIn;
+		ScreenShakeFocus_rotation2.from = new Vector3 (parentLocalAngles.x, parentLocalAngles.y, parentLocalAngles.z - 15.0f);
+		ScreenShakeFocus_rotation2.to = new Vector3 (parentLocalAngles.x, parentLocalAngles.y, parentLocalAngles.z );
+	}
+}

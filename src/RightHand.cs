@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base Hand behaviour as it is.
+/// </summary>
+public class RightHand : Hand
+{
+}

@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+
+public class uvModifier : MonoBehaviour
+{
+	public int atlasIndex;
+
+	private float xOffset = 0.165f;
+
+	private void Start()
+	{
+		Mesh mesh = base.GetComponent<MeshFilter>().mesh;
+		// Index 0 keeps the mesh's own UVs; index 2 shifts U by 0.33.
+		if (this.atlasIndex != 0 && mesh)
+		{
+			Vector2[] array = new Vector2[mesh.vertices.Length];
+			array = mesh.uv;
+			for (int i = 0; i < array.Length; i++)
+			{
+				array[i] = new Vector2(array[i].x + (float)this.atlasIndex * this.xOffset, array[i].y);
+			}
+			mesh.uv = array;
+		}
+		// Removing itself makes sure the shift is applied only once.
+		UnityEngine.Object.Destroy(this);
+	}
+
+	private void Update()
+	{
+	}
+}
