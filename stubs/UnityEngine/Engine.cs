@@ -297,20 +297,28 @@ namespace UnityEngine
 			if (frame <= co.yieldFrame) return false;
 			switch (co.wait)
 			{
-				case WaitForSeconds _: return Time.now >= co.resumeTime - 1e-9;
+				case WaitForSeconds _: return Time.now >= co.resumeTime - 1e-5;
 				case Coroutine other: return other.done;
 				case IYieldWait w: return w.IsDone;
 				default: return true;
 			}
 		}
 
+		// Each waiting coroutine that is ready, at most once a frame (Advance sets yieldFrame); again
+		// while some ran, for those whose awaited coroutine ended meanwhile.
 		static void RunCoroutines()
 		{
-			foreach (Coroutine co in coroutines.ToArray())
+			for (bool again = true; again; )
 			{
-				if (co.done) continue;
-				if (!Object.Alive(co.owner) || !co.owner.go.activeInHierarchy) { co.done = true; continue; }
-				if (Ready(co)) Advance(co);
+				again = false;
+				foreach (Coroutine co in coroutines.ToArray())
+				{
+					if (co.done) continue;
+					if (!Object.Alive(co.owner) || !co.owner.go.activeInHierarchy) { co.done = true; continue; }
+					if (!Ready(co)) continue;
+					Advance(co);
+					again = true;
+				}
 			}
 			coroutines.RemoveAll(co => co.done);
 		}
@@ -330,7 +338,7 @@ namespace UnityEngine
 			for (int i = 0; i < destroyQueue.Count; )
 			{
 				(Object obj, double due) = destroyQueue[i];
-				if (due > Time.now + 1e-9) { i++; continue; }
+				if (due > Time.now + 1e-5) { i++; continue; }
 				destroyQueue.RemoveAt(i);
 				DestroyNow(obj);
 			}
