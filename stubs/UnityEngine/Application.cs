@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Application (Unity 4), the part about the player: its data folder
 // (Engine.DataPath), Quit (sends OnApplicationQuit, sets Engine.QuitRequested) and frame settings.
-// Stand-in for UnityEngine.ThreadPriority too.
 using System.IO;
 
 namespace UnityEngine
@@ -20,12 +19,6 @@ namespace UnityEngine
 
 		public static int targetFrameRate { get; set; } = -1;
 
-		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
-	}
-
-	public enum ThreadPriority
-	{
-		Low = 0,
-		Normal = 2
+		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Low;
 	}
 }

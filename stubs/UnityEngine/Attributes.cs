@@ -1,27 +1,23 @@
-// Stand-in for the UnityEngine attributes the scripts carry (Unity 4): AddComponentMenu and
-// ExecuteInEditMode (editor only, no effect here), HideInInspector (the field stays serialized),
-// RequireComponent (AddComponent adds the required component first).
+// Stand-in for the UnityEngine attributes src carries (Unity 4): AddComponentMenu, ExecuteInEditMode, HideInInspector, RequireComponent.
 using System;
 
 namespace UnityEngine
 {
-	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
 		public AddComponentMenu(string menuName) { }
 	}
 
-	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	// The component type that must sit beside the marked one.
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		internal readonly Type requiredType;
+		public Type m_Type0;
 
-		public RequireComponent(Type t) { requiredType = t; }
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
 }

@@ -119,7 +119,7 @@ namespace UnityEngine
 		internal static Component Add(GameObject go, Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				if (r.requiredType != null && go.GetComponent(r.requiredType) == null) Add(go, r.requiredType);
+				if (r.m_Type0 != null && go.GetComponent(r.m_Type0) == null) Add(go, r.m_Type0);
 			Component c = Attach(go, type);
 			if (go.inScene && go.activeInHierarchy) Awaken(c);
 			return c;
