@@ -74,6 +74,15 @@ namespace UnityEngine
 			for (int n = (int)Math.Round(seconds / FrameTime); n > 0; n--) Step();
 		}
 
+		/// <summary>The prefab asset at a path under AssetsPath, e.g. "Prefabs/Managers" (not in the scene:
+		/// Object.Instantiate it); null if there is no such file.</summary>
+		public static GameObject LoadPrefab(string path)
+		{
+			if (path.EndsWith(".prefab")) path = path.Substring(0, path.Length - 7);
+			string file = Resources.FindFile(AssetsPath, path, typeof(GameObject));
+			return file == null ? null : (GameObject)Resources.LoadFile(file);
+		}
+
 		/// <summary>Destroys the scene and clears the engine's statics (time, caches, stored prefs).</summary>
 		public static void Reset()
 		{

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources and UnityEngine.TextAsset (Unity 4): Load(path) finds
 // <Engine.AssetsPath>/Resources/<path>.<ext> (names matched ignoring case): a .prefab file gives a
-// prefab GameObject, another file a TextAsset; no file gives null. Each asset is loaded once.
+// prefab GameObject (see Prefabs.cs), another file a TextAsset; no file gives null. Each asset is
+// loaded once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,6 +24,7 @@ namespace UnityEngine
 		internal static Object LoadFile(string file)
 		{
 			if (loaded.TryGetValue(file, out Object asset)) return asset;
+			if (file.EndsWith(".prefab")) return Prefabs.Load(file, loaded);
 			asset = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
 			loaded[file] = asset;
 			return asset;
@@ -57,7 +59,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static void Forget() => loaded.Clear();
+		internal static void Forget()
+		{
+			loaded.Clear();
+			Prefabs.Forget();
+		}
 	}
 
 	public class TextAsset : Object
