@@ -112,7 +112,9 @@ namespace UnityEngine
 		internal static void Report(Exception e)
 		{
 			exceptions.Add(e);
-			Debug.Write(e.ToString());
+			string text = e.ToString();
+			int cut = text.IndexOf("\n   at System.Reflection.");
+			Debug.Write(cut > 0 ? text.Substring(0, cut) : text);
 		}
 
 		// ---- components and lifecycle ----
