@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.Gizmos (Unity 4): the editor's debug drawing; nothing is drawn.
+namespace UnityEngine
+{
+	public static class Gizmos
+	{
+		public static Color color { get; set; }
+
+		public static void DrawCube(Vector3 center, Vector3 size) { }
+
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+
+		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+	}
+}
