@@ -1,0 +1,30 @@
+// Stand-in for PlayHaven.PlayHavenManager (PlayHaven ads SDK): logs the purchase tracking it is asked for, shows
+// nothing. The instance is the scene's manager, or one made on first use.
+using UnityEngine;
+
+namespace PlayHaven
+{
+	public class PlayHavenManager : MonoBehaviour
+	{
+		static PlayHavenManager _instance;
+
+		public static PlayHavenManager instance
+		{
+			get {
+				if (_instance == null)
+					_instance = new GameObject("PlayHavenManager").AddComponent<PlayHavenManager>();
+				return _instance;
+			}
+		}
+
+		void Awake()
+		{
+			_instance = this;
+		}
+
+		public void ProductPurchaseTrackingRequest(Purchase purchase, PurchaseResolution resolution)
+		{
+			Debug.Log("PlayHaven: purchase tracking " + purchase.productIdentifier + " x" + purchase.quantity + " " + resolution);
+		}
+	}
+}
