@@ -1,5 +1,4 @@
-// Stand-in for PlayHaven.PlayHavenManager (PlayHaven ads SDK): logs the purchase tracking it is asked for, shows
-// nothing. The instance is the scene's manager, or one made on first use.
+// Stand-in for PlayHaven.PlayHavenManager (PlayHaven ads SDK): logs the purchase tracking it is asked for, shows nothing.
 using UnityEngine;
 
 namespace PlayHaven
@@ -8,6 +7,7 @@ namespace PlayHaven
 	{
 		static PlayHavenManager _instance;
 
+		// The scene's manager, or one made on first use.
 		public static PlayHavenManager instance
 		{
 			get {

@@ -1,9 +1,9 @@
 // Stand-in for Prime31's GoogleIAB (Google Play in-app billing plug-in): a billing stand-in that answers unpaid.
-// init reports billing supported, queryInventory the asked sku infos with placeholder prices and no purchase
-// owned, purchaseProduct fails, consumeProduct fails for what is not owned; answers come on the next frame.
 using System.Collections.Generic;
 using UnityEngine;
 
+// init reports billing supported, queryInventory the asked sku infos with placeholder prices and no purchase
+// owned, purchaseProduct fails, consumeProduct fails for what is not owned; answers come on the next frame.
 public class GoogleIAB
 {
 	// For tests only: while true, purchaseProduct succeeds and the product is owned until consumed.

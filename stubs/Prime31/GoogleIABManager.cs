@@ -1,8 +1,8 @@
-// Stand-in for Prime31's GoogleIABManager (Google Play billing plug-in): the events the game listens to. The
-// billing stand-in (GoogleIAB) queues its answers here; a manager object made on first use raises them next frame.
+// Stand-in for Prime31's GoogleIABManager (Google Play billing plug-in): raises the billing events, a frame after each call.
 using System.Collections.Generic;
 using UnityEngine;
 
+// GoogleIAB queues its answers here; a manager object made on first use raises them on its next Update.
 public class GoogleIABManager : MonoBehaviour
 {
 	public static event System.Action billingSupportedEvent;

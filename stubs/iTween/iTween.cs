@@ -1,10 +1,10 @@
-// Stand-in for iTween (the tweening library): the calls src makes (ScaleFrom, FadeTo, ShakeRotation). Each adds an
-// iTween component that moves its value to the end over "time" (after "delay") with the easing, and sends
-// "onstart" and "oncomplete" by SendMessage to their "...target" (or its own GameObject) with their "...params".
+// Stand-in for iTween (tweening library): ScaleFrom, FadeTo, ShakeRotation move their value over time, then send onstart/oncomplete.
 using System;
 using System.Collections;
 using UnityEngine;
 
+// Each call adds an iTween component that moves its value to the end over "time" (after "delay") with the easing,
+// and sends "onstart" and "oncomplete" by SendMessage to their "...target" (or its own GameObject) with their "...params".
 public class iTween : MonoBehaviour
 {
 	// easeOutExpo is iTween's default.
