@@ -59,7 +59,7 @@ public class Managers : MonoBehaviour
     public static GUIConfig Config {get {return configManager;}}
     public static FXManager FXManager {get {return fxManager;}}
     public static DecalSystem Decals {get {return decalSystem;}}
-    public static GameWatches GameWatches{get {return gameWatches;}}
+    public static GameWatches.GameWatches GameWatches{get {return gameWatches;}}
     public static GameObject GOMissionManager = null;
     public static MissionManager MissionManager {get {return missionManager;}}
     public static ContextualPopupManager ContextualPopupManager {get {return contextualPopupManager;}}
@@ -81,7 +81,7 @@ public class Managers : MonoBehaviour
     private static GUIConfig configManager;
     private static FXManager fxManager;
     private static DecalSystem decalSystem;
-    private static GameWatches gameWatches;
+    private static GameWatches.GameWatches gameWatches;
     private static MissionManager missionManager;
     private static ContextualPopupManager contextualPopupManager;
     private static Controls controls;
@@ -177,7 +177,7 @@ public class Managers : MonoBehaviour
         configManager = goGUIConfig.GetComponent<GUIConfig>();
         fxManager = goFXManager.GetComponent<FXManager>();
         decalSystem = goDecalSystem.GetComponent<DecalSystem>();
-        gameWatches = goMusicScoreManager.GetComponent<GameWatches>();
+        gameWatches = goMusicScoreManager.GetComponent<GameWatches.GameWatches>();
         contextualPopupManager = goContextualPopupManager.GetComponent<ContextualPopupManager>();
         assetConfig = goAssetConfigurator.GetComponent<AssetConfigurator>();
         missionManager = goMissionManager.GetComponent<MissionManager>();

@@ -85,7 +85,7 @@ public class PopupPanel: MonoBehaviour
 		/// SKIP_MISSION, a product id for BUY_ITEM and BUY_CANDIES, and a message key for ERROR.
 		/// Other types ignore it.
 		/// </summary>
-		public void Show(PopupPanelType popupType, PopupConfirmedDelegate _confirmedDelegate, PopupDismissedDelegate _dismissedDelegate, string text = "")
+		public void Show(PopupPanelType popupType, PopupConfirmedDelegate _confirmedDelegate, PopupDismissedDelegate _dismissedDelegate = null, string text = "")
 		{
 			Managers.Controls.padPopUpControls = true;
 			

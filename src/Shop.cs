@@ -125,7 +125,7 @@ public class Shop : MonoBehaviour
 	private void PopulateTableViewOld () {
 		CleanTable ();
 		GameObject cell = (GameObject)Instantiate (Resources.Load("menu/Shop/ShopSticker"), new Vector3(0,0,0), Quaternion.identity);
-		string[] itemNames = Managers.TAM.ProductsForCategory (currentCat).ToArray ();
+		string[] itemNames = (string[])Managers.TAM.ProductsForCategory (currentCat).ToArray (typeof(string));
 		for (int i = 0; i < itemNames.Length; i++) {
 			GameObject newCell = (GameObject)Instantiate (cell);
 			newCell.transform.parent = tableView.transform;
