@@ -1,0 +1,10 @@
+public enum CatcherType
+{
+	Dad,
+	Mom,
+	Brother,
+	Sister,
+	Papy,
+	Granny,
+	Swat
+}

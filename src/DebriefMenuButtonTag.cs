@@ -1,0 +1,6 @@
+public enum DebriefMenuButtonTag
+{
+	DEBRIEF_MENU_FACEBOOK,
+	DEBRIEF_MENU_TWITTER,
+	DEBRIEF_MENU_OPTIONS
+}

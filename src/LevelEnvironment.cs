@@ -1,0 +1,7 @@
+public enum LevelEnvironment
+{
+	Bedroom,
+	Kitchen,
+	Bathroom,
+	Library
+}

@@ -1,0 +1,9 @@
+public enum ProductType
+{
+	UPGRADE,
+	CONSUMABLE,
+	NONCONSUMABLE,
+	CANDIES,
+	BONUS,
+	NONE
+}

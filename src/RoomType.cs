@@ -1,0 +1,7 @@
+public enum RoomType
+{
+	WALL,
+	FLOOR,
+	CEILING,
+	BANK
+}

@@ -1,0 +1,7 @@
+public enum SGButtonColor
+{
+	Green,
+	Yellow,
+	Orange,
+	Blue
+}

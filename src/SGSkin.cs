@@ -1,0 +1,5 @@
+public enum SGSkin
+{
+	CLASSIC,
+	HALLOWEEN
+}

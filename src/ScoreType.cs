@@ -1,0 +1,5 @@
+public enum ScoreType
+{
+	SCORE_NOW,
+	SCORE_BEST
+}
