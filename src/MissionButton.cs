@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// A mission screen button (skip, continue): a press sends method to target. The pad presses it
-/// with OnPress(true).
+/// A mission screen button (skip, continue): a press sends method to target's object, as
+/// SeltaVioButton does. The pad presses it with OnPress(true).
 /// </summary>
 public class MissionButton : UIButton
 {
-	public GameObject target;
+	public MonoBehaviour target;
 	public string method;
 
 	public override void OnPress(bool isPressed)
