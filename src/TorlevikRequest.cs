@@ -33,15 +33,16 @@ public class TorlevikRequest : MonoBehaviour
 
 	private IEnumerator Post()
 	{
-		WWWForm form = new WWWForm();
+		// The fields go as a url-encoded form, as WWWForm would send them.
+		List<string> fields = new List<string>();
 		if (parameters != null)
 		{
 			foreach (KeyValuePair<string, string> field in parameters)
 			{
-				form.AddField(field.Key, field.Value);
+				fields.Add(System.Uri.EscapeDataString(field.Key) + "=" + System.Uri.EscapeDataString(field.Value ?? ""));
 			}
 		}
-		response = new WWW(url, form);
+		response = new WWW(url, System.Text.Encoding.UTF8.GetBytes(string.Join("&", fields.ToArray())));
 		yield return response;
 
 		if (string.IsNullOrEmpty(response.error))
