@@ -5,6 +5,7 @@ using System.Collections.Generic;
 [RequireComponent (typeof (Animator))]
 public class Behavior : MonoBehaviour
 {
+	public enum ActionState { CLEAN = 0, PREPARE = 1, ACTION = 2 }
 	public SequencerCharacter sequencerNode = null;
 
 	public List<string> collisionNames = new List<string>();

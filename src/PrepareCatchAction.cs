@@ -9,7 +9,7 @@ public class PrepareCatchAction : Action
 	{
 		// The constructor already changes game state and the animator, even if Start never runs.
 		Managers.Game.WaitForFinish(true);
-		behavior.animator.SetInteger("actionType", ((int)Behavior.ActionType.PREPARE));
+		behavior.animator.SetInteger("actionType", ((int)ActionType.PREPARE));
 		prepareDuration = _prepareDuration;
 	}
 

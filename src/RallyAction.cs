@@ -10,7 +10,7 @@ public class RallyAction : TriggerAction
 	
 	public RallyAction(Behavior _behavior, float _triggerDuration) : base(_behavior, _triggerDuration)
 	{
-		behavior.animator.SetInteger("actionType", ((int)Behavior.ActionType.RALLY));
+		behavior.animator.SetInteger("actionType", ((int)ActionType.RALLY));
 		behavior.facial.ChangeExpression(FacialExpression.ANGRY);
 		Managers.GameWatches.incrementWatch(GameWatches.GameWatch.ENNEMY_ACTION, 1.0f);
 	}

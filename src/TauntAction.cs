@@ -7,7 +7,7 @@ public class TauntAction : TriggerAction
 
 	public TauntAction(Behavior _behavior, float _triggerDuration) : base(_behavior, _triggerDuration)
 	{
-		behavior.animator.SetInteger("actionType", ((int)Behavior.ActionType.TAUNT));
+		behavior.animator.SetInteger("actionType", ((int)ActionType.TAUNT));
 		// The int overload excludes 3, so values are 0 to 2. Both taunt sound arrays need at least
 		// three entries.
 		tauntType = Random.Range(0, 3);

@@ -20,7 +20,7 @@ public class TazedAction : Action
 		
 		// Player controls are re-enabled as the stun begins.
 		Managers.Game.controls.EnableControls();
-		behavior.animator.SetInteger("actionType", ((int)Behavior.ActionType.TAZED));
+		behavior.animator.SetInteger("actionType", ((int)ActionType.TAZED));
 
 		behavior.facial.ChangeExpression(FacialExpression.PUBIS_HIT);
 			

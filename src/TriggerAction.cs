@@ -99,7 +99,7 @@ public abstract class TriggerAction : Action
 	public override void Stop()
 	{
 		base.Stop();
-		behavior.animator.SetInteger("actionType", ((int)Behavior.ActionType.NONE));
+		behavior.animator.SetInteger("actionType", ((int)ActionType.NONE));
 		if (HasAlert())
 		{
 			GameObject.Destroy(alert);

@@ -1,0 +1,18 @@
+/// <summary>
+/// Projectiles of the slingshot. Each name is also the name of the prefab under
+/// Resources/Projectiles/ (ResourcesLoader.GetProjectile).
+/// </summary>
+public enum ProjectileType
+{
+	none,
+	prefabChewingBullet,
+	golf,
+	tennis,
+	billard,
+	baseball,
+	pellet,
+	bomba,
+	acide,
+	azote,
+	pigeon
+}
