@@ -16,6 +16,7 @@ namespace UnityEngine
 		public static float Ceil(float f) => (float)Math.Ceiling(f);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+		public static int RoundToInt(float f) => (int)Math.Round(f);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
@@ -39,6 +40,17 @@ namespace UnityEngine
 			t = Clamp01(t);
 			t = -2f * t * t * t + 3f * t * t;
 			return to * t + from * (1f - t);
+		}
+
+		// Critically damped spring towards target, over about smoothTime seconds; one step of Time.deltaTime.
+		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
+		{
+			float dt = Time.deltaTime;
+			if (dt <= 0f) return current;
+			float omega = 2f / Max(0.0001f, smoothTime), decay = (float)Math.Exp(-omega * dt);
+			float change = current - target, temp = (currentVelocity + omega * change) * dt;
+			currentVelocity = (currentVelocity - omega * temp) * decay;
+			return target + (change + temp) * decay;
 		}
 	}
 }
