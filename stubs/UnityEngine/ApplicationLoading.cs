@@ -15,8 +15,7 @@ namespace UnityEngine
 			return new AsyncOperation();
 		}
 
-		// HOOK: the core's prefab loader for Assets/Prefabs/Room.prefab.
-		static Object LoadRoomPrefab() => throw new System.NotImplementedException("the core's prefab loader is not merged yet");
+		static Object LoadRoomPrefab() => Engine.LoadPrefab("Prefabs/Room");
 	}
 
 	public sealed class AsyncOperation : YieldInstruction, IYieldWait

@@ -1,6 +1,7 @@
 // Not a Unity class: the frame loop and settings of the engine stand-in, driven by the start
-// (player/) and the tests. Engine.Step() runs one frame: pending Starts, FixedUpdate, Update,
-// coroutines, LateUpdate, OnGUI, then the Destroys due. It also keeps the scene and the lifecycle.
+// (player/) and the tests. Engine.Step() runs one frame: pending Starts, FixedUpdate, Update, root
+// motion, coroutines, LateUpdate, OnGUI, the Destroys due, then the frame's input expires. It also
+// keeps the scene and the lifecycle.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,9 +29,6 @@ namespace UnityEngine
 		/// <summary>Exceptions thrown by game code that the engine called (logged, as Unity does, and kept here).</summary>
 		public static IReadOnlyList<Exception> Exceptions => exceptions;
 
-		// For the other stand-ins: after each fixed step (physics), at the end of each frame (input), on Reset.
-		internal static event System.Action AfterFixedStep, AfterFrame, OnReset;
-
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		static readonly List<Component> live = new List<Component>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -56,14 +54,14 @@ namespace UnityEngine
 				Time.inFixedStep = true;
 				Broadcast("FixedUpdate");
 				Time.inFixedStep = false;
-				AfterFixedStep?.Invoke();
 			}
 			Broadcast("Update");
+			Animator.UpdateAll();
 			RunCoroutines();
 			Broadcast("LateUpdate");
 			Broadcast("OnGUI");
 			RunDestroys();
-			AfterFrame?.Invoke();
+			Input.EndFrame();
 			scene.RemoveAll(g => g.destroyed);
 			live.RemoveAll(c => c.destroyed);
 		}
@@ -98,7 +96,7 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 			Resources.Forget();
 			QuitRequested = false;
-			OnReset?.Invoke();
+			Input.Reset();
 			exceptions.Clear();
 		}
 

@@ -21,6 +21,9 @@ namespace UnityEngine
 			return file == null ? null : LoadFile(file);
 		}
 
+		// Nothing is held that could be unloaded.
+		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+
 		internal static Object LoadFile(string file)
 		{
 			if (loaded.TryGetValue(file, out Object asset)) return asset;
