@@ -15,9 +15,6 @@ namespace UnityEngine
 
 		public static Object Load(string path) => Load(path, typeof(Object));
 
-		// Nothing is unloaded: loaded assets stay cached.
-		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
-
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			string file = FindFile(Path.Combine(Engine.AssetsPath, "Resources"), path, systemTypeInstance);
