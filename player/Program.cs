@@ -1,11 +1,146 @@
-// The start: stands in for the Unity player.
+// The start: stands in for the Unity player. It loads the boot objects of the main scene, runs
+// frames, and reads typed commands on standard input that play the device's part.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
 
 public static class Program
 {
+	// What the main scene holds: the Managers object, the menu room, the camera and the NGUI root.
+	public static readonly string[] BootObjects = { "Managers", "levelMenu", "Main Camera", "UI Root" };
+
+	const string Help = "commands: click <path> | touch <x> <y> | drag <x> <y> | release | key <name> | collide <path> <path> | wait <seconds> | screen | quit";
+
 	public static int Main(string[] args)
 	{
-		Console.WriteLine("player: no scene yet");
+		Boot();
+		Engine.Run(1f);
+		Console.WriteLine("ready; " + Help);
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				continue;
+			if (words[0] == "quit")
+				break;
+			Console.WriteLine(Command(words));
+		}
 		return 0;
 	}
+
+	/// <summary>Puts the boot objects into the scene under their own names, as a scene holds them.</summary>
+	public static void Boot()
+	{
+		foreach (string name in BootObjects)
+		{
+			GameObject prefab = Engine.LoadPrefab("Prefabs/" + name);
+			if (prefab == null)
+				throw new InvalidOperationException("missing Assets/Prefabs/" + name + ".prefab");
+			GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			go.name = prefab.name;
+		}
+	}
+
+	/// <summary>Carries out one typed command and runs a frame after it; gives what to print.</summary>
+	public static string Command(string[] words)
+	{
+		string result = "ok";
+		Vector2 point = words.Length > 2 ? new Vector2(Number(words[1]), Number(words[2])) : new Vector2(0f, 0f);
+		switch (words[0])
+		{
+			case "click":
+				string path = string.Join(" ", words.Skip(1));
+				GameObject target = Find(path);
+				if (target != null)
+					UICamera.Click(target);
+				else
+				{
+					GUI.Click(path);
+					result = "no object " + path + "; sent to the debug buttons";
+				}
+				break;
+			case "touch":
+				Input.SetTouch(point);
+				UICamera.Press(null, true);
+				break;
+			case "drag":
+				Vector3 from = Input.mousePosition;
+				Input.SetTouch(point);
+				UICamera.Drag(null, (Vector3)point - from);
+				break;
+			case "release":
+				Input.ReleaseTouch();
+				UICamera.Press(null, false);
+				break;
+			case "key":
+				string key = string.Join(" ", words.Skip(1));
+				Input.SetKey(key, true);
+				Engine.Step();
+				Input.SetKey(key, false);
+				break;
+			case "collide":
+				GameObject a = Find(words.Length > 1 ? words[1] : ""), b = Find(words.Length > 2 ? words[2] : "");
+				if (a == null || b == null)
+					return "no object " + (a == null ? words.ElementAtOrDefault(1) : words.ElementAtOrDefault(2));
+				Physics.Collide(a, b);
+				break;
+			case "wait":
+				Engine.Run(words.Length > 1 ? Number(words[1]) : 1f);
+				return "ok";
+			case "screen":
+				return Screen();
+			default:
+				return Help;
+		}
+		Engine.Step();
+		return result;
+	}
+
+	/// <summary>The active scene object whose path ends with the given one ("Shop(Clone)/Close" or "Close").</summary>
+	public static GameObject Find(string path)
+	{
+		string[] want = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
+		if (want.Length == 0)
+			return null;
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindSceneObjectsOfType(typeof(Transform)))
+		{
+			Transform t = (Transform)o;
+			if (!t.gameObject.activeInHierarchy)
+				continue;
+			Transform at = t;
+			int i = want.Length - 1;
+			while (i >= 0 && at != null && at.name == want[i])
+			{
+				at = at.parent;
+				i--;
+			}
+			if (i < 0)
+				return t.gameObject;
+		}
+		return null;
+	}
+
+	/// <summary>The screen, as text: the active labels' texts and sprites' names, by path.</summary>
+	public static string Screen()
+	{
+		StringBuilder text = new StringBuilder();
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindSceneObjectsOfType(typeof(UIWidget)))
+		{
+			UIWidget w = (UIWidget)o;
+			if (!w.enabled || !w.gameObject.activeInHierarchy)
+				continue;
+			string shown = w is UILabel label ? "\"" + label.text + "\"" : w is UISprite sprite ? "[" + sprite.spriteName + "]" : null;
+			if (!string.IsNullOrEmpty(shown) && shown != "\"\"" && shown != "[]")
+				text.AppendLine(PathOf(w.transform) + ": " + shown);
+		}
+		return text.ToString().TrimEnd();
+	}
+
+	static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+
+	static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 }
