@@ -13,6 +13,8 @@ namespace UnityEngine
 		internal Vector3 lookAtPosition;
 		internal float lookAtWeight;
 
+		static Animator() { Engine.AfterFrame += MoveAll; }
+
 		public bool applyRootMotion = true;
 		public float speed { get; set; } = 1f;
 
@@ -40,8 +42,8 @@ namespace UnityEngine
 			return (int)h;
 		}
 
-		// Called by Engine.Step each frame after Update: root motion moves the object along its forward by walkSpeed and its right by strafeSpeed (units per second), at the animator's speed.
-		internal static void UpdateAll()
+		// At the end of every frame, root motion moves the object along its forward by walkSpeed and its right by strafeSpeed (units per second), at the animator's speed.
+		static void MoveAll()
 		{
 			foreach (Object o in FindSceneObjectsOfType(typeof(Animator)))
 			{

@@ -7,20 +7,22 @@ namespace UnityEngine
 			System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable()
 				? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 
-		// The room comes into the scene under its own name (the game finds it by that name), loaded at once.
+		// Loaded at once; the room's root is named "level", as the root of every level scene is.
 		public static AsyncOperation LoadLevelAdditiveAsync(int index)
 		{
-			Object room = LoadRoomPrefab();
-			Object.Instantiate(room).name = room.name;
+			GameObject room = Engine.LoadPrefab("Prefabs/Room");
+			if (room == null)
+				Debug.LogError("Level " + index + " couldn't be loaded: no Prefabs/Room.prefab");
+			else
+				Object.Instantiate(room).name = "level";
 			return new AsyncOperation();
 		}
-
-		// HOOK: the core's prefab loader for Assets/Prefabs/Room.prefab.
-		static Object LoadRoomPrefab() => throw new System.NotImplementedException("the core's prefab loader is not merged yet");
 	}
 
 	public sealed class AsyncOperation : YieldInstruction, IYieldWait
 	{
+		internal AsyncOperation() { }
+
 		public bool isDone => true;
 		bool IYieldWait.IsDone => isDone;
 	}
