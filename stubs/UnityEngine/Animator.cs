@@ -13,8 +13,6 @@ namespace UnityEngine
 		internal Vector3 lookAtPosition;
 		internal float lookAtWeight;
 
-		static Animator() { Engine.AfterFrame += MoveAll; }
-
 		public bool applyRootMotion = true;
 		public float speed { get; set; } = 1f;
 
@@ -42,8 +40,8 @@ namespace UnityEngine
 			return (int)h;
 		}
 
-		// At the end of every frame, root motion moves the object along its forward by walkSpeed and its right by strafeSpeed (units per second), at the animator's speed.
-		static void MoveAll()
+		// Called by Engine.Step each frame after Update: root motion moves the object along its forward by walkSpeed and its right by strafeSpeed (units per second), at the animator's speed.
+		internal static void UpdateAll()
 		{
 			foreach (Object o in FindSceneObjectsOfType(typeof(Animator)))
 			{

@@ -5,13 +5,6 @@ namespace UnityEngine
 	{
 		static string clicked;
 
-		// A click not answered in its frame is gone.
-		static GUI()
-		{
-			Engine.AfterFrame += () => clicked = null;
-			Engine.OnReset += () => clicked = null;
-		}
-
 		// Feeding: a click on the button showing this text, answered in this frame's OnGUI.
 		public static void Click(string text) { clicked = text; }
 
@@ -26,5 +19,7 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { }
 
 		public static void DrawTexture(Rect position, Texture image) { }
+
+		internal static void EndFrame() { clicked = null; }
 	}
 }

@@ -10,12 +10,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Vector2 pointer;
 
-		static Input()
-		{
-			Engine.AfterFrame += EndFrame;
-			Engine.OnReset += Reset;
-		}
-
 		public static int touchCount => fingers.Count;
 		public static Touch GetTouch(int index) => fingers[index];
 		public static Vector3 mousePosition => pointer;
@@ -64,21 +58,24 @@ namespace UnityEngine
 
 		static bool FingerIn(TouchPhase phase) => fingers.Count > 0 && fingers[0].phase == phase;
 
-		// At the end of every frame: "Down" flags and phases last one frame, a lifted finger goes.
-		static void EndFrame()
+		// Called by Engine.Step at the end of every frame: "Down" flags and phases last one frame, a lifted finger goes, an unanswered GUI click expires.
+		internal static void EndFrame()
 		{
 			pressed.Clear();
 			if (FingerIn(TouchPhase.Ended) || FingerIn(TouchPhase.Canceled))
 				fingers.Clear();
 			else if (fingers.Count > 0)
 				fingers[0] = new Touch(fingers[0].position, TouchPhase.Stationary);
+			GUI.EndFrame();
 		}
 
-		static void Reset()
+		// Called by Engine.Reset.
+		internal static void Reset()
 		{
 			ResetInputAxes();
 			fingers.Clear();
 			pointer = new Vector2(0f, 0f);
+			GUI.EndFrame();
 		}
 	}
 
