@@ -31,7 +31,7 @@ public class ShopWheel : MonoBehaviour
 		{
 			return;
 		}
-		int index = Mathf.FloorToInt(angle / Step + 0.5f) % categories.Count;
+		int index = Mathf.RoundToInt(angle / Step) % categories.Count;
 		if (index < 0)
 		{
 			index += categories.Count;
