@@ -22,6 +22,11 @@ namespace PlayHaven
 			_instance = this;
 		}
 
+		public void ContentRequest(string placement)
+		{
+			Debug.Log("PlayHaven: content request " + placement);
+		}
+
 		public void ProductPurchaseTrackingRequest(Purchase purchase, PurchaseResolution resolution)
 		{
 			Debug.Log("PlayHaven: purchase tracking " + purchase.productIdentifier + " x" + purchase.quantity + " " + resolution);
