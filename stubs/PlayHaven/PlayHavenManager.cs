@@ -1,4 +1,4 @@
-// Stand-in for PlayHaven.PlayHavenManager (PlayHaven ads SDK): logs the purchase tracking it is asked for, shows nothing.
+// Stand-in for PlayHaven.PlayHavenManager (PlayHaven ads SDK): logs the content and purchase tracking it is asked for, shows nothing.
 using UnityEngine;
 
 namespace PlayHaven
@@ -20,6 +20,11 @@ namespace PlayHaven
 		void Awake()
 		{
 			_instance = this;
+		}
+
+		public void ContentRequest(string placement)
+		{
+			Debug.Log("PlayHaven: content request " + placement + " (nothing shown)");
 		}
 
 		public void ProductPurchaseTrackingRequest(Purchase purchase, PurchaseResolution resolution)

@@ -12,4 +12,9 @@ public class ChartBoostAndroid
 	{
 		Debug.Log("ChartBoost: onStart");
 	}
+
+	public static void showMoreApps()
+	{
+		Debug.Log("ChartBoost: showMoreApps (nothing shown)");
+	}
 }
