@@ -1,4 +1,4 @@
-// Stand-in for PlayHaven.PlayHavenManager (PlayHaven ads SDK): logs the purchase tracking it is asked for, shows nothing.
+// Stand-in for PlayHaven.PlayHavenManager (PlayHaven ads SDK): logs the content and purchase tracking it is asked for, shows nothing.
 using UnityEngine;
 
 namespace PlayHaven
@@ -24,7 +24,7 @@ namespace PlayHaven
 
 		public void ContentRequest(string placement)
 		{
-			Debug.Log("PlayHaven: content request " + placement);
+			Debug.Log("PlayHaven: content request " + placement + " (nothing shown)");
 		}
 
 		public void ProductPurchaseTrackingRequest(Purchase purchase, PurchaseResolution resolution)

@@ -15,6 +15,6 @@ public class ChartBoostAndroid
 
 	public static void showMoreApps()
 	{
-		Debug.Log("ChartBoost: showMoreApps");
+		Debug.Log("ChartBoost: showMoreApps (nothing shown)");
 	}
 }
