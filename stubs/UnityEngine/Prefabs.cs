@@ -5,11 +5,12 @@
 // "GameObject.active = false" and "GameObject.tag = ..." set the object's own state; '#' starts a
 // comment line. Values: numbers, true/false, null, "text", enum member names, (x, y, z) for vectors,
 // colours, rects, keyframes and rotations (three numbers are Euler angles), [a, b] for arrays, lists
-// and animation curves (of keyframes), @Prefabs/X (Assets/Prefabs/X.prefab), @Resources/Path (a
-// prefab, a TextAsset, or for art a blank asset of the field's type), ./Child/Grandchild for an
-// object of this file from its root (or else from the object holding the field), as the GameObject
-// or the field's component type on it. Unset reference fields of the game's scripts get a blank
-// placeholder: a child named after the field holding the field's type, or a blank asset; two levels deep.
+// and animation curves (of keyframes), {field = value, ...} for a [Serializable] object, @Prefabs/X
+// (Assets/Prefabs/X.prefab), @Resources/Path (a prefab, a TextAsset, or for art a blank asset of the
+// field's type), ./Child/Grandchild for an object of this file from its root (or else from the
+// object holding the field), as the GameObject or the field's component type on it. Unset reference
+// fields of the game's scripts get a blank placeholder: a child named after the field holding the
+// field's type, or a blank asset; two levels deep.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -151,8 +152,28 @@ namespace UnityEngine
 				}
 				return c == '(' ? Numbers(items, type) : Collection(items, type, element);
 			}
+			if (c == '{')
+			{
+				object obj = Activator.CreateInstance(type, true);
+				for (pos++; ; )
+				{
+					Skip(s, ref pos);
+					if (pos < s.Length && s[pos] == '}') { pos++; break; }
+					int eq = s.IndexOf('=', pos);
+					if (eq < 0) throw new FormatException("expected 'field = value' in {}");
+					string name = s.Substring(pos, eq - pos).Trim();
+					FieldInfo f = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? throw new FormatException(type.Name + " has no field " + name);
+					pos = eq + 1;
+					f.SetValue(obj, Value(s, ref pos, f.FieldType, holder, root));
+					Skip(s, ref pos);
+					if (pos < s.Length && s[pos] == ',') pos++;
+					else if (pos >= s.Length || s[pos] != '}') throw new FormatException("expected '}'");
+				}
+				Cloner.FillBlanks(obj, type, 1);
+				return obj;
+			}
 			int start = pos;
-			while (pos < s.Length && s[pos] != ',' && s[pos] != ')' && s[pos] != ']') pos++;
+			while (pos < s.Length && s[pos] != ',' && s[pos] != ')' && s[pos] != ']' && s[pos] != '}') pos++;
 			string token = s.Substring(start, pos - start).Trim();
 			if (token == "null") return null;
 			if (token.StartsWith("@") || token == "." || token.StartsWith("./")) return Reference(token, type, holder, root);
