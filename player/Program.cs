@@ -35,6 +35,8 @@ public static class Program
 	/// <summary>Puts the boot objects into the scene under their own names, as a scene holds them.</summary>
 	public static void Boot()
 	{
+		// The game's scripts, which nothing here names, so that the prefabs find their classes.
+		System.Reflection.Assembly.Load("Game");
 		foreach (string name in BootObjects)
 		{
 			GameObject prefab = Engine.LoadPrefab("Prefabs/" + name);
