@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>The texts of one language, read from the text asset Localization/<currentLanguage>
-/// or Localization/<its name> (`KEY = text` lines); a key it lacks gives back the key itself.</summary>
+/// (`KEY = text` lines); a key it lacks gives back the key itself.</summary>
 public class Localization : MonoBehaviour
 {
 	/// <summary>English; the game names its languages by code (en, fr, de, it, es, pt).</summary>
 	const string DefaultLanguage = "en";
-
-	/// <summary>The files are named after the languages (English.txt) that the game names by code.</summary>
-	static readonly Dictionary<string, string> FileNames = new Dictionary<string, string> {
-		{ "en", "English" }, { "fr", "French" }, { "de", "German" }, { "it", "Italian" }, { "es", "Spanish" }, { "pt", "Portuguese" } };
 
 	static Localization mInstance;
 
@@ -50,8 +46,6 @@ public class Localization : MonoBehaviour
 			mLanguage = value;
 			mTexts = new Dictionary<string, string>();
 			TextAsset asset = Resources.Load("Localization/" + value, typeof(TextAsset)) as TextAsset;
-			if (asset == null && FileNames.ContainsKey(value))
-				asset = Resources.Load("Localization/" + FileNames[value], typeof(TextAsset)) as TextAsset;
 			if (asset == null) return;
 			foreach (string line in asset.text.Split('\n'))
 			{
