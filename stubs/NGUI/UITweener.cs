@@ -37,7 +37,7 @@ public abstract class UITweener : IgnoreTimeScale
 			mFactor -= (float)System.Math.Floor(mFactor);
 		else if (style == Style.PingPong && mFactor > 1f) { mFactor = 2f - mFactor; mDirection = -1f; }
 		else if (style == Style.PingPong && mFactor < 0f) { mFactor = -mFactor; mDirection = 1f; }
-		bool finished = style == Style.Once && (mFactor >= 1f || mFactor <= 0f);
+		bool finished = style == Style.Once && (mDirection > 0f ? mFactor >= 1f : mFactor <= 0f);
 		mFactor = Mathf.Clamp(mFactor, 0f, 1f);
 		Sample(mFactor);
 		if (!finished) return;
