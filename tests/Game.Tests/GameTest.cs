@@ -1,0 +1,86 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test plays the game as the start does: a fresh save folder, the boot objects, frames and
+/// the start's typed commands. The backend stand-in runs for the whole test run and the game
+/// reaches it as its HTTP proxy, as the README starts them.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	static readonly Process backend;
+
+	static GameTest() => backend = StartBackend();
+
+	protected GameTest()
+	{
+		Engine.Reset();
+		Engine.DataPath = Directory.CreateTempSubdirectory("game-test").FullName;
+		GoogleIAB.testApprovePurchases = false;
+	}
+
+	public virtual void Dispose() => Engine.Reset();
+
+	/// <summary>Boots the game (again, on the same save folder: a restart) and lands on the menu.</summary>
+	protected void Boot()
+	{
+		Engine.Reset();
+		Program.Boot();
+		Engine.Run(1f);
+	}
+
+	/// <summary>One of the start's typed commands.</summary>
+	protected string Do(string command) => Program.Command(command.Split(' '));
+
+	protected static string Screen => Program.Screen();
+
+	protected static T Find<T>(string path) where T : Component => Program.Find(path).GetComponent<T>();
+
+	protected static float Watch(GameWatches.GameWatch watch) => Managers.GameWatches.getWatch(watch, true);
+
+	/// <summary>Runs frames until the condition holds (frames wait a little for the network), or fails after 20 s.</summary>
+	protected static void RunUntil(Func<bool> done)
+	{
+		for (var clock = Stopwatch.StartNew(); !done(); Thread.Sleep(2))
+		{
+			Assert.True(clock.Elapsed.TotalSeconds < 20, "timed out");
+			Engine.Step();
+		}
+	}
+
+	protected static void NoExceptions() => Assert.Empty(Engine.Exceptions.Select(e => e.ToString()));
+
+	static Process StartBackend()
+	{
+		string root = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(root, "Game.sln")))
+			root = Path.GetDirectoryName(root);
+		string dll = Directory.GetFiles(Path.Combine(root, "stubs/Backend/bin"), "Backend.dll", SearchOption.AllDirectories)
+			.OrderByDescending(File.GetLastWriteTimeUtc).First();
+		int port = 18000 + System.Environment.ProcessId % 1000;
+		var start = new ProcessStartInfo("dotnet", $"\"{dll}\" --BACKEND_PORT={port} --BACKEND_DATA_PATH=\"{Directory.CreateTempSubdirectory("backend").FullName}\"")
+		{
+			WorkingDirectory = Path.GetDirectoryName(dll),
+			RedirectStandardOutput = true,
+		};
+		Process process = Process.Start(start);
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => process.Kill();
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+		using var probe = new HttpClient();
+		for (int i = 0; i < 100; i++)
+		{
+			try { probe.GetAsync("http://game-backend.example/core/virtualshop/prod/seltavio/pricesv2.plist").Wait(); break; }
+			catch (AggregateException) { Thread.Sleep(100); }
+		}
+		return process;
+	}
+}
