@@ -51,7 +51,7 @@ public static class Program
 	public static string Command(string[] words)
 	{
 		string result = "ok";
-		Vector2 point = words.Length > 2 ? new Vector2(Number(words[1]), Number(words[2])) : new Vector2(0f, 0f);
+		Vector2 point = words.Length > 2 && (words[0] == "touch" || words[0] == "drag") ? new Vector2(Number(words[1]), Number(words[2])) : new Vector2(0f, 0f);
 		switch (words[0])
 		{
 			case "click":
