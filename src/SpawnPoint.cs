@@ -46,8 +46,8 @@ public class SpawnPoint : MonoBehaviour
 
 	/// <summary>
 	/// Puts a character made by Level.InstantiateLevelEnemy (still inactive) on the first point of
-	/// the path, gives it the room's difficulty and the equipment its archetype acts with, then
-	/// activates it. The character stays a root object: hits find it through transform.root.
+	/// the path, gives it the room's difficulty, activates it, then gives it the equipment its
+	/// archetype acts with. The character stays a root object: hits find it through transform.root.
 	/// </summary>
 	public void Spawn(GameObject character, SeltaVio.Path path)
 	{
@@ -69,7 +69,9 @@ public class SpawnPoint : MonoBehaviour
 			behavior.checkDuration = difficulty.enemiesCheckDuration;
 		}
 
-		// Equip before the character starts: Behavior.Start puts the equipment in its hand.
+		// Active first, so that the alert finds the head; still before Start, which puts the
+		// equipment in the hand.
+		character.SetActive(true);
 		switch (behavior.archetype)
 		{
 		case CharacterArchetype.RANGED:
@@ -82,7 +84,5 @@ public class SpawnPoint : MonoBehaviour
 			behavior.Equip(ResourcesLoader.InstantiateVuvuzela(), Managers.FXManager.introMotivateAlert);
 			break;
 		}
-
-		character.SetActive(true);
 	}
 }
