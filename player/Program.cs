@@ -66,17 +66,11 @@ public static class Program
 				}
 				break;
 			case "touch":
-				Input.SetTouch(point);
-				UICamera.Press(null, true);
-				break;
 			case "drag":
-				Vector3 from = Input.mousePosition;
 				Input.SetTouch(point);
-				UICamera.Drag(null, (Vector3)point - from);
 				break;
 			case "release":
 				Input.ReleaseTouch();
-				UICamera.Press(null, false);
 				break;
 			case "key":
 				string key = string.Join(" ", words.Skip(1));

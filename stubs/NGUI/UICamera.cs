@@ -36,6 +36,21 @@ public class UICamera : MonoBehaviour
 		Send(go, "OnSubmit", input != null ? input.text : null);
 	}
 
+	Vector3 lastTouch;
+
+	// The finger on the screen, where no UI object is tapped: press, drag and release go to
+	// fallThrough during this frame's updates, as NGUI reads the touches each frame.
+	void Update()
+	{
+		if (Input.touchCount == 0) return;
+		Touch touch = Input.GetTouch(0);
+		Vector3 position = touch.position;
+		if (touch.phase == TouchPhase.Began) Press(null, true);
+		else if (touch.phase == TouchPhase.Moved) Drag(null, position - lastTouch);
+		else if (touch.phase == TouchPhase.Ended) Press(null, false);
+		lastTouch = position;
+	}
+
 	static bool CanHit(GameObject go)
 	{
 		if (go == null) return true;
