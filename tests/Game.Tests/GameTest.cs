@@ -38,6 +38,26 @@ public abstract class GameTest : IDisposable
 		Engine.Run(1f);
 	}
 
+	/// <summary>Boots, taps Play and waits until room 1 is being played.</summary>
+	protected void StartRun()
+	{
+		Boot();
+		Do("click PlayButton");
+		RunUntil(() => Managers.Game.isInGame());
+		Engine.Run(1f);
+	}
+
+	/// <summary>A shot with the finger: down on the slingshot (a third up the screen), pulled by
+	/// (dx, dy) pixels, held, released.</summary>
+	protected void Shoot(int dx = 0, int dy = -90, float hold = 0.5f)
+	{
+		Do("touch 640 240");
+		Do($"drag {640 + dx} {240 + dy}");
+		Engine.Run(hold);
+		Do("release");
+		Engine.Step();
+	}
+
 	/// <summary>One of the start's typed commands.</summary>
 	protected string Do(string command) => Program.Command(command.Split(' '));
 
