@@ -4,7 +4,7 @@ public class RallyAction : TriggerAction
 {
 	/// <summary>
 	/// Static and shared by all rallies, and never reset here. It makes the exit input names
-	/// unique: "input_1", "input_2" and so on.
+	/// unique: "rally_1", "rally_2" and so on, apart from the graph's "input_" ones.
 	/// </summary>
 	private static int rallyCount;
 	
@@ -41,7 +41,7 @@ public class RallyAction : TriggerAction
 			SequencerNode parent = currentSequencerGraph.GetNode("exit");
 
 			// Link new sequencer node with parent
-			deadConnector.connectTo(parent.AddInputConnector("input_" + ++rallyCount));
+			deadConnector.connectTo(parent.AddInputConnector("rally_" + ++rallyCount));
 		}
 
 		// play audio 
