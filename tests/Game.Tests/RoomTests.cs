@@ -1,0 +1,253 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using W = GameWatches.GameWatch;
+
+/// <summary>
+/// A room's waves (sequencer files), what its enemies do on their paths, winning it and the rooms
+/// that follow.
+/// </summary>
+public class RoomTests : GameTest
+{
+	[Fact]
+	public void TheWavesWalkInAndAShooterBlindsThePlayerUntilTheCupIsSwipedOff()
+	{
+		StartRun();
+
+		// sequencer-1: Dad after 1 s, at the start of Spawn2's Path1; Mom, who shoots, after 5 s.
+		RunUntil(() => Enemy("Dad") != null);
+		Behavior dad = Enemy("Dad");
+		Transform spawn = Program.Find("level/Spawn2").transform;
+		Assert.Equal(spawn.GetComponent<SpawnPoint>(), dad.spawnPoint);
+		Assert.Equal("Path1", dad.spawnPath.name);
+		Assert.Equal(spawn.Find("Path1/Start").position, dad.transform.position);
+		Assert.Null(Enemy("Mom"));
+		Engine.Run(2f);
+		Assert.True(dad.transform.position.z < spawn.position.z - 1f);
+
+		// Hit: no shot until the cup is off (tapVentouseDuration, 3 s, or sooner with six swipes).
+		RunUntil(() => Managers.Controls.IsHit());
+		float hitAt = Time.time;
+		Assert.Equal(1f, Watch(W.ENNEMY_ACTION));
+		float fired = Watch(W.PROJECTILE_FIRED);
+		Shoot();
+		Assert.Equal(fired, Watch(W.PROJECTILE_FIRED));
+		Do("touch 100 400");
+		for (int swipe = 1; swipe <= 5; swipe++)
+			Do($"drag {(swipe % 2 == 1 ? 500 : 100)} 400");
+		Do("release");
+
+		Assert.False(Managers.Controls.IsHit());
+		Assert.True(Time.time - hitAt < 1f);
+		Assert.Equal(1f, Watch(W.VENTOUSE_REMOVED));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ARallyCallsASwatInAndTheRoomWaitsForItAndForEveryoneElse()
+	{
+		// A new session: the exit inputs of the room's characters and of its rallies are counted from 0.
+		typeof(SequencerGraph).GetField("uniqId", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		typeof(RallyAction).GetField("rallyCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		PlayFirstRoom("sequencer-2");
+
+		// Sister (Rally, the file's first character) rallies at her RALLY point.
+		RunUntil(() => Enemy("Swat") != null);
+		Behavior swat = Enemy("Swat");
+		Assert.True(swat.isRallyCharacter);
+		Assert.Equal(Enemy("Sister").spawnPath, swat.spawnPath);
+		Assert.Equal(swat.spawnPath.pathPoints[0].transform.position, swat.transform.position);
+
+		// Everyone but the rallier down, the Dad that the first death brings too: not won.
+		TazeAllBut("Sister");
+		RunUntil(() => Enemy("Dad") != null);
+		TazeAllBut("Sister");
+		Engine.Run(1f);
+		Assert.False(Managers.Game.IsLevelFinished());
+
+		Enemy("Sister").TakeTazer();
+		Engine.Step();
+		Assert.True(Managers.Game.IsLevelFinished());
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AMotivatedAllyShrugsOffShotsForAWhile()
+	{
+		PlayFirstRoom("sequencer-2");
+
+		// Granny (Support) at her MOTIVATE point boosts someone else.
+		RunUntil(() => Managers.Game.currentLevelComponent.characters.Exists(c => c.GetComponent<Behavior>().boosted));
+		Behavior boosted = Managers.Game.currentLevelComponent.characters.Find(c => c.GetComponent<Behavior>().boosted).GetComponent<Behavior>();
+		string head = boosted.name + "/Hips/Chest/Head";
+		int life = boosted.lifePoints;
+		Assert.NotEqual(Enemy("Granny"), boosted);
+
+		ShotAt(head);
+		Assert.Equal(life, boosted.lifePoints);
+
+		// The boost lasts invicibleDuration; a shot takes 1.5 s.
+		Engine.Run(Managers.Game.invicibleDuration - 1.4f);
+		Shoot();
+		Do("collide prefabChewingBullet(Clone) " + head);
+		Assert.True(boosted.lifePoints < life);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AStealthEnemyDucksBehindTheSofaUntilTheSofaBreaks()
+	{
+		PlayFirstRoom("sequencer-2");
+		Destructible sofa = Find<Destructible>("level/Sofa");
+		Behavior papy = null;
+		RunUntil(() => (papy = Enemy("Papy")) != null);
+
+		// Three shots at the sofa on the way (150 life, 40 a shot), then Papy ducks at his HIDE point.
+		for (int i = 0; i < 3; i++)
+			ShotAt("level/Sofa");
+		RunUntil(() => papy.animator.GetInteger("actionType") == (int)ActionType.HIDE_RIGHT);
+		Assert.Equal("Hide", papy.currentPathPoint.name);
+		Engine.Run(1f);
+		Assert.Equal("Hide", papy.currentPathPoint.name);
+
+		Shoot();
+		Do("collide prefabChewingBullet(Clone) level/Sofa");
+		Assert.True(sofa.lifePoints <= 0);
+		Assert.Equal("Near", papy.currentPathPoint.name);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void EnemiesWaitAndTauntAtTheirPointsThenWalkOn()
+	{
+		PlayFirstRoom("sequencer-2");
+		Behavior brother = null, sister = null;
+
+		// Brother at the WAIT point of Spawn3's Path2: he stays for the room's action duration.
+		RunUntil(() => (brother = Enemy("Brother")) != null && AtPoint(brother, "Wait"));
+		Engine.Run(2.5f);
+		Assert.True(AtPoint(brother, "Wait"));
+		RunUntil(() => brother.currentPathPoint.name == "Near");
+
+		// Sister, past her rally, taunts at her TAUNT point, then goes for the catch.
+		RunUntil(() => (sister = Enemy("Sister")) != null && AtPoint(sister, "Taunt") && sister.animator.GetInteger("actionType") == (int)ActionType.TAUNT);
+		Engine.Run(2.5f);
+		Assert.True(AtPoint(sister, "Taunt"));
+		RunUntil(() => sister.currentPathPoint.name == "Catch");
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ShootingDownTheLastEnemyWinsTheRoomPaysTheCleanedBonusAndBringsTheNextRoom()
+	{
+		StartRun();
+		float candies = Watch(W.CURRENT_CANDIES);
+
+		RunUntil(() => Enemy("Dad") != null);
+		ShootDown("Dad");
+		// Mom has not come in yet: the room waits for her.
+		RunUntil(() => Enemy("Mom") != null);
+		Assert.False(Managers.Game.IsLevelFinished());
+		ShootDown("Mom");
+
+		RunUntil(() => Screen.Contains("RoomCleaned(Clone)/Panel/Title: \"Room 1 cleaned!\""));
+		Assert.Contains("RoomCleaned(Clone)/Panel/Bonus: \"+ 10\"", Screen);
+		Assert.Equal(candies + 10f, Watch(W.CURRENT_CANDIES));
+		RunUntil(() => Managers.Game.isInGame());
+		Assert.Equal(2, Managers.Game.CurrentLevelIndex);
+		RunUntil(() => Enemy("Sister") != null);
+		Assert.Contains("PauseButton", Screen);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void RoomsFollowTheirEnvironmentThenItsRedecorationRoomThenTheNextEnvironmentAndTier()
+	{
+		var log = new System.IO.StringWriter();
+		System.IO.TextWriter output = System.Console.Out;
+		System.Console.SetOut(log);
+		try
+		{
+			StartRun();
+			for (int room = 1; room < 7; room++)
+			{
+				if (room == 6)
+					Managers.Game.increaseScore(Managers.LevelGeneration.tiers[0].maxScore);
+				bool redecoration = Managers.Game.currentLevelComponent.RedecorationMode;
+				Managers.Game.LevelWon();
+				RunUntil(() => !Managers.Game.isInGame());
+				if (redecoration)
+				{
+					RunUntil(() => Program.Find("Redecoration(Clone)/Buttons/Continue") != null);
+					Do("click Continue");
+				}
+				RunUntil(() => Managers.Game.isInGame());
+			}
+		}
+		finally
+		{
+			System.Console.SetOut(output);
+		}
+
+		// Levels as "build index/tier/environment/level": the Bedroom's two rooms and its
+		// redecoration room, the Kitchen's, then (with tier 1's score) tier 2's first room.
+		Assert.Equal(new[] {
+			"Level loaded 1/0/0/0", "Loading sequencer sequencer-1", "Level loaded 2/0/0/1", "Loading sequencer sequencer-2",
+			"Loading sequencer sequencer-redecorate",
+			"Level loaded 4/0/1/0", "Loading sequencer sequencer-1", "Level loaded 5/0/1/1", "Loading sequencer sequencer-2",
+			"Loading sequencer sequencer-redecorate",
+			"Level loaded 7/1/0/0", "Loading sequencer sequencer-3" },
+			log.ToString().Split('\n').Select(line => line.Trim()).Where(line => line.StartsWith("Level loaded") || line.StartsWith("Loading sequencer")));
+		NoExceptions();
+	}
+
+	/// <summary>Boots as the start does, the run's first room playing the given sequencer file,
+	/// taps Play and waits until that room is played.</summary>
+	void PlayFirstRoom(string sequencerFile)
+	{
+		Engine.Reset();
+		Program.Boot();
+		Managers.LevelGeneration.tiers[0].environnements[0].levels[0].SequencerFiles[0] = sequencerFile;
+		Engine.Run(1f);
+		Do("click PlayButton");
+		RunUntil(() => Managers.Game.isInGame());
+	}
+
+	static Behavior Enemy(string model) => Program.Find(model + "(Clone)")?.GetComponent<Behavior>();
+
+	static bool AtPoint(Behavior enemy, string point)
+	{
+		Vector3 d = enemy.currentPathPoint.transform.position - enemy.transform.position;
+		return enemy.currentPathPoint.name == point && new Vector2(d.x, d.z).magnitude < 0.35f;
+	}
+
+	/// <summary>Shots at the enemy's head until it is down; each hit after its hit reaction, as the
+	/// animator reports it.</summary>
+	void ShootDown(string model)
+	{
+		for (int shot = 0; Enemy(model) != null; shot++)
+		{
+			Assert.True(shot < 10, model + " still stands");
+			Enemy(model).animator.SetCurrentState(1, "HitLayer.HitState");
+			ShotAt(model + "(Clone)/Hips/Chest/Head");
+		}
+	}
+
+	/// <summary>A shot that meets the object at the path; it is gone a second later (its trail faded).</summary>
+	void ShotAt(string path)
+	{
+		Shoot();
+		Do("collide prefabChewingBullet(Clone) " + path);
+		Engine.Run(1f);
+	}
+
+	/// <summary>The toyzer's shock (what a catch ends with) for every enemy in the room but one.</summary>
+	static void TazeAllBut(string model)
+	{
+		foreach (GameObject enemy in Managers.Game.currentLevelComponent.characters.ToArray())
+			if (enemy.name != model + "(Clone)")
+				enemy.GetComponent<Behavior>().TakeTazer();
+		Engine.Step();
+	}
+}
