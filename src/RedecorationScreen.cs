@@ -31,6 +31,8 @@ public class RedecorationScreen: MonoBehaviour
 	public GameObject bottomButtonsPanel;
 	
 	public HideAnimationFinished hideAnimationFinished;
+
+	private RedecorationGrade grade;
 	
 	/// <summary>
 	/// Callback of the main fade. It starts the tweens of the three panels that Show kept at alpha
@@ -63,7 +65,6 @@ public class RedecorationScreen: MonoBehaviour
 	{
 		// Grades A–B play the good sound, C–D the average one and E–F the bad one. Any other value
 		// plays nothing.
-		RedecorationGrade grade = Managers.Game.GetRedecorationGrade();
 		switch (grade)
 		{
 			case RedecorationGrade.REDECORATION_GRADE_A:
@@ -148,7 +149,7 @@ public class RedecorationScreen: MonoBehaviour
 		
 		Managers.Sound.PlaySound(showSound);
 
-		RedecorationGrade grade = Managers.Game.GetRedecorationGrade();
+		grade = Managers.Game.GetRedecorationGrade();
 		// The multiplier is truncated before multiplying. A grade bonus of 50 with a multiplier of
 		// 1.9 gives 50, and with 2.0 gives 100.
 		int bonus = Managers.Game.GetRedecorationGradeBonus(grade) * (int)Managers.CandiesMultiplier();
