@@ -12,7 +12,7 @@ public static class Program
 	// What the main scene holds: the Managers object, the menu room, the camera and the NGUI root.
 	public static readonly string[] BootObjects = { "Managers", "levelMenu", "Main Camera", "UI Root" };
 
-	const string Help = "commands: click <path> | touch <x> <y> | drag <x> <y> | release | key <name> | collide <path> <path> | wait <seconds> | screen | quit";
+	const string Help = "commands: click <path> | touch <x> <y> | touch <path> | drag <x> <y> | release | key <name> | collide <path> <path> | wait <seconds> | screen | quit";
 
 	public static int Main(string[] args)
 	{
@@ -47,6 +47,8 @@ public static class Program
 		}
 	}
 
+	static GameObject pressed;
+
 	/// <summary>Carries out one typed command and runs a frame after it; gives what to print.</summary>
 	public static string Command(string[] words)
 	{
@@ -66,17 +68,22 @@ public static class Program
 				}
 				break;
 			case "touch":
+				// "touch <path>": the finger lands on that UI object, which NGUI then sends the drags and the release to.
+				pressed = words.Length == 2 ? Find(words[1]) : null;
+				if (words.Length == 2 && pressed == null)
+					return "no object " + words[1];
 				Input.SetTouch(point);
-				UICamera.Press(null, true);
+				UICamera.Press(pressed, true);
 				break;
 			case "drag":
 				Vector3 from = Input.mousePosition;
 				Input.SetTouch(point);
-				UICamera.Drag(null, (Vector3)point - from);
+				UICamera.Drag(pressed, (Vector3)point - from);
 				break;
 			case "release":
 				Input.ReleaseTouch();
-				UICamera.Press(null, false);
+				UICamera.Press(pressed, false);
+				pressed = null;
 				break;
 			case "key":
 				string key = string.Join(" ", words.Skip(1));

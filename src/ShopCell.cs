@@ -245,6 +245,8 @@ public class ShopCell : MonoBehaviour {
 		this.upgradesPanel.SetActive((Managers.TAM.TypeForProduct(pId) == ProductType.UPGRADE) || (Managers.TAM.TypeForProduct(pId) == ProductType.CONSUMABLE));
 		this.buttonPanel.SetActive(!Managers.TAM.Unlocked(pId));
 		this.promoCodePanel.SetActive(Managers.TAM.ProductIsPromoCode(pId));
+		// Cards are reused across categories: only an owned gadget's card turns the equip button back on.
+		this.equipButtonPanel.SetActive(false);
 
 		if(Managers.TAM.TypeForProduct(pId)==ProductType.UPGRADE) {
 			int level=Managers.TAM.CurrentUpgradeForProduct(pId);
