@@ -47,8 +47,6 @@ public static class Program
 		}
 	}
 
-	static GameObject pressed;
-
 	/// <summary>Carries out one typed command and runs a frame after it; gives what to print.</summary>
 	public static string Command(string[] words)
 	{
@@ -68,22 +66,17 @@ public static class Program
 				}
 				break;
 			case "touch":
-				// "touch <path>": the finger lands on that UI object, which NGUI then sends the drags and the release to.
-				pressed = words.Length == 2 ? Find(words[1]) : null;
-				if (words.Length == 2 && pressed == null)
+				// "touch <path>": the finger lands on that UI object, which then gets the drags and the release.
+				UICamera.touched = words.Length == 2 ? Find(words[1]) : null;
+				if (words.Length == 2 && UICamera.touched == null)
 					return "no object " + words[1];
 				Input.SetTouch(point);
-				UICamera.Press(pressed, true);
 				break;
 			case "drag":
-				Vector3 from = Input.mousePosition;
 				Input.SetTouch(point);
-				UICamera.Drag(pressed, (Vector3)point - from);
 				break;
 			case "release":
 				Input.ReleaseTouch();
-				UICamera.Press(pressed, false);
-				pressed = null;
 				break;
 			case "key":
 				string key = string.Join(" ", words.Skip(1));

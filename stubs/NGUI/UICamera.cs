@@ -36,6 +36,25 @@ public class UICamera : MonoBehaviour
 		Send(go, "OnSubmit", input != null ? input.text : null);
 	}
 
+	/// <summary>The UI object the start puts the finger down on (nothing is hit-tested here); null: none.</summary>
+	public static GameObject touched;
+
+	Vector3 lastTouch;
+	GameObject pressed;
+
+	// The finger on the screen: press, drag and release go to the object it came down on, or to
+	// fallThrough, during this frame's updates, as NGUI reads the touches each frame.
+	void Update()
+	{
+		if (Input.touchCount == 0) return;
+		Touch touch = Input.GetTouch(0);
+		Vector3 position = touch.position;
+		if (touch.phase == TouchPhase.Began) Press(pressed = touched, true);
+		else if (touch.phase == TouchPhase.Moved) Drag(pressed, position - lastTouch);
+		else if (touch.phase == TouchPhase.Ended) Press(pressed, false);
+		lastTouch = position;
+	}
+
 	static bool CanHit(GameObject go)
 	{
 		if (go == null) return true;
