@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -34,6 +35,7 @@ public abstract class GameTest : IDisposable
 	protected void Boot()
 	{
 		Engine.Reset();
+		FreshStatics();
 		Program.Boot();
 		Engine.Run(1f);
 	}
@@ -78,6 +80,23 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static void NoExceptions() => Assert.Empty(Engine.Exceptions.Select(e => e.ToString()));
+
+	/// <summary>A new process starts with the game's and the plug-ins' statics as first loaded (the
+	/// engine stand-in resets its own): empties them and runs their initializers again (a type
+	/// initializer cannot be invoked through reflection, so it is called by its address).</summary>
+	static unsafe void FreshStatics()
+	{
+		foreach (var type in typeof(Managers).Assembly.GetTypes().Concat(typeof(UICamera).Assembly.GetTypes()))
+		{
+			if (type.Namespace == "UnityEngine" || type.ContainsGenericParameters)
+				continue;
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!field.IsLiteral && !field.IsInitOnly)
+					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+			if (type.TypeInitializer != null)
+				((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())();
+		}
+	}
 
 	static Process StartBackend()
 	{

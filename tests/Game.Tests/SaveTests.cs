@@ -4,21 +4,6 @@ using W = GameWatches.GameWatch;
 
 public class SaveTests : GameTest
 {
-	/// <summary>Lets the launch's user-id request finish before the engine is reset: ServerUtils keeps its
-	/// request queue in a static, which a reset (unlike a new process) keeps, with the dead request at its head.</summary>
-	public override void Dispose()
-	{
-		RunUntil(() => Watch(W.SHOP_USER_RETRIEVED) == 1);
-		base.Dispose();
-	}
-
-	/// <summary>Quits once the launch's exchange with the server is over (see Dispose), and starts again.</summary>
-	void Restart()
-	{
-		RunUntil(() => Watch(W.SHOP_USER_RETRIEVED) == 1);
-		Boot();
-	}
-
 	[Fact]
 	public void ProgressAndTheSoundSettingAreTheSameAfterARestart()
 	{
@@ -34,7 +19,7 @@ public class SaveTests : GameTest
 		Do("wait 1");
 		Do("click SoundButton");
 
-		Restart();
+		Boot();
 
 		Assert.Contains("MainMenu(Clone)/Candies/Count: \"550\"", Screen);
 		Assert.Contains("MainMenu(Clone)/Batteries/Count: \"57\"", Screen);
@@ -53,7 +38,7 @@ public class SaveTests : GameTest
 		Managers.GameWatches.SaveWatches();
 		Managers.GameWatches.incrementWatch(W.COON_HIT, 1);
 
-		Restart();
+		Boot();
 
 		Assert.Equal(3f, Watch(W.ENNEMY_KILLED));
 		Assert.Equal(0f, Managers.GameWatches.getWatch(W.ENNEMY_KILLED, false));

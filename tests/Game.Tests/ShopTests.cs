@@ -4,14 +4,6 @@ using W = GameWatches.GameWatch;
 
 public class ShopTests : GameTest
 {
-	/// <summary>Lets the launch's user-id request finish before the engine is reset: ServerUtils keeps its
-	/// request queue in a static, which a reset (unlike a new process) keeps, with the dead request at its head.</summary>
-	public override void Dispose()
-	{
-		RunUntil(() => Watch(W.SHOP_USER_RETRIEVED) == 1);
-		base.Dispose();
-	}
-
 	/// <summary>Boots, waits for the server's prices (slingshot level 2 at 450), gives the candies as a run would have, and opens the shop from the menu.</summary>
 	void OpenShopWith(float candies)
 	{
