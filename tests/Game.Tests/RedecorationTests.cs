@@ -88,11 +88,11 @@ public class RedecorationTests : GameTest
 	/// but their redecoration room, taps Play: the run opens with a redecoration room.</summary>
 	void PlayRedecorationRooms(int environments)
 	{
-		Engine.Reset();
-		Program.Boot();
-		foreach (EnvironmentDesc environment in Managers.LevelGeneration.tiers[0].environnements.Take(environments))
-			environment.levels.Clear();
-		Engine.Run(1f);
+		RoomTests.BootWith(() =>
+		{
+			foreach (EnvironmentDesc environment in Managers.LevelGeneration.tiers[0].environnements.Take(environments))
+				environment.levels.Clear();
+		});
 		Do("click PlayButton");
 	}
 

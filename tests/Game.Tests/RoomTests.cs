@@ -47,9 +47,7 @@ public class RoomTests : GameTest
 	[Fact]
 	public void ARallyCallsASwatInAndTheRoomWaitsForItAndForEveryoneElse()
 	{
-		// A new session: the exit inputs of the room's characters and of its rallies are counted from 0.
-		typeof(SequencerGraph).GetField("uniqId", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
-		typeof(RallyAction).GetField("rallyCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		// A new session: the exit inputs of the room's characters and of its rallies are counted from 1.
 		PlayFirstRoom("sequencer-2");
 
 		// Sister (Rally, the file's first character) rallies at her RALLY point.
@@ -206,12 +204,20 @@ public class RoomTests : GameTest
 	/// taps Play and waits until that room is played.</summary>
 	void PlayFirstRoom(string sequencerFile)
 	{
-		Engine.Reset();
-		Program.Boot();
-		Managers.LevelGeneration.tiers[0].environnements[0].levels[0].SequencerFiles[0] = sequencerFile;
-		Engine.Run(1f);
+		BootWith(() => Managers.LevelGeneration.tiers[0].environnements[0].levels[0].SequencerFiles[0] = sequencerFile);
 		Do("click PlayButton");
 		RunUntil(() => Managers.Game.isInGame());
+	}
+
+	/// <summary>Boot() with the level data changed before the first frame, in which the menu loads
+	/// the run's first room.</summary>
+	internal static void BootWith(System.Action changeLevelData)
+	{
+		Engine.Reset();
+		typeof(GameTest).GetMethod("FreshStatics", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+		Program.Boot();
+		changeLevelData();
+		Engine.Run(1f);
 	}
 
 	static Behavior Enemy(string model) => Program.Find(model + "(Clone)")?.GetComponent<Behavior>();
