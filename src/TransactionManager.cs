@@ -724,6 +724,7 @@ public class TransactionManager : MonoBehaviour {
             Managers.GameWatches.incrementWatch(wCount, count);
             SetPromoCodeUnlocked(s);
         }
+        Managers.GameWatches.SaveWatches();
     }
 
     public bool PromoCodesAvailable() {
