@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using W = GameWatches.GameWatch;
 
-public class MissionTests : GameTest
+public class MissionTests : MetaTest
 {
 	const string Panel = "MissionMenu(Clone)/MissionPanel(Clone)/";
 

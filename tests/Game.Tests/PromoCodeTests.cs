@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using W = GameWatches.GameWatch;
 
-public class PromoCodeTests : GameTest
+public class PromoCodeTests : MetaTest
 {
 	const string Popup = "PopupMenu(Clone)/Child/";
 	const string Unlocked = "Managers/UnlockedPromoCode(Clone)/PromoCodeUnlockScreen/Screen/";
@@ -14,7 +14,6 @@ public class PromoCodeTests : GameTest
 		if (boot)
 		{
 			Boot();
-			RunUntil(() => Watch(W.SHOP_USER_RETRIEVED) == 1f);
 			Do("click ShopButton");
 			GameObject wheel = Program.Find("Shop(Clone)/Wheel");
 			UICamera.Press(wheel, true);
