@@ -801,7 +801,7 @@ public class TransactionManager : MonoBehaviour {
         }
     }
 
-    private bool ProjectileIsUnlocked(string productId) {
+    public bool ProjectileIsUnlocked(string productId) {
         if (Managers.MissionManager.projTypes.ContainsKey(productId)) {
             ProjectileType t = Managers.MissionManager.projTypes[productId];
             return Managers.MissionManager.getUnlockedProjectiles().Contains(t);

@@ -32,9 +32,19 @@ public class MenuTests : MetaTest
 		base.Dispose();
 	}
 
-	/// <summary>A run lost to Dad, as the game ends one (a run cannot be played to its end yet):
-	/// the loss recorded as the toyzer records it, then LoseState and its debrief, whose Continue
-	/// slides in the second part.</summary>
+	/// <summary>Plays on without shooting until caught; the save-me offer times out, the run is lost
+	/// and its debrief's Continue slides in the second part.</summary>
+	void PlayUntilCaught()
+	{
+		for (int i = 0; i < 120 && !(Managers.Game.State is LoseState && Find<MissionButton>("Continue").isEnabled); i++)
+			Engine.Run(0.5f);
+		Do("click Continue");
+		Engine.Run(1f);
+	}
+
+	/// <summary>A lost run without the play, for the rules (a run takes a few seconds): the loss
+	/// recorded as the toyzer records it (caught by Dad, 200 life points), then LoseState and its
+	/// debrief and its Continue.</summary>
 	void LoseARun()
 	{
 		Behavior dad = Managers.Game.currentLevelComponent.characters[0].GetComponent<Behavior>();
@@ -50,7 +60,6 @@ public class MenuTests : MetaTest
 		for (int run = 0; run < 2; run++)
 		{
 			LoseARun();
-			Assert.DoesNotContain(Popup, Screen);
 			Do("click ToYourRoom");
 			RunUntil(() => Managers.Game.State is MenuState && Program.Find("MainMenu(Clone)") != null);
 		}
@@ -173,14 +182,22 @@ public class MenuTests : MetaTest
 	[Fact]
 	public void AfterEveryThirdLostRunAnUpgradeFittingTheLossIsOffered()
 	{
-		Boot();
-		LoseThreeRuns();
+		StartRun();
+		PlayUntilCaught();
+		for (int run = 0; run < 2; run++)
+		{
+			Assert.DoesNotContain(Popup, Screen);
+			Do("click Replay");
+			RunUntil(() => Managers.Game.isInGame());
+			PlayUntilCaught();
+		}
 
+		// Caught by armoured Mom: the acid that fits is locked below level 2, so her 160 life
+		// points call for a harder tennis ball.
 		Assert.Contains(Popup + "PreviewTitle/Label: \"Tennis ball level 2\"", Screen);
 		Assert.Contains(Popup + "ConfirmBuyPanel/PopupBuy/Label: \"300\"", Screen);
 		Do("click PopupClose");
-		Assert.DoesNotContain(Popup, Screen);
-		NoExceptions();
+		Assert.DoesNotContain(Popup, Screen);		NoExceptions();
 	}
 
 	[Fact]
