@@ -197,7 +197,8 @@ public class MenuTests : MetaTest
 		Assert.Contains(Popup + "PreviewTitle/Label: \"Tennis ball level 2\"", Screen);
 		Assert.Contains(Popup + "ConfirmBuyPanel/PopupBuy/Label: \"300\"", Screen);
 		Do("click PopupClose");
-		Assert.DoesNotContain(Popup, Screen);		NoExceptions();
+		Assert.DoesNotContain(Popup, Screen);
+		NoExceptions();
 	}
 
 	[Fact]
