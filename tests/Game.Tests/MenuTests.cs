@@ -4,20 +4,9 @@ using UnityEngine;
 using Xunit;
 using W = GameWatches.GameWatch;
 
-/// <summary>Boot waits for the user id, so that no server request is left in ServerUtils' queue (a
-/// static, which outlives the scene into the next test) when a short test ends.</summary>
-public abstract class MetaTest : GameTest
-{
-	protected new void Boot()
-	{
-		base.Boot();
-		RunUntil(() => Watch(W.SHOP_USER_RETRIEVED) == 1f);
-	}
-}
-
 /// <summary>The main menu's options, theme, quit, rating, more games, and the debrief's
 /// leaderboard button and contextual offer. The stand-ins' calls are read from their log.</summary>
-public class MenuTests : MetaTest
+public class MenuTests : GameTest
 {
 	const string Popup = "PopupMenu(Clone)/Child/";
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using W = GameWatches.GameWatch;
 
-public class MissionTests : MetaTest
+public class MissionTests : GameTest
 {
 	const string Panel = "MissionMenu(Clone)/MissionPanel(Clone)/";
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using W = GameWatches.GameWatch;
 
-public class PromoCodeTests : MetaTest
+public class PromoCodeTests : GameTest
 {
 	const string Popup = "PopupMenu(Clone)/Child/";
 	const string Unlocked = "Managers/UnlockedPromoCode(Clone)/PromoCodeUnlockScreen/Screen/";
