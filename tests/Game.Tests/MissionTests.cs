@@ -28,6 +28,7 @@ public class MissionTests : GameTest
 
 		// Play: the game counts the knocked-out family members, the candies and the headshots.
 		Managers.GameWatches.incrementWatch(W.ENNEMY_KILLED, 1);
+		Assert.Contains("MissionReminder/Mission1: \"Knock out 3 family members 100%\"", Screen);
 		Managers.GameWatches.incrementWatch(W.CANDY_COLLECTED, 50);
 		Managers.GameWatches.incrementWatch(W.HIT_ENNEMY_HEAD, 10);
 		OpenMissions();
