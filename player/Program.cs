@@ -12,7 +12,7 @@ public static class Program
 	// What the main scene holds: the Managers object, the menu room, the camera and the NGUI root.
 	public static readonly string[] BootObjects = { "Managers", "levelMenu", "Main Camera", "UI Root" };
 
-	const string Help = "commands: click <path> | touch <x> <y> | touch <path> | drag <x> <y> | release | key <name> | collide <path> <path> | wait <seconds> | screen | quit";
+	const string Help = "commands: click <path> | touch <x> <y> | touch <path> | drag <x> <y> | release | type <path> <text> | key <name> | collide <path> <path> | wait <seconds> | screen | quit";
 
 	public static int Main(string[] args)
 	{
@@ -77,6 +77,14 @@ public static class Program
 				break;
 			case "release":
 				Input.ReleaseTouch();
+				break;
+			case "type":
+				// "type <path> <text>": the keyboard writes the text into that input field, then Enter.
+				GameObject field = Find(words.ElementAtOrDefault(1) ?? "");
+				if (field == null || field.GetComponent<UIInput>() == null)
+					return "no input field " + words.ElementAtOrDefault(1);
+				field.GetComponent<UIInput>().text = string.Join(" ", words.Skip(2));
+				UICamera.Submit(field);
 				break;
 			case "key":
 				string key = string.Join(" ", words.Skip(1));

@@ -105,7 +105,10 @@ public abstract class GameTest : IDisposable
 			root = Path.GetDirectoryName(root);
 		string dll = Directory.GetFiles(Path.Combine(root, "stubs/Backend/bin"), "Backend.dll", SearchOption.AllDirectories)
 			.OrderByDescending(File.GetLastWriteTimeUtc).First();
-		int port = 18000 + System.Environment.ProcessId % 1000;
+		var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
 		var start = new ProcessStartInfo("dotnet", $"\"{dll}\" --BACKEND_PORT={port} --BACKEND_DATA_PATH=\"{Directory.CreateTempSubdirectory("backend").FullName}\"")
 		{
 			WorkingDirectory = Path.GetDirectoryName(dll),

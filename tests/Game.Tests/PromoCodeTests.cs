@@ -15,15 +15,11 @@ public class PromoCodeTests : GameTest
 		{
 			Boot();
 			Do("click ShopButton");
-			GameObject wheel = Program.Find("Shop(Clone)/Wheel");
-			UICamera.Press(wheel, true);
-			UICamera.Drag(wheel, new Vector2(0, 360));
-			UICamera.Press(wheel, false);
-			Engine.Step();
+			Do("touch Wheel");
+			Do("drag 0 360");
+			Do("release");
 		}
-		GameObject field = Program.Find("PromoCode");
-		field.GetComponent<UIInput>().text = code;
-		UICamera.Submit(field);
+		Do("type PromoCode " + code);
 		RunUntil(() => Screen.Contains(Unlocked) || Screen.Contains(Popup + "Title"));
 	}
 
