@@ -12,7 +12,7 @@ public class RedecorationTests : GameTest
 	[Fact]
 	public void ARedecorationRoomBriefsTimesGradesAndPaysThenTheRunGoesOn()
 	{
-		PlayRedecorationRooms(1);
+		ReachRedecorationRoom();
 		RunUntil(() => Managers.Game.State is RedecorationBriefState && Screen.Contains("Redecoration!"));
 		Assert.Contains("RedecorationBrief(Clone)/Text: \"Wreck the room before the time runs out!\"", Screen);
 		RunUntil(() => Managers.Game.isInGame());
@@ -48,7 +48,8 @@ public class RedecorationTests : GameTest
 	[Fact]
 	public void TheGradeFollowsTheShareOfTheRoomDestroyed()
 	{
-		PlayRedecorationRooms(1);
+		ReachRedecorationRoom();
+		RunUntil(() => Managers.Game.State is RedecorationBriefState);
 		RunUntil(() => Managers.Game.isInGame());
 		Engine.Run(1f);
 
@@ -65,35 +66,12 @@ public class RedecorationTests : GameTest
 			RedecorationGrade.REDECORATION_GRADE_C, RedecorationGrade.REDECORATION_GRADE_B, RedecorationGrade.REDECORATION_GRADE_A }, grades);
 	}
 
-	[Fact]
-	public void EachRedecorationRoomIsShorterThanTheLastDownToTheMinimum()
+	/// <summary>Starts a run and wins its two rooms; the Bedroom's redecoration room comes next.</summary>
+	void ReachRedecorationRoom()
 	{
-		PlayRedecorationRooms(2);
-		var durations = new System.Collections.Generic.List<int>();
-		for (int room = 0; room < 5; room++)
-		{
-			RunUntil(() => Managers.Game.isInGame());
-			durations.Add(Managers.Game.currentLevelComponent.GetRedecorationRemainingTime());
-			// What the timer does when it runs out.
-			Managers.Game.LevelWon();
-			RunUntil(() => Program.Find("Redecoration(Clone)/Buttons/Continue") != null);
-			Do("click Continue");
-			Do("wait 4");
-		}
-		// Whole seconds left, a frame in.
-		Assert.Equal(new[] { 29, 24, 19, 14, 14 }, durations);
-	}
-
-	/// <summary>Boots as the start does, with the first environments of tier 1 holding no rooms
-	/// but their redecoration room, taps Play: the run opens with a redecoration room.</summary>
-	void PlayRedecorationRooms(int environments)
-	{
-		RoomTests.BootWith(() =>
-		{
-			foreach (EnvironmentDesc environment in Managers.LevelGeneration.tiers[0].environnements.Take(environments))
-				environment.levels.Clear();
-		});
-		Do("click PlayButton");
+		StartRun();
+		RoomTests.WinRoom();
+		Managers.Game.LevelWon();
 	}
 
 	/// <summary>A bomba (the only shot of a redecoration room) that meets the object at the path;

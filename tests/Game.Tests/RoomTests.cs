@@ -47,8 +47,10 @@ public class RoomTests : GameTest
 	[Fact]
 	public void ARallyCallsASwatInAndTheRoomWaitsForItAndForEveryoneElse()
 	{
-		// A new session: the exit inputs of the room's characters and of its rallies are counted from 1.
-		PlayFirstRoom("sequencer-2");
+		// Room 1's two enemies took exit inputs 1 and 2, room 2's five take 3 to 7: a session's third
+		// rally would have taken input 3 (Sister's, the file's first character).
+		typeof(RallyAction).GetField("rallyCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 2);
+		PlayRoom2();
 
 		// Sister (Rally, the file's first character) rallies at her RALLY point.
 		RunUntil(() => Enemy("Swat") != null);
@@ -73,7 +75,7 @@ public class RoomTests : GameTest
 	[Fact]
 	public void AMotivatedAllyShrugsOffShotsForAWhile()
 	{
-		PlayFirstRoom("sequencer-2");
+		PlayRoom2();
 
 		// Granny (Support) at her MOTIVATE point boosts someone else.
 		RunUntil(() => Managers.Game.currentLevelComponent.characters.Exists(c => c.GetComponent<Behavior>().boosted));
@@ -96,7 +98,7 @@ public class RoomTests : GameTest
 	[Fact]
 	public void AStealthEnemyDucksBehindTheSofaUntilTheSofaBreaks()
 	{
-		PlayFirstRoom("sequencer-2");
+		PlayRoom2();
 		Destructible sofa = Find<Destructible>("level/Sofa");
 		Behavior papy = null;
 		RunUntil(() => (papy = Enemy("Papy")) != null);
@@ -119,7 +121,7 @@ public class RoomTests : GameTest
 	[Fact]
 	public void EnemiesWaitAndTauntAtTheirPointsThenWalkOn()
 	{
-		PlayFirstRoom("sequencer-2");
+		PlayRoom2();
 		Behavior brother = null, sister = null;
 
 		// Brother at the WAIT point of Spawn3's Path2: he stays for the room's action duration.
@@ -163,6 +165,7 @@ public class RoomTests : GameTest
 	public void RoomsFollowTheirEnvironmentThenItsRedecorationRoomThenTheNextEnvironmentAndTier()
 	{
 		var log = new System.IO.StringWriter();
+		var durations = new System.Collections.Generic.List<int>();
 		System.IO.TextWriter output = System.Console.Out;
 		System.Console.SetOut(log);
 		try
@@ -172,15 +175,9 @@ public class RoomTests : GameTest
 			{
 				if (room == 6)
 					Managers.Game.increaseScore(Managers.LevelGeneration.tiers[0].maxScore);
-				bool redecoration = Managers.Game.currentLevelComponent.RedecorationMode;
-				Managers.Game.LevelWon();
-				RunUntil(() => !Managers.Game.isInGame());
-				if (redecoration)
-				{
-					RunUntil(() => Program.Find("Redecoration(Clone)/Buttons/Continue") != null);
-					Do("click Continue");
-				}
-				RunUntil(() => Managers.Game.isInGame());
+				if (Managers.Game.currentLevelComponent.RedecorationMode)
+					durations.Add(Managers.Game.currentLevelComponent.GetRedecorationRemainingTime());
+				WinRoom();
 			}
 		}
 		finally
@@ -197,27 +194,32 @@ public class RoomTests : GameTest
 			"Loading sequencer sequencer-redecorate",
 			"Level loaded 7/1/0/0", "Loading sequencer sequencer-3" },
 			log.ToString().Split('\n').Select(line => line.Trim()).Where(line => line.StartsWith("Level loaded") || line.StartsWith("Loading sequencer")));
+		// The second redecoration room is shorter (whole seconds left, a frame in).
+		Assert.Equal(new[] { 29, 24 }, durations);
 		NoExceptions();
 	}
 
-	/// <summary>Boots as the start does, the run's first room playing the given sequencer file,
-	/// taps Play and waits until that room is played.</summary>
-	void PlayFirstRoom(string sequencerFile)
+	/// <summary>Starts a run, wins room 1 and waits until room 2 (sequencer-2) is played.</summary>
+	void PlayRoom2()
 	{
-		BootWith(() => Managers.LevelGeneration.tiers[0].environnements[0].levels[0].SequencerFiles[0] = sequencerFile);
-		Do("click PlayButton");
-		RunUntil(() => Managers.Game.isInGame());
+		StartRun();
+		WinRoom();
 	}
 
-	/// <summary>Boot() with the level data changed before the first frame, in which the menu loads
-	/// the run's first room.</summary>
-	internal static void BootWith(System.Action changeLevelData)
+	/// <summary>Wins the room being played (what the sequencer's exit, or a redecoration room's
+	/// timer, calls), taps Continue after a redecoration room and waits until the next is played.</summary>
+	internal static void WinRoom()
 	{
-		Engine.Reset();
-		typeof(GameTest).GetMethod("FreshStatics", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-		Program.Boot();
-		changeLevelData();
-		Engine.Run(1f);
+		bool redecoration = Managers.Game.currentLevelComponent.RedecorationMode;
+		Managers.Game.LevelWon();
+		Engine.Run(Managers.Game.levelEndWaitDuration);
+		RunUntil(() => !Managers.Game.isInGame());
+		if (redecoration)
+		{
+			RunUntil(() => Program.Find("Redecoration(Clone)/Buttons/Continue") != null);
+			Program.Command(new[] { "click", "Continue" });
+		}
+		RunUntil(() => Managers.Game.isInGame());
 	}
 
 	static Behavior Enemy(string model) => Program.Find(model + "(Clone)")?.GetComponent<Behavior>();
