@@ -12,7 +12,7 @@ public static class Program
 	// What the main scene holds: the Managers object, the menu room, the camera and the NGUI root.
 	public static readonly string[] BootObjects = { "Managers", "levelMenu", "Main Camera", "UI Root" };
 
-	const string Help = "commands: click <path> | touch <x> <y> | drag <x> <y> | release | key <name> | collide <path> <path> | wait <seconds> | screen | quit";
+	const string Help = "commands: click <path> | touch <x> <y> | drag <x> <y> | release | key <name> | collide <path> <path> | state <path> <layer> <name> | wait <seconds> | screen | quit";
 
 	public static int Main(string[] args)
 	{
@@ -83,6 +83,12 @@ public static class Program
 				if (a == null || b == null)
 					return "no object " + (a == null ? words.ElementAtOrDefault(1) : words.ElementAtOrDefault(2));
 				Physics.Collide(a, b);
+				break;
+			case "state":
+				GameObject animated = Find(words.Length > 1 ? words[1] : "");
+				if (animated == null || words.Length < 4)
+					return "no object " + words.ElementAtOrDefault(1);
+				animated.GetComponent<Animator>().SetCurrentState((int)Number(words[2]), string.Join(" ", words.Skip(3)));
 				break;
 			case "wait":
 				Engine.Run(words.Length > 1 ? Number(words[1]) : 1f);

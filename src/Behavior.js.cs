@@ -925,6 +925,8 @@ public class Behavior : MonoBehaviour
 
 	public void Die( string lastHitLocation )
 	{
+		// Destroy waits for the end of the frame: no Update may pick an action for the stopped move.
+		enabled = false;
 		if(baseMove != null) 
 			baseMove.Stop();
 

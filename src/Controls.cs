@@ -521,7 +521,7 @@ public class Controls : MonoBehaviour
         if (dragStarted)
         {
             dragTime += Time.deltaTime;
-            trajectoryLine.renderer.enabled = true;
+            trajectoryLine.renderer.enabled = showTrajectory;
 
             //create line renderer
             LineRenderer LineRenderer = trajectoryLine.GetComponent<LineRenderer>();

@@ -95,7 +95,7 @@ public class Slingshot : MonoBehaviour
         return (projType == ProjectileType.baseball)
             || (projType == ProjectileType.billard)
             || (projType == ProjectileType.golf)
-            || (projType == ProjectileType.pellet)
+            || (projType == ProjectileType.prefabChewingBullet)
             || (projType == ProjectileType.tennis);
     }
     #endregion
