@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using W = GameWatches.GameWatch;
 
-public class ShootingTests : GameTest
+public class ShootingTests : ShootingTest
 {
 	[Fact]
 	public void PlaySendsTheMenuDadToHisAttackWhichStartsRoomOneWithItsHud()
@@ -144,33 +144,6 @@ public class ShootingTests : GameTest
 		NoExceptions();
 	}
 
-	/// <summary>Taps Play on the menu already booted and waits until room 1 is being played.</summary>
-	void Play()
-	{
-		Do("click PlayButton");
-		RunUntil(() => Managers.Game.isInGame());
-		Engine.Run(1f);
-	}
-
-	/// <summary>A shot held to full power, which the physics engine reports touching the target.</summary>
-	void FullShot(string target)
-	{
-		Shoot(hold: 1.2f);
-		Assert.Equal("ok", Do("collide prefabChewingBullet(Clone) " + target));
-	}
-
-	/// <summary>The hit reaction of an enemy plays from now on: a hit lets it be hit again.</summary>
-	void HitReactionPlays(string enemy) => Do("state " + enemy + " 1 HitLayer.HitState");
-
-	void Kill(string enemy, int headShots)
-	{
-		RunUntil(() => Program.Find(enemy) != null);
-		HitReactionPlays(enemy);
-		for (int i = 0; i < headShots; i++)
-			FullShot(enemy + "/Hips/Chest/Head");
-		Assert.Null(Program.Find(enemy));
-	}
-
 	/// <summary>Whether the aiming line shows while the finger pulls the slingshot; then the finger lets go.</summary>
 	bool Aiming(Renderer line)
 	{
@@ -185,4 +158,39 @@ public class ShootingTests : GameTest
 
 	static baseProjectile InFlight() =>
 		Object.FindSceneObjectsOfType(typeof(baseProjectile)).Cast<baseProjectile>().Single(p => p.launched);
+}
+
+/// <summary>Shots as a finger and the physics engine make them, for the shooting and destructible tests.</summary>
+public abstract class ShootingTest : GameTest
+{
+	// The same room every time: the coon, which comes to room 1 one time in ten, stays away.
+	protected ShootingTest() => Random.seed = 1;
+
+	/// <summary>Taps Play on the menu already booted and waits until room 1 is being played.</summary>
+	protected void Play()
+	{
+		Do("click PlayButton");
+		RunUntil(() => Managers.Game.isInGame());
+		Engine.Run(1f);
+	}
+
+	/// <summary>A shot held to full power, which the physics engine reports touching the target.</summary>
+	protected void FullShot(string target)
+	{
+		Shoot(hold: 1.2f);
+		Assert.Equal("ok", Do("collide prefabChewingBullet(Clone) " + target));
+	}
+
+	/// <summary>The hit reaction of an enemy plays from now on: a hit lets it be hit again.</summary>
+	protected void HitReactionPlays(string enemy) => Do("state " + enemy + " 1 HitLayer.HitState");
+
+	/// <summary>Waits for the enemy, then shoots its head until it is dead.</summary>
+	protected void Kill(string enemy, int headShots)
+	{
+		RunUntil(() => Program.Find(enemy) != null);
+		HitReactionPlays(enemy);
+		for (int i = 0; i < headShots; i++)
+			FullShot(enemy + "/Hips/Chest/Head");
+		Assert.Null(Program.Find(enemy));
+	}
 }
