@@ -12,7 +12,7 @@ public static class Program
 	// What the main scene holds: the Managers object, the menu room, the camera and the NGUI root.
 	public static readonly string[] BootObjects = { "Managers", "levelMenu", "Main Camera", "UI Root" };
 
-	const string Help = "commands: click <path> | touch <x> <y> | drag <x> <y> | release | key <name> | collide <path> <path> | state <path> <layer> <name> | wait <seconds> | screen | quit";
+	const string Help = "commands: click <path> | touch <x> <y> | touch <path> | drag <x> <y> | release | key <name> | collide <path> <path> | state <path> <layer> <name> | wait <seconds> | screen | quit";
 
 	public static int Main(string[] args)
 	{
@@ -66,6 +66,12 @@ public static class Program
 				}
 				break;
 			case "touch":
+				// "touch <path>": the finger lands on that UI object, which then gets the drags and the release.
+				UICamera.touched = words.Length == 2 ? Find(words[1]) : null;
+				if (words.Length == 2 && UICamera.touched == null)
+					return "no object " + words[1];
+				Input.SetTouch(point);
+				break;
 			case "drag":
 				Input.SetTouch(point);
 				break;
