@@ -56,7 +56,6 @@ public class ShootingTests : ShootingTest
 	{
 		StartRun();
 		Kill("Dad(Clone)", 3);
-		RunUntil(() => Program.Find("Mom(Clone)") != null);
 		Kill("Mom(Clone)", 3);
 		RunUntil(() => Managers.Game.CurrentLevelIndex == 2 && Managers.Controls.AreControlsEnabled());
 		Renderer line = Managers.Controls.trajectoryLine.renderer;
