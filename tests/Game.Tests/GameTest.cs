@@ -27,6 +27,7 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		Engine.DataPath = Directory.CreateTempSubdirectory("game-test").FullName;
 		GoogleIAB.testApprovePurchases = false;
+		UnityEngine.Random.seed = 1; // the same rooms every time (the coon, which comes to room 1 one time in ten, stays away)
 	}
 
 	public virtual void Dispose() => Engine.Reset();
