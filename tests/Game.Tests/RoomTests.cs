@@ -84,12 +84,13 @@ public class RoomTests : GameTest
 		int life = boosted.lifePoints;
 		Assert.NotEqual(Enemy("Granny"), boosted);
 
+		float boostEnds = Time.time + Managers.Game.invicibleDuration;
 		ShotAt(head);
 		Assert.Equal(life, boosted.lifePoints);
 
-		// The boost lasts invicibleDuration; a shot takes 1.5 s.
-		Engine.Run(Managers.Game.invicibleDuration - 1.4f);
-		Shoot();
+		// The next shot lands just after the boost.
+		Engine.Run(boostEnds - Time.time - FullCharge + 0.1f);
+		Shoot(hold: FullCharge);
 		Do("collide prefabChewingBullet(Clone) " + head);
 		Assert.True(boosted.lifePoints < life);
 		NoExceptions();
@@ -103,7 +104,7 @@ public class RoomTests : GameTest
 		Behavior papy = null;
 		RunUntil(() => (papy = Enemy("Papy")) != null);
 
-		// Three shots at the sofa on the way (150 life, 40 a shot), then Papy ducks at his HIDE point.
+		// Three shots at the sofa on the way (150 life, 40 a full shot), then Papy ducks at his HIDE point.
 		for (int i = 0; i < 3; i++)
 			ShotAt("level/Sofa");
 		RunUntil(() => papy.animator.GetInteger("actionType") == (int)ActionType.HIDE_RIGHT);
@@ -111,7 +112,7 @@ public class RoomTests : GameTest
 		Engine.Run(1f);
 		Assert.Equal("Hide", papy.currentPathPoint.name);
 
-		Shoot();
+		Shoot(hold: FullCharge);
 		Do("collide prefabChewingBullet(Clone) level/Sofa");
 		Assert.True(sofa.lifePoints <= 0);
 		Assert.Equal("Near", papy.currentPathPoint.name);
@@ -234,18 +235,22 @@ public class RoomTests : GameTest
 	/// animator reports it.</summary>
 	void ShootDown(string model)
 	{
+		Do($"state {model}(Clone) 1 HitLayer.HitState");
 		for (int shot = 0; Enemy(model) != null; shot++)
 		{
 			Assert.True(shot < 10, model + " still stands");
-			Enemy(model).animator.SetCurrentState(1, "HitLayer.HitState");
 			ShotAt(model + "(Clone)/Hips/Chest/Head");
 		}
 	}
 
-	/// <summary>A shot that meets the object at the path; it is gone a second later (its trail faded).</summary>
+	/// <summary>How long a finger holds for a fully charged shot.</summary>
+	const float FullCharge = 1.2f;
+
+	/// <summary>A fully charged shot that meets the object at the path; it is gone a second later
+	/// (its trail faded).</summary>
 	void ShotAt(string path)
 	{
-		Shoot();
+		Shoot(hold: FullCharge);
 		Do("collide prefabChewingBullet(Clone) " + path);
 		Engine.Run(1f);
 	}
