@@ -31,19 +31,19 @@ public abstract class RoomPlayTest : GameTest
 	/// <summary>The enemy's animator reports its hit reaction played, so that it can be hit again.</summary>
 	protected static void HitReactionPlays(Behavior enemy) => enemy.GetComponent<Animator>().SetCurrentState(1, "HitLayer.HitState");
 
-	protected static Slingshot Slingshot => Managers.Controls.slingshotComponent;
-}
-
-public class SpecialAmmoTests : RoomPlayTest
-{
 	/// <summary>One special ammo in the stock, loaded with its HUD button.</summary>
-	void Load(ProjectileType type, string button)
+	protected void Load(ProjectileType type, string button)
 	{
 		Managers.Game.bonusInventory.AddBonus(type);
 		Engine.Step();
 		Do("click " + button);
 	}
 
+	protected static Slingshot Slingshot => Managers.Controls.slingshotComponent;
+}
+
+public class SpecialAmmoTests : RoomPlayTest
+{
 	[Fact]
 	public void APelletShotGoesIntoTheStockItsButtonLoadsItAndTheBombaBlastsAllAround()
 	{
