@@ -12,7 +12,7 @@ public static class Program
 	// What the main scene holds: the Managers object, the menu room, the camera and the NGUI root.
 	public static readonly string[] BootObjects = { "Managers", "levelMenu", "Main Camera", "UI Root" };
 
-	const string Help = "commands: click <path> | touch <x> <y> | touch <path> | drag <x> <y> | release | key <name> | collide <path> <path> | wait <seconds> | screen | quit";
+	const string Help = "commands: click <path> | touch <x> <y> | touch <path> | drag <x> <y> | release | type <path> <text> | key <name> | collide <path> <path> | state <path> <layer> <name> | wait <seconds> | screen | quit";
 
 	public static int Main(string[] args)
 	{
@@ -78,6 +78,14 @@ public static class Program
 			case "release":
 				Input.ReleaseTouch();
 				break;
+			case "type":
+				// "type <path> <text>": the keyboard writes the text into that input field, then Enter.
+				GameObject field = Find(words.ElementAtOrDefault(1) ?? "");
+				if (field == null || field.GetComponent<UIInput>() == null)
+					return "no input field " + words.ElementAtOrDefault(1);
+				field.GetComponent<UIInput>().text = string.Join(" ", words.Skip(2));
+				UICamera.Submit(field);
+				break;
 			case "key":
 				string key = string.Join(" ", words.Skip(1));
 				Input.SetKey(key, true);
@@ -89,6 +97,12 @@ public static class Program
 				if (a == null || b == null)
 					return "no object " + (a == null ? words.ElementAtOrDefault(1) : words.ElementAtOrDefault(2));
 				Physics.Collide(a, b);
+				break;
+			case "state":
+				GameObject animated = Find(words.Length > 1 ? words[1] : "");
+				if (animated == null || words.Length < 4)
+					return "no object " + words.ElementAtOrDefault(1);
+				animated.GetComponent<Animator>().SetCurrentState((int)Number(words[2]), string.Join(" ", words.Skip(3)));
 				break;
 			case "wait":
 				Engine.Run(words.Length > 1 ? Number(words[1]) : 1f);

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -26,6 +27,7 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		Engine.DataPath = Directory.CreateTempSubdirectory("game-test").FullName;
 		GoogleIAB.testApprovePurchases = false;
+		UnityEngine.Random.seed = 1; // the same rooms every time (the coon, which comes to room 1 one time in ten, stays away)
 	}
 
 	public virtual void Dispose() => Engine.Reset();
@@ -34,6 +36,7 @@ public abstract class GameTest : IDisposable
 	protected void Boot()
 	{
 		Engine.Reset();
+		FreshStatics();
 		Program.Boot();
 		Engine.Run(1f);
 	}
@@ -79,6 +82,23 @@ public abstract class GameTest : IDisposable
 
 	protected static void NoExceptions() => Assert.Empty(Engine.Exceptions.Select(e => e.ToString()));
 
+	/// <summary>A new process starts with the game's and the plug-ins' statics as first loaded (the
+	/// engine stand-in resets its own): empties them and runs their initializers again (a type
+	/// initializer cannot be invoked through reflection, so it is called by its address).</summary>
+	static unsafe void FreshStatics()
+	{
+		foreach (var type in typeof(Managers).Assembly.GetTypes().Concat(typeof(UICamera).Assembly.GetTypes()))
+		{
+			if (type.Namespace == "UnityEngine" || type.ContainsGenericParameters)
+				continue;
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!field.IsLiteral && !field.IsInitOnly)
+					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+			if (type.TypeInitializer != null)
+				((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())();
+		}
+	}
+
 	static Process StartBackend()
 	{
 		string root = AppContext.BaseDirectory;
@@ -86,7 +106,10 @@ public abstract class GameTest : IDisposable
 			root = Path.GetDirectoryName(root);
 		string dll = Directory.GetFiles(Path.Combine(root, "stubs/Backend/bin"), "Backend.dll", SearchOption.AllDirectories)
 			.OrderByDescending(File.GetLastWriteTimeUtc).First();
-		int port = 18000 + System.Environment.ProcessId % 1000;
+		var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
 		var start = new ProcessStartInfo("dotnet", $"\"{dll}\" --BACKEND_PORT={port} --BACKEND_DATA_PATH=\"{Directory.CreateTempSubdirectory("backend").FullName}\"")
 		{
 			WorkingDirectory = Path.GetDirectoryName(dll),
