@@ -51,7 +51,8 @@ public class ComboTests : RoomPlayTest
 	public void HeadShotsInARowGrowTheStreakAndABodyHitEndsIt()
 	{
 		StartRun();
-		HitReactionPlays(Enemy("Dad"));
+		Enemy("Dad");
+		HitReactionPlays("Dad(Clone)");
 		Assert.Equal("Headshot X1\n+50", ComboTextAfterAShotAt("Dad(Clone)/Hips/Chest/Head"));
 		Assert.Equal("Headshot X2\n+100", ComboTextAfterAShotAt("Dad(Clone)/Hips/Chest/Head"));
 		Assert.Null(ComboTextAfterAShotAt("Dad(Clone)/Hips/Chest"));

@@ -4,16 +4,12 @@ using W = GameWatches.GameWatch;
 
 public class CoonTests : RoomPlayTest
 {
-	/// <summary>Boots with the coon's chance at 1, so that the first room hides it, and starts the run.</summary>
+	/// <summary>A run whose first room hides the coon (it comes one time in ten; with this seed it does).</summary>
 	void StartRunWithTheCoon()
 	{
-		Engine.Reset();
-		Program.Boot();
-		Managers.LevelGeneration.coonSpawnChances = new[] { 1f };
-		Engine.Run(1f);
-		Do("click PlayButton");
-		RunUntil(() => Managers.Game.isInGame());
-		Engine.Run(1f);
+		Random.seed = 14;
+		StartRun();
+		Assert.NotNull(Program.Find("level/Coon2/Coon(Clone)"));
 	}
 
 	/// <summary>A finger down, swept four times across the screen and back, lifted: nine strokes in ten frames.</summary>
@@ -32,7 +28,7 @@ public class CoonTests : RoomPlayTest
 	public void AShotCoonLeapsAndClawsTheScreenUntilSwipesFreeThePlayer()
 	{
 		StartRunWithTheCoon();
-		Coon coon = Object.FindObjectOfType(typeof(Coon)) as Coon;
+		Coon coon = Find<Coon>("Coon(Clone)");
 		Shoot();
 		HitWithShot("Coon(Clone)");
 		Assert.DoesNotContain("PauseButton", Screen);

@@ -3,16 +3,9 @@ using UnityEngine;
 using Xunit;
 using W = GameWatches.GameWatch;
 
-/// <summary>Play in the first room: the shot fired last, and what it touches as the physics engine reports it.</summary>
-public abstract class RoomPlayTest : GameTest
+/// <summary>Play in the first room with any ammo: the shot fired last, and what it touches as the physics engine reports it.</summary>
+public abstract class RoomPlayTest : ShootingTest
 {
-	/// <summary>Lets the launch's user-id request finish before the engine is reset (ServerUtils keeps its queue in a static).</summary>
-	public override void Dispose()
-	{
-		RunUntil(() => Watch(W.SHOP_USER_RETRIEVED) == 1);
-		base.Dispose();
-	}
-
 	/// <summary>The flying shot touches the object at the path (the start's collide, with the shot fired last).</summary>
 	protected static void HitWithShot(string path)
 	{
@@ -27,9 +20,6 @@ public abstract class RoomPlayTest : GameTest
 		RunUntil(() => Program.Find(model + "(Clone)") != null);
 		return Find<Behavior>(model + "(Clone)");
 	}
-
-	/// <summary>The enemy's animator reports its hit reaction played, so that it can be hit again.</summary>
-	protected static void HitReactionPlays(Behavior enemy) => enemy.GetComponent<Animator>().SetCurrentState(1, "HitLayer.HitState");
 
 	/// <summary>One special ammo in the stock, loaded with its HUD button.</summary>
 	protected void Load(ProjectileType type, string button)
