@@ -8,7 +8,7 @@ using W = GameWatches.GameWatch;
 /// A room's waves (sequencer files), what its enemies do on their paths, winning it and the rooms
 /// that follow.
 /// </summary>
-public class RoomTests : GameTest
+public class RoomTests : ShootingTest
 {
 	[Fact]
 	public void TheWavesWalkInAndAShooterBlindsThePlayerUntilTheCupIsSwipedOff()
@@ -85,13 +85,12 @@ public class RoomTests : GameTest
 		Assert.NotEqual(Enemy("Granny"), boosted);
 
 		float boostEnds = Time.time + Managers.Game.invicibleDuration;
-		ShotAt(head);
+		FullShot(head);
 		Assert.Equal(life, boosted.lifePoints);
 
-		// The next shot lands just after the boost.
-		Engine.Run(boostEnds - Time.time - FullCharge + 0.1f);
-		Shoot(hold: FullCharge);
-		Do("collide prefabChewingBullet(Clone) " + head);
+		// The next shot lands just after the boost (a full shot is held 1.2 s).
+		Engine.Run(boostEnds - Time.time - 1.1f);
+		FullShot(head);
 		Assert.True(boosted.lifePoints < life);
 		NoExceptions();
 	}
@@ -106,14 +105,13 @@ public class RoomTests : GameTest
 
 		// Three shots at the sofa on the way (150 life, 40 a full shot), then Papy ducks at his HIDE point.
 		for (int i = 0; i < 3; i++)
-			ShotAt("level/Sofa");
+			FullShot("level/Sofa");
 		RunUntil(() => papy.animator.GetInteger("actionType") == (int)ActionType.HIDE_RIGHT);
 		Assert.Equal("Hide", papy.currentPathPoint.name);
 		Engine.Run(1f);
 		Assert.Equal("Hide", papy.currentPathPoint.name);
 
-		Shoot(hold: FullCharge);
-		Do("collide prefabChewingBullet(Clone) level/Sofa");
+		FullShot("level/Sofa");
 		Assert.True(sofa.lifePoints <= 0);
 		Assert.Equal("Near", papy.currentPathPoint.name);
 		NoExceptions();
@@ -145,12 +143,11 @@ public class RoomTests : GameTest
 		StartRun();
 		float candies = Watch(W.CURRENT_CANDIES);
 
-		RunUntil(() => Enemy("Dad") != null);
-		ShootDown("Dad");
+		Kill("Dad(Clone)", 3);
 		// Mom has not come in yet: the room waits for her.
 		RunUntil(() => Enemy("Mom") != null);
 		Assert.False(Managers.Game.IsLevelFinished());
-		ShootDown("Mom");
+		Kill("Mom(Clone)", 3);
 
 		RunUntil(() => Screen.Contains("RoomCleaned(Clone)/Panel/Title: \"Room 1 cleaned!\""));
 		Assert.Contains("RoomCleaned(Clone)/Panel/Bonus: \"+ 10\"", Screen);
@@ -229,30 +226,6 @@ public class RoomTests : GameTest
 	{
 		Vector3 d = enemy.currentPathPoint.transform.position - enemy.transform.position;
 		return enemy.currentPathPoint.name == point && new Vector2(d.x, d.z).magnitude < 0.35f;
-	}
-
-	/// <summary>Shots at the enemy's head until it is down; each hit after its hit reaction, as the
-	/// animator reports it.</summary>
-	void ShootDown(string model)
-	{
-		Do($"state {model}(Clone) 1 HitLayer.HitState");
-		for (int shot = 0; Enemy(model) != null; shot++)
-		{
-			Assert.True(shot < 10, model + " still stands");
-			ShotAt(model + "(Clone)/Hips/Chest/Head");
-		}
-	}
-
-	/// <summary>How long a finger holds for a fully charged shot.</summary>
-	const float FullCharge = 1.2f;
-
-	/// <summary>A fully charged shot that meets the object at the path; it is gone a second later
-	/// (its trail faded).</summary>
-	void ShotAt(string path)
-	{
-		Shoot(hold: FullCharge);
-		Do("collide prefabChewingBullet(Clone) " + path);
-		Engine.Run(1f);
 	}
 
 	/// <summary>The toyzer's shock (what a catch ends with) for every enemy in the room but one.</summary>
