@@ -47,10 +47,10 @@ public class RoomTests : ShootingTest
 	[Fact]
 	public void ARallyCallsASwatInAndTheRoomWaitsForItAndForEveryoneElse()
 	{
-		// Room 1's two enemies took exit inputs 1 and 2, room 2's five take 3 to 7: a session's third
-		// rally would have taken input 3 (Sister's, the file's first character).
-		typeof(RallyAction).GetField("rallyCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 2);
 		PlayRoom2();
+		// Room 1's two enemies took exit inputs 1 and 2, room 2's five take 3 to 7: as after two
+		// rallies earlier in the session, this one is the third (Sister's number, the file's first).
+		typeof(RallyAction).GetField("rallyCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 2);
 
 		// Sister (Rally, the file's first character) rallies at her RALLY point.
 		RunUntil(() => Enemy("Swat") != null);
