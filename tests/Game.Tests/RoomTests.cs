@@ -184,7 +184,7 @@ public class RoomTests : ShootingTest
 		}
 
 		// Levels as "build index/tier/environment/level": the Bedroom's two rooms and its
-		// redecoration room, the Kitchen's, then (with tier 1's score) tier 2's first room.
+		// redecoration room, the Kitchen's, then (the score at Tier1's maxScore) Tier2's first room.
 		Assert.Equal(new[] {
 			"Level loaded 1/0/0/0", "Loading sequencer sequencer-1", "Level loaded 2/0/0/1", "Loading sequencer sequencer-2",
 			"Loading sequencer sequencer-redecorate",
