@@ -9,8 +9,11 @@ using UnityEngine;
 
 public static class Program
 {
-	// What the main scene holds: the Managers object, the menu room, the camera and the NGUI root.
-	public static readonly string[] BootObjects = { "Managers", "levelMenu", "Main Camera", "UI Root" };
+	// What the main scene holds: the Managers object, the menu room, the camera and the NGUI root;
+	// with GAME_SCENE=LDTest, the level-design test scene: a room named "level", the camera, the
+	// NGUI root and the LDTest object, which makes the Managers and plays that room.
+	public static string[] BootObjects => System.Environment.GetEnvironmentVariable("GAME_SCENE") == "LDTest"
+		? new[] { "level", "Main Camera", "UI Root", "LDTest" } : new[] { "Managers", "levelMenu", "Main Camera", "UI Root" };
 
 	const string Help = "commands: click <path> | touch <x> <y> | drag <x> <y> | release | key <name> | collide <path> <path> | wait <seconds> | screen | quit";
 
@@ -39,11 +42,11 @@ public static class Program
 		System.Reflection.Assembly.Load("Game");
 		foreach (string name in BootObjects)
 		{
-			GameObject prefab = Engine.LoadPrefab("Prefabs/" + name);
+			GameObject prefab = Engine.LoadPrefab("Prefabs/" + (name == "level" ? "Room" : name));
 			if (prefab == null)
 				throw new InvalidOperationException("missing Assets/Prefabs/" + name + ".prefab");
 			GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
-			go.name = prefab.name;
+			go.name = name;
 		}
 	}
 
