@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode (Unity 4): the state of one finger, keys and axes, fed by the start or a test; as on a phone, the finger is also mouse button 0.
+// Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode (Unity 4): the state of one finger, keys and axes, fed by the start or a test; as on a phone, the finger is also mouse button 0. The joysticks the device reports come from env GAME_JOYSTICKS (comma-separated names) or a test.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,7 +19,10 @@ namespace UnityEngine
 		public static bool anyKey => held.Count > 0 || (fingers.Count > 0 && !FingerIn(TouchPhase.Ended) && !FingerIn(TouchPhase.Canceled));
 		public static bool anyKeyDown => pressed.Count > 0 || FingerIn(TouchPhase.Began);
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-		public static string[] GetJoystickNames() => new string[0];
+		public static string[] GetJoystickNames() => joysticks;
+
+		// Feeding: the joysticks (game pads) the device reports.
+		public static string[] joysticks = (System.Environment.GetEnvironmentVariable("GAME_JOYSTICKS") ?? "").Split(',', System.StringSplitOptions.RemoveEmptyEntries);
 
 		public static void ResetInputAxes()
 		{

@@ -1,11 +1,11 @@
-// Stand-in for UnityEngine.SystemInfo (Unity 4): the device's model name and an identifier kept in the persistent data folder, so each fresh folder is a new device.
+// Stand-in for UnityEngine.SystemInfo (Unity 4): the device's model name (env GAME_DEVICE_MODEL; a test may set it) and an identifier kept in the persistent data folder, so each fresh folder is a new device.
 using System.IO;
 
 namespace UnityEngine
 {
 	public static class SystemInfo
 	{
-		public static string deviceModel => "Player stand-in";
+		public static string deviceModel { get; set; } = System.Environment.GetEnvironmentVariable("GAME_DEVICE_MODEL") ?? "Player stand-in";
 
 		public static string deviceUniqueIdentifier
 		{

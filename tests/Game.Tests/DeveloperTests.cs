@@ -1,0 +1,101 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using W = GameWatches.GameWatch;
+
+/// <summary>The level-design test scene, booted as the start does with GAME_SCENE=LDTest.</summary>
+static class LDScene
+{
+	/// <summary>Loads the scene's objects; the room to play is set as the scene's LDTest fields would set it.</summary>
+	public static void Boot(int tier = 0, int environment = 0, int level = 0)
+	{
+		Engine.Reset();
+		System.Environment.SetEnvironmentVariable("GAME_SCENE", "LDTest");
+		try { Program.Boot(); }
+		finally { System.Environment.SetEnvironmentVariable("GAME_SCENE", null); }
+		Managers.Game.SetDifficulty(tier, environment, level);
+	}
+}
+
+public class DeveloperTests : GameTest
+{
+	public override void Dispose()
+	{
+		SystemInfo.deviceModel = "Player stand-in";
+		Input.joysticks = new string[0];
+		Engine.DebugBuild = false;
+		base.Dispose();
+	}
+
+	[Fact]
+	public void TheXperiaPlayPadStartsARunAimsFiresAndPauses()
+	{
+		SystemInfo.deviceModel = "Sony Ericsson R800i";
+		Input.joysticks = new[] { "Xperia Play" };
+		Boot();
+		Do("key joystick button 14");   // confirms the Xperia gift popup
+		Do("key joystick button 14");   // Play, where the menu's pad cursor starts
+		RunUntil(() => Managers.Game.isInGame());
+		Engine.Run(1f);
+
+		Input.SetKey("joystick button 11", true);
+		Input.SetAxis("Vertical1", -0.6f);
+		Engine.Run(0.5f);
+		Input.SetKey("joystick button 11", false);
+		Engine.Step();
+		Do("key joystick button 3");
+
+		Assert.Equal(1f, Watch(W.PROJECTILE_FIRED));
+		Assert.Contains("PauseMenu(Clone)/PausePanel/Title: \"Pause\"", Screen);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void APadOnAnotherPhoneIsIgnored()
+	{
+		Input.joysticks = new[] { "Some pad" };
+		StartRun();
+		Do("key joystick button 3");
+
+		Assert.False(Managers.Controls.padControlStatus);
+		Assert.DoesNotContain("PauseMenu", Screen);
+	}
+
+	[Fact]
+	public void TheCheatOverlayOfADebugBuildGivesCandiesAndLosesTheRun()
+	{
+		Engine.DebugBuild = true;
+		StartRun();
+		Do("click ");   // the blank corner button opens the overlay
+		Do("click Add Canddies");
+		RunUntil(() => Screen.Contains("GameHUD(Clone)/Candies/Count: \"10000\""));
+
+		Do("click Loose");
+		RunUntil(() => Managers.Game.State is LoseState);
+		Assert.Contains("Debrief(Clone)/Picture: [menu_lose_father]", Screen);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AReleaseBuildHasNoCheatOverlay()
+	{
+		Boot();
+		Do("click ");
+		Do("click Add Canddies");
+
+		Assert.Equal(0f, Watch(W.CURRENT_CANDIES));
+		Assert.Null(Object.FindObjectOfType(typeof(CheatManager)));
+	}
+
+	[Fact]
+	public void TheLevelDesignSceneStartsItsRoomDirectly()
+	{
+		LDScene.Boot();
+		RunUntil(() => Managers.Game.isInGame() && Managers.Game.currentLevelComponent.characters.Count == 2);
+
+		Assert.Contains("GameHUD(Clone)/PausePanel/PauseButton", Screen);
+		Assert.DoesNotContain("MainMenu", Screen);
+		Assert.Equal(new[] { "Dad(Clone)", "Mom(Clone)" }, Managers.Game.currentLevelComponent.characters.Select(c => c.name));
+		NoExceptions();
+	}
+}
