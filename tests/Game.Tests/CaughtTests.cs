@@ -31,7 +31,7 @@ public class CaughtTests : GameTest
 	[Fact]
 	public void TheTazerAlsoKnocksOutTheCatchersNeighbours()
 	{
-		LDScene.Boot(2, 0, 0);   // Dad, Mom and Brother at once, then Sister
+		LDScene.Boot(Boot);
 		UntilSaveMe();           // Dad catches with Mom beside him; Brother is further back
 
 		Assert.Equal(2f, Watch(W.ENNEMY_KILLED));
@@ -78,8 +78,8 @@ public class CaughtTests : GameTest
 	[Fact]
 	public void APaidBatteryPackSavesThePlayer()
 	{
-		GoogleIAB.testApprovePurchases = true;
 		StartRun();
+		GoogleIAB.testApprovePurchases = true;
 		Managers.GameWatches.setWatchValue(W.BATTERY_COUNT, 0f);
 		UntilSaveMe();
 		Do("click SaveMeButton");

@@ -3,17 +3,15 @@ using UnityEngine;
 using Xunit;
 using W = GameWatches.GameWatch;
 
-/// <summary>The level-design test scene, booted as the start does with GAME_SCENE=LDTest.</summary>
+/// <summary>The level-design test scene, as the start loads it with GAME_SCENE=LDTest: its LDTest
+/// object plays tier 3's first room (Dad, Mom and Brother at once, then Sister).</summary>
 static class LDScene
 {
-	/// <summary>Loads the scene's objects; the room to play is set as the scene's LDTest fields would set it.</summary>
-	public static void Boot(int tier = 0, int environment = 0, int level = 0)
+	public static void Boot(System.Action boot)
 	{
-		Engine.Reset();
 		System.Environment.SetEnvironmentVariable("GAME_SCENE", "LDTest");
-		try { Program.Boot(); }
+		try { boot(); }
 		finally { System.Environment.SetEnvironmentVariable("GAME_SCENE", null); }
-		Managers.Game.SetDifficulty(tier, environment, level);
 	}
 }
 
@@ -90,12 +88,13 @@ public class DeveloperTests : GameTest
 	[Fact]
 	public void TheLevelDesignSceneStartsItsRoomDirectly()
 	{
-		LDScene.Boot();
-		RunUntil(() => Managers.Game.isInGame() && Managers.Game.currentLevelComponent.characters.Count == 2);
+		LDScene.Boot(Boot);
+		RunUntil(() => Managers.Game.currentLevelComponent.characters.Count == 3);
 
 		Assert.Contains("GameHUD(Clone)/PausePanel/PauseButton", Screen);
 		Assert.DoesNotContain("MainMenu", Screen);
-		Assert.Equal(new[] { "Dad(Clone)", "Mom(Clone)" }, Managers.Game.currentLevelComponent.characters.Select(c => c.name));
+		Assert.True(Managers.Game.isInGame());
+		Assert.Equal(new[] { "Dad(Clone)", "Brother(Clone)", "Mom(Clone)" }, Managers.Game.currentLevelComponent.characters.Select(c => c.name));
 		NoExceptions();
 	}
 }
