@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The menu's Play button: hides the menu, opens the door and wakes the menu characters, whose
+/// The menu's Play button: hides the menu, opens the door and brings in the menu characters, whose
 /// path ends in the MENU_ATTACK that starts the run. Works once per menu.
 /// </summary>
 public class StartButton : MonoBehaviour
@@ -34,9 +34,12 @@ public class StartButton : MonoBehaviour
 
 		Managers.MainMenuHUD().StartGameAnimation();
 		GameObject.Find("menu_portes").GetComponent<Door>().Open();
-		foreach (Behavior character in Managers.Game.currentLevelComponent.GetComponentsInChildren<Behavior>())
+		// Spawned for each Play, as Level.ResetMainMenu destroys them when the menu is left; each
+		// spawn point of the menu is named after its character's model.
+		Level menu = Managers.Game.currentLevelComponent;
+		foreach (SpawnPoint spawner in menu.GetComponentsInChildren<SpawnPoint>())
 		{
-			character.OnActivate();
+			spawner.Spawn(menu.InstantiateLevelEnemy(spawner.name, CharacterArchetype.NONE, "0,0,0,0"), spawner.GetComponentInChildren<SeltaVio.Path>());
 		}
 	}
 }
