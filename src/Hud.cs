@@ -130,11 +130,13 @@ public class Hud : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Also called as a tween callback, so tweener may be null when called directly; it hides the
-	/// pause button as well.
+	/// Also called as a tween callback, so tweener may be null when called directly (a head start
+	/// used ends the room, so the pause button goes too; an offer that fades out leaves it).
 	/// </summary>
 	public void StopHeadStart(UITweener tweener) {
-		pauseButton.SetActive(false);
+		if(!tweener) {
+			pauseButton.SetActive(false);
+		}
 		if(tweener) {
 			UnityEngine.Object.Destroy(tweener);
 		}
