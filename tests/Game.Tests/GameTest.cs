@@ -27,6 +27,7 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		Engine.DataPath = Directory.CreateTempSubdirectory("game-test").FullName;
 		GoogleIAB.testApprovePurchases = false;
+		UnityEngine.Random.seed = 1; // the same rooms every time (the coon, which comes to room 1 one time in ten, stays away)
 	}
 
 	public virtual void Dispose() => Engine.Reset();
@@ -105,7 +106,10 @@ public abstract class GameTest : IDisposable
 			root = Path.GetDirectoryName(root);
 		string dll = Directory.GetFiles(Path.Combine(root, "stubs/Backend/bin"), "Backend.dll", SearchOption.AllDirectories)
 			.OrderByDescending(File.GetLastWriteTimeUtc).First();
-		int port = 18000 + System.Environment.ProcessId % 1000;
+		var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
 		var start = new ProcessStartInfo("dotnet", $"\"{dll}\" --BACKEND_PORT={port} --BACKEND_DATA_PATH=\"{Directory.CreateTempSubdirectory("backend").FullName}\"")
 		{
 			WorkingDirectory = Path.GetDirectoryName(dll),
