@@ -1,12 +1,19 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
-/// The menu's Play button: hides the menu, opens the door and brings in the menu characters, whose
+/// The menu's Play button: hides the menu, opens the door and wakes the menu characters, whose
 /// path ends in the MENU_ATTACK that starts the run. Works once per menu.
 /// </summary>
 public class StartButton : MonoBehaviour
 {
 	private bool clicked = false;
+
+	/// <summary>
+	/// Level.ResetMainMenu destroys the menu characters when the menu is left: copies made at the
+	/// first Play, kept inactive in the menu, come in at the next ones.
+	/// </summary>
+	private static List<GameObject> menuCharacters;
 
 	void OnClick()
 	{
@@ -34,12 +41,33 @@ public class StartButton : MonoBehaviour
 
 		Managers.MainMenuHUD().StartGameAnimation();
 		GameObject.Find("menu_portes").GetComponent<Door>().Open();
-		// Spawned for each Play, as Level.ResetMainMenu destroys them when the menu is left; each
-		// spawn point of the menu is named after its character's model.
 		Level menu = Managers.Game.currentLevelComponent;
-		foreach (SpawnPoint spawner in menu.GetComponentsInChildren<SpawnPoint>())
+		if (menuCharacters == null)
 		{
-			spawner.Spawn(menu.InstantiateLevelEnemy(spawner.name, CharacterArchetype.NONE, "0,0,0,0"), spawner.GetComponentInChildren<SeltaVio.Path>());
+			menuCharacters = new List<GameObject>();
+			foreach (GameObject character in menu.characters)
+			{
+				GameObject copy = (GameObject)Instantiate(character);
+				copy.SetActive(false);
+				copy.name = character.name;
+				copy.transform.parent = menu.transform;
+				menuCharacters.Add(copy);
+			}
+		}
+		else
+		{
+			foreach (GameObject copy in menuCharacters)
+			{
+				GameObject character = (GameObject)Instantiate(copy);
+				character.name = copy.name;
+				character.transform.parent = menu.transform;
+				menu.RegisterCharacter(character);
+				character.SetActive(true);
+			}
+		}
+		foreach (GameObject character in menu.characters)
+		{
+			character.GetComponent<Behavior>().OnActivate();
 		}
 	}
 }
