@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// The menu's Play button: hides the menu, opens the door and wakes the menu characters, whose
@@ -7,6 +8,12 @@ using UnityEngine;
 public class StartButton : MonoBehaviour
 {
 	private bool clicked = false;
+
+	/// <summary>
+	/// Level.ResetMainMenu destroys the menu characters when the menu is left: copies made at the
+	/// first Play, kept inactive in the menu, come in at the next ones.
+	/// </summary>
+	private static List<GameObject> menuCharacters;
 
 	void OnClick()
 	{
@@ -34,9 +41,33 @@ public class StartButton : MonoBehaviour
 
 		Managers.MainMenuHUD().StartGameAnimation();
 		GameObject.Find("menu_portes").GetComponent<Door>().Open();
-		foreach (Behavior character in Managers.Game.currentLevelComponent.GetComponentsInChildren<Behavior>())
+		Level menu = Managers.Game.currentLevelComponent;
+		if (menuCharacters == null)
 		{
-			character.OnActivate();
+			menuCharacters = new List<GameObject>();
+			foreach (GameObject character in menu.characters)
+			{
+				GameObject copy = (GameObject)Instantiate(character);
+				copy.SetActive(false);
+				copy.name = character.name;
+				copy.transform.parent = menu.transform;
+				menuCharacters.Add(copy);
+			}
+		}
+		else
+		{
+			foreach (GameObject copy in menuCharacters)
+			{
+				GameObject character = (GameObject)Instantiate(copy);
+				character.name = copy.name;
+				character.transform.parent = menu.transform;
+				menu.RegisterCharacter(character);
+				character.SetActive(true);
+			}
+		}
+		foreach (GameObject character in menu.characters)
+		{
+			character.GetComponent<Behavior>().OnActivate();
 		}
 	}
 }
