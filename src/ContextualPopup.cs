@@ -37,9 +37,8 @@ public class ContextualPopup : MonoBehaviour {
 	
 	public bool CanBeDisplayed()
 	{
-		// An offer is shown only while its product can still be upgraded, is unlocked (the special
-		// projectiles by player level, as in the shop) and its condition holds.
-		return Managers.TAM.ProductIsUpgradable(this.popupProduct.ToString()) && Managers.TAM.ProjectileIsUnlocked(this.popupProduct.ToString()) && Check();
+		// An offer is shown only while its product can still be upgraded and its condition holds.
+		return Managers.TAM.ProductIsUpgradable(this.popupProduct.ToString()) && Check();
 	}
 	
 	public void IncrementDisplay()

@@ -10,7 +10,6 @@ public enum ProjectileType
 	tennis,
 	billard,
 	baseball,
-	pellet,
 	bomba,
 	acide,
 	azote,

@@ -801,7 +801,7 @@ public class TransactionManager : MonoBehaviour {
         }
     }
 
-    public bool ProjectileIsUnlocked(string productId) {
+    private bool ProjectileIsUnlocked(string productId) {
         if (Managers.MissionManager.projTypes.ContainsKey(productId)) {
             ProjectileType t = Managers.MissionManager.projTypes[productId];
             return Managers.MissionManager.getUnlockedProjectiles().Contains(t);

@@ -181,10 +181,9 @@ public class MenuTests : GameTest
 			PlayUntilCaught();
 		}
 
-		// Caught by armoured Mom: the acid that fits is locked below level 2, so her 160 life
-		// points call for a harder tennis ball.
-		Assert.Contains(Popup + "PreviewTitle/Label: \"Tennis ball level 2\"", Screen);
-		Assert.Contains(Popup + "ConfirmBuyPanel/PopupBuy/Label: \"300\"", Screen);
+		// Caught by armoured Mom: the acid fits (the offers go by the loss, not by the player's level).
+		Assert.Contains(Popup + "PreviewTitle/Label: \"Acid level 2\"", Screen);
+		Assert.Contains(Popup + "ConfirmBuyPanel/PopupBuy/Label: \"600\"", Screen);
 		Do("click PopupClose");
 		Assert.DoesNotContain(Popup, Screen);
 		NoExceptions();
