@@ -4,24 +4,12 @@ using Xunit;
 using W = GameWatches.GameWatch;
 
 /// <summary>Long stretches of play: frames without the network waits of RunUntil.</summary>
-static class Play
-{
-	public static void Until(System.Func<bool> done, float seconds = 60f)
-	{
-		for (float t = 0f; !done(); t += 0.02f)
-		{
-			Assert.True(t < seconds, "not within " + seconds + " s of play");
-			Engine.Step();
-		}
-	}
-}
-
 public class CaughtTests : GameTest
 {
 	static string[] Characters => Managers.Game.currentLevelComponent.characters.Select(c => c.name).ToArray();
 
 	/// <summary>Plays on until a catch finds no free tazer charge and the save-me screen asks for batteries.</summary>
-	static void UntilSaveMe() => Play.Until(() => Managers.IsSaveMeMenuShown());
+	static void UntilSaveMe() => PlayUntil(() => Managers.IsSaveMeMenuShown());
 
 	[Fact]
 	public void TheFreeChargeTazesDadThenBatteriesTazeMomAndTheNextCatchCostsMore()
@@ -32,7 +20,7 @@ public class CaughtTests : GameTest
 		Assert.Contains("SaveMe(Clone)/Panel/Batteries: \"1x\"", Screen);
 
 		Do("click SaveMeButton");
-		Play.Until(() => Managers.Game.CurrentLevelIndex == 2 && Managers.Game.isInGame());
+		PlayUntil(() => Managers.Game.CurrentLevelIndex == 2 && Managers.Game.isInGame());
 		Assert.Equal(49f, Watch(W.BATTERY_COUNT));
 		Assert.Equal(1f, Watch(W.LAST_CHANCE_USED));
 
@@ -59,7 +47,7 @@ public class CaughtTests : GameTest
 		Assert.DoesNotContain("SaveMeClose", Screen);   // the give-up button comes at half time
 		RunUntil(() => Screen.Contains("SaveMeClose"));
 		Do("click SaveMeClose");
-		Play.Until(() => Managers.Game.State is LoseState);
+		PlayUntil(() => Managers.Game.State is LoseState);
 
 		Assert.Contains("Debrief(Clone)/Picture: [menu_lose_mother]", Screen);
 		Assert.Equal(1f, Watch(W.CAUGHT_BY_MOM));
@@ -81,7 +69,7 @@ public class CaughtTests : GameTest
 		Engine.Step();
 		Assert.DoesNotContain("PopupMenu", Screen);
 		Assert.Equal(1f, Time.timeScale);
-		Play.Until(() => Managers.Game.State is LoseState);
+		PlayUntil(() => Managers.Game.State is LoseState);
 
 		Assert.Equal(0f, Watch(W.BATTERY_COUNT));
 		Assert.Equal(1f, Watch(W.CAUGHT_NUMBER));

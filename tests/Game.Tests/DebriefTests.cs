@@ -8,7 +8,7 @@ public class DebriefTests : GameTest
 	void LoseARun()
 	{
 		StartRun();
-		Play.Until(() => Managers.Game.State is LoseState);
+		PlayUntil(() => Managers.Game.State is LoseState);
 	}
 
 	/// <summary>Two shots: the candy jar (5 candies), then Dad's head (points).</summary>
@@ -37,7 +37,7 @@ public class DebriefTests : GameTest
 	{
 		StartRun();
 		HitTheCandyJarAndDad();
-		Play.Until(() => Managers.Game.State is LoseState);
+		PlayUntil(() => Managers.Game.State is LoseState);
 
 		Assert.Contains("Debrief(Clone)/Picture: [menu_lose_mother]", Screen);
 		RunUntil(() => Screen.Contains("Mission2/InProgress/Progress: \"10%\""));   // 5 of 50 candies
@@ -128,7 +128,7 @@ public class DebriefTests : GameTest
 		Managers.GameWatches.SaveWatches();
 		StartRun();
 		HitTheCandyJarAndDad();
-		Play.Until(() => Managers.Game.State is LoseState);
+		PlayUntil(() => Managers.Game.State is LoseState);
 		ToTheScore();
 		RunUntil(() => Screen.Contains("Unlock/Screen/HeadStart"));
 

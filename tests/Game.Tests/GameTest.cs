@@ -45,6 +45,12 @@ public abstract class GameTest : IDisposable
 	protected void StartRun()
 	{
 		Boot();
+		Play();
+	}
+
+	/// <summary>Taps Play on the menu already booted and waits until room 1 is being played.</summary>
+	protected void Play()
+	{
 		Do("click PlayButton");
 		RunUntil(() => Managers.Game.isInGame());
 		Engine.Run(1f);
@@ -76,6 +82,16 @@ public abstract class GameTest : IDisposable
 		for (var clock = Stopwatch.StartNew(); !done(); Thread.Sleep(2))
 		{
 			Assert.True(clock.Elapsed.TotalSeconds < 20, "timed out");
+			Engine.Step();
+		}
+	}
+
+	/// <summary>Plays on (frames only, no waits for the network) until the condition holds, or fails after the given game time.</summary>
+	protected static void PlayUntil(Func<bool> done, float seconds = 60f)
+	{
+		for (float t = 0f; !done(); t += 0.02f)
+		{
+			Assert.True(t < seconds, "not within " + seconds + " s of play");
 			Engine.Step();
 		}
 	}

@@ -162,14 +162,6 @@ public class ShootingTests : ShootingTest
 /// <summary>Shots as a finger and the physics engine make them, for the shooting and destructible tests.</summary>
 public abstract class ShootingTest : GameTest
 {
-	/// <summary>Taps Play on the menu already booted and waits until room 1 is being played.</summary>
-	protected void Play()
-	{
-		Do("click PlayButton");
-		RunUntil(() => Managers.Game.isInGame());
-		Engine.Run(1f);
-	}
-
 	/// <summary>A shot held to full power, which the physics engine reports touching the target.</summary>
 	protected void FullShot(string target)
 	{
