@@ -15,7 +15,7 @@ public static class Program
 	public static string[] BootObjects => System.Environment.GetEnvironmentVariable("GAME_SCENE") == "LDTest"
 		? new[] { "level", "Main Camera", "UI Root", "LDTest" } : new[] { "Managers", "levelMenu", "Main Camera", "UI Root" };
 
-	const string Help = "commands: click <path> | touch <x> <y> | touch <path> | drag <x> <y> | release | type <path> <text> | key <name> | collide <path> <path> | state <path> <layer> <name> | wait <seconds> | screen | quit";
+	const string Help = "commands: click <path> | touch <x> <y> | touch <path> | drag <x> <y> | release | type <path> <text> | key <name> | keydown <name> | keyup <name> | axis <name> <value> | collide <path> <path> | state <path> <layer> <name> | pause | resume | wait <seconds> | screen | quit (in a path, name[n] is the n-th object of that name)";
 
 	public static int Main(string[] args)
 	{
@@ -28,8 +28,6 @@ public static class Program
 			string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0)
 				continue;
-			if (words[0] == "quit")
-				break;
 			Console.WriteLine(Command(words));
 		}
 		return 0;
@@ -95,8 +93,19 @@ public static class Program
 				Engine.Step();
 				Input.SetKey(key, false);
 				break;
+			case "keydown":
+			case "keyup":
+				// A key held down until "keyup", e.g. the pad's charge button.
+				Input.SetKey(string.Join(" ", words.Skip(1)), words[0] == "keydown");
+				break;
+			case "axis":
+				if (words.Length < 3)
+					return Help;
+				Input.SetAxis(words[1], Number(words[2]));
+				break;
 			case "collide":
-				GameObject a = Find(words.Length > 1 ? words[1] : ""), b = Find(words.Length > 2 ? words[2] : "");
+				// Only enabled colliders touch; of several of one name, the newest: the shot just fired.
+				GameObject a = FindAll(words.Length > 1 ? words[1] : "").LastOrDefault(o => o.GetComponent<Collider>()?.enabled != false), b = Find(words.Length > 2 ? words[2] : "");
 				if (a == null || b == null)
 					return "no object " + (a == null ? words.ElementAtOrDefault(1) : words.ElementAtOrDefault(2));
 				Physics.Collide(a, b);
@@ -105,8 +114,18 @@ public static class Program
 				GameObject animated = Find(words.Length > 1 ? words[1] : "");
 				if (animated == null || words.Length < 4)
 					return "no object " + words.ElementAtOrDefault(1);
+				if (animated.GetComponent<Animator>() == null)
+					return "no Animator on " + words[1];
 				animated.GetComponent<Animator>().SetCurrentState((int)Number(words[2]), string.Join(" ", words.Skip(3)));
 				break;
+			case "pause":
+			case "resume":
+				// The OS sends the app to the background, or brings it back.
+				Engine.ApplicationPause(words[0] == "pause");
+				break;
+			case "quit":
+				Application.Quit();
+				return "bye";
 			case "wait":
 				Engine.Run(words.Length > 1 ? Number(words[1]) : 1f);
 				return "ok";
@@ -119,28 +138,38 @@ public static class Program
 		return result;
 	}
 
-	/// <summary>The active scene object whose path ends with the given one ("Shop(Clone)/Close" or "Close").</summary>
-	public static GameObject Find(string path)
+	/// <summary>The active scene object whose path ends with the given one ("Shop(Clone)/Close" or "Close");
+	/// a name may say which of the active objects of that name, oldest first: "ShopSticker[2]".</summary>
+	public static GameObject Find(string path) => FindAll(path).FirstOrDefault();
+
+	/// <summary>All the active scene objects whose path ends with the given one, oldest first.</summary>
+	static IEnumerable<GameObject> FindAll(string path)
 	{
 		string[] want = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
 		if (want.Length == 0)
-			return null;
-		foreach (UnityEngine.Object o in UnityEngine.Object.FindSceneObjectsOfType(typeof(Transform)))
+			yield break;
+		Transform[] all = UnityEngine.Object.FindSceneObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.gameObject.activeInHierarchy).ToArray();
+		foreach (Transform t in all)
 		{
-			Transform t = (Transform)o;
-			if (!t.gameObject.activeInHierarchy)
-				continue;
 			Transform at = t;
 			int i = want.Length - 1;
-			while (i >= 0 && at != null && at.name == want[i])
+			while (i >= 0 && at != null && Named(at, want[i], all))
 			{
 				at = at.parent;
 				i--;
 			}
 			if (i < 0)
-				return t.gameObject;
+				yield return t.gameObject;
 		}
-		return null;
+	}
+
+	static bool Named(Transform t, string part, Transform[] all)
+	{
+		int open = part.LastIndexOf('[');
+		if (open < 0 || !part.EndsWith("]") || !int.TryParse(part[(open + 1)..^1], out int n))
+			return t.name == part;
+		Transform[] same = all.Where(o => o.name == part.Substring(0, open)).ToArray();
+		return Array.IndexOf(same, t) == n - 1;
 	}
 
 	/// <summary>The screen, as text: the active labels' texts and sprites' names, by path.</summary>

@@ -96,6 +96,8 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 			Resources.Forget();
 			QuitRequested = false;
+			Application.targetFrameRate = -1;
+			Screen.lockCursor = false;
 			Input.Reset();
 			exceptions.Clear();
 		}
@@ -105,6 +107,13 @@ namespace UnityEngine
 			foreach (Component c in live.ToArray())
 				if (!c.destroyed) Send(c, "OnApplicationQuit");
 			QuitRequested = true;
+		}
+
+		/// <summary>The OS sends the app to the background (true) or brings it back (false): OnApplicationPause to every component.</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (Component c in live.ToArray())
+				if (!c.destroyed && FindMessage(c.GetType(), "OnApplicationPause", paused) is MethodInfo m) Invoke(c, m, m.GetParameters().Length == 0 ? null : new object[] { paused });
 		}
 
 		internal static void Report(Exception e)

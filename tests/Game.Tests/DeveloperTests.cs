@@ -36,11 +36,10 @@ public class DeveloperTests : GameTest
 		RunUntil(() => Managers.Game.isInGame());
 		Engine.Run(1f);
 
-		Input.SetKey("joystick button 11", true);
-		Input.SetAxis("Vertical1", -0.6f);
-		Engine.Run(0.5f);
-		Input.SetKey("joystick button 11", false);
-		Engine.Step();
+		Do("keydown joystick button 11");
+		Do("axis Vertical1 -0.6");
+		Do("wait 0.5");
+		Do("keyup joystick button 11");
 		Do("key joystick button 3");
 
 		Assert.Equal(1f, Watch(W.PROJECTILE_FIRED));

@@ -141,6 +141,33 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void TheSceneOpensTheAnalyticsSessionAndQuitEndsIt()
+	{
+		Boot();
+		Assert.Contains("Flurry: session started", log.ToString());
+		Assert.Equal(30, Application.targetFrameRate);
+		Assert.True(UnityEngine.Screen.lockCursor);
+
+		Do("quit");
+		Assert.Contains("Flurry: session ended", log.ToString());
+		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void BackFromTheBackgroundTheInteractionsComeBackAndChartBoostRestarts()
+	{
+		Boot();
+		Managers.DisableInteractions();   // as a store's dialog leaves them while the app is away
+		int logged = log.ToString().Length;
+
+		Do("pause");
+		Do("resume");
+
+		Assert.Null(Program.Find("DisableInteractions(Clone)"));
+		Assert.Contains("ChartBoost: onStart", log.ToString().Substring(logged));
+	}
+
+	[Fact]
 	public void TheRatingPromptComesBackInTheMenuAfterEveryTenGames()
 	{
 		Boot();

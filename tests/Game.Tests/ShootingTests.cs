@@ -143,6 +143,18 @@ public class ShootingTests : ShootingTest
 		NoExceptions();
 	}
 
+	[Fact]
+	public void TheHitIsTheShotJustFiredNotAMissedOneStillFlying()
+	{
+		StartRun();
+		RunUntil(() => Program.Find("Dad(Clone)") != null);
+
+		Shoot(hold: 0.2f);
+		FullShot("Dad(Clone)/Hips/Chest");
+
+		Assert.Equal(160, Find<Behavior>("Dad(Clone)").lifePoints);
+	}
+
 	/// <summary>Whether the aiming line shows while the finger pulls the slingshot; then the finger lets go.</summary>
 	bool Aiming(Renderer line)
 	{

@@ -39,6 +39,17 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void TheSecondCardIsBoughtByItsOwnButton()
+	{
+		OpenShopWith(1000);
+
+		Do("click ShopSticker[2]/ButtonPanel/Buy");
+
+		Assert.Equal(0f, Watch(W.SLINGSHOT_UPGRADE_LEVEL));
+		Assert.Equal(1f, Watch(W.TAZER_UPGRADE_LEVEL));
+	}
+
+	[Fact]
 	public void TheWheelShowsEachCategoryAndLockedProjectilesCannotBeBought()
 	{
 		OpenShopWith(5000);
