@@ -6,11 +6,11 @@
 // comment line. Values: numbers, true/false, null, "text", enum member names, (x, y, z) for vectors,
 // colours, rects, keyframes and rotations (three numbers are Euler angles), [a, b] for arrays, lists
 // and animation curves (of keyframes), {field = value, ...} for a [Serializable] object, @Prefabs/X
-// (Assets/Prefabs/X.prefab), @Resources/Path (a prefab, a TextAsset, or for art a blank asset of the
-// field's type), ./Child/Grandchild for an object of this file from its root (or else from the
-// object holding the field), as the GameObject or the field's component type on it. Unset reference
-// fields of the game's scripts get a blank placeholder: a child named after the field holding the
-// field's type, or a blank asset; two levels deep.
+// (Assets/Prefabs/X.prefab), @Resources/Path (a prefab, TextAsset or RenderTexture, or for other art
+// a blank asset of the field's type), ./Child/Grandchild for an object of this file from its root (or
+// else from the object holding the field), as the GameObject or the field's component type on it.
+// Unset reference fields of the game's scripts get a blank placeholder: a child named after the field
+// holding the field's type, or a blank asset; two levels deep.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -217,7 +217,7 @@ namespace UnityEngine
 				bool objectType = typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type);
 				if (objectType || typeof(TextAsset).IsAssignableFrom(type))
 					return As(Resources.Load(path, objectType ? typeof(GameObject) : typeof(TextAsset)) ?? throw new FormatException("no resource " + token), type);
-				return BlankAsset(type, path);
+				return Resources.Load(path, type) ?? BlankAsset(type, path);
 			}
 			string rel = token.TrimStart('.').Trim('/');
 			Transform t = rel.Length == 0 ? root.transformComponent : root.transformComponent.Find(rel) ?? holder.transformComponent.Find(rel);

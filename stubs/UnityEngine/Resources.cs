@@ -1,11 +1,12 @@
 // Stand-in for UnityEngine.Resources and UnityEngine.TextAsset (Unity 4): Load(path) finds
 // <Engine.AssetsPath>/Resources/<path>.<ext> (names matched ignoring case): a .prefab file gives a
-// prefab GameObject (see Prefabs.cs), another file a TextAsset; no file gives null. Each asset is
-// loaded once.
+// prefab GameObject (see Prefabs.cs), a .renderTexture file a blank RenderTexture of its m_Width and
+// m_Height, another file a TextAsset; no file gives null. Each asset is loaded once.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -28,9 +29,18 @@ namespace UnityEngine
 		{
 			if (loaded.TryGetValue(file, out Object asset)) return asset;
 			if (file.EndsWith(".prefab")) return Prefabs.Load(file, loaded);
-			asset = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
+			asset = file.EndsWith(".renderTexture") ? LoadRenderTexture(file) : new TextAsset(File.ReadAllBytes(file));
+			asset.name = Path.GetFileNameWithoutExtension(file);
 			loaded[file] = asset;
 			return asset;
+		}
+
+		// The size as Unity writes it in a .renderTexture file: "m_Width: 512" and "m_Height: 512" lines.
+		static RenderTexture LoadRenderTexture(string file)
+		{
+			string text = File.ReadAllText(file);
+			int Size(string key) => int.Parse(Regex.Match(text, key + @":\s*(\d+)").Groups[1].Value);
+			return new RenderTexture(Size("m_Width"), Size("m_Height"), 24);
 		}
 
 		// The file <root>/<path>.<ext>; with several, the one that gives the asked type.
@@ -45,8 +55,8 @@ namespace UnityEngine
 			{
 				if (!string.Equals(Path.GetFileNameWithoutExtension(f), parts[parts.Length - 1], StringComparison.OrdinalIgnoreCase)) continue;
 				if (f.EndsWith(".meta")) continue;
-				bool prefab = f.EndsWith(".prefab");
-				if (prefab ? type.IsAssignableFrom(typeof(GameObject)) : type.IsAssignableFrom(typeof(TextAsset))) return f;
+				Type given = f.EndsWith(".prefab") ? typeof(GameObject) : f.EndsWith(".renderTexture") ? typeof(RenderTexture) : typeof(TextAsset);
+				if (type.IsAssignableFrom(given)) return f;
 				best = best ?? f;
 			}
 			return type == typeof(Object) ? best : null;

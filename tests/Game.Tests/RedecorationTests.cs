@@ -66,6 +66,18 @@ public class RedecorationTests : GameTest
 			RedecorationGrade.REDECORATION_GRADE_C, RedecorationGrade.REDECORATION_GRADE_B, RedecorationGrade.REDECORATION_GRADE_A }, grades);
 	}
 
+	[Fact]
+	public void ShareWritesTheAfterPhotoToPost()
+	{
+		ReachRedecorationRoom();
+		RunUntil(() => Managers.Game.isInGame());
+		Do("wait 31");
+		RunUntil(() => Program.Find("Redecoration(Clone)/Buttons/Share") != null);
+		Do("click Share");
+		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Engine.DataPath, "redecorate.png")));
+		NoExceptions();
+	}
+
 	/// <summary>Starts a run and wins its two rooms; the Bedroom's redecoration room comes next.</summary>
 	void ReachRedecorationRoom()
 	{
