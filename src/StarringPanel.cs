@@ -1,9 +1,11 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// The "Starring" card of the game HUD: the first time the coon, the Swat or a special pellet
 /// appears, it shows that newcomer (label STARRING_&lt;NAME&gt; localized, sprite starring_&lt;name&gt;)
-/// for duration seconds. Who has been introduced is kept in PlayerPrefs.
+/// for duration seconds, once the card on screen has had its time. Who has been introduced is kept
+/// in PlayerPrefs.
 /// </summary>
 public class StarringPanel : MonoBehaviour
 {
@@ -13,6 +15,7 @@ public class StarringPanel : MonoBehaviour
 	public float duration = 3.0f;
 
 	private float timeLeft = 0;
+	private Queue<string> waiting = new Queue<string>();
 	private static StarringPanel instance;
 
 	/// <summary>
@@ -54,8 +57,16 @@ public class StarringPanel : MonoBehaviour
 	private void Introduce(string newcomer)
 	{
 		string key = "STARRING_" + newcomer;
-		if (PlayerPrefs.GetInt(key) != 0)
+		if (PlayerPrefs.GetInt(key) != 0 || waiting.Contains(key))
 			return;
+		waiting.Enqueue(key);
+		if (timeLeft <= 0)
+			ShowNext();
+	}
+
+	private void ShowNext()
+	{
+		string key = waiting.Dequeue();
 		PlayerPrefs.SetInt(key, 1);
 		PlayerPrefs.Save();
 
@@ -70,7 +81,9 @@ public class StarringPanel : MonoBehaviour
 		if (timeLeft > 0)
 		{
 			timeLeft -= Time.deltaTime;
-			if (timeLeft <= 0)
+			if (timeLeft <= 0 && waiting.Count > 0)
+				ShowNext();
+			else if (timeLeft <= 0)
 				panel.SetActive(false);
 		}
 	}

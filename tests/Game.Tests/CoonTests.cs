@@ -76,6 +76,20 @@ public class CoonTests : RoomPlayTest
 	}
 
 	[Fact]
+	public void TheCoonsCardHasItsTimeBeforeTheBombasCardShows()
+	{
+		Random.seed = 14;
+		Boot();
+		Do("click PlayButton");
+		RunUntil(() => Screen.Contains("Starring: the raccoon"));
+		Do("wait 2.9");
+		Assert.Contains("Starring: the raccoon", Screen);
+		Do("wait 0.2");
+		Assert.Contains("Starring: the bomba", Screen);
+		NoExceptions();
+	}
+
+	[Fact]
 	public void AnEnemysSuctionCupBlindsThePlayerUntilSwipesPeelItOff()
 	{
 		StartRun();
