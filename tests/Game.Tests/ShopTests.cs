@@ -53,6 +53,16 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void TheCandiesCategoryShowsItsPromoBadge()
+	{
+		OpenShopWith(0);
+
+		Assert.Contains("Shop(Clone)/Wheel/Promo5: [menu_shop_promo]", Screen);
+		Assert.DoesNotContain("Wheel/Promo1", Screen);
+		NoExceptions();
+	}
+
+	[Fact]
 	public void AConsumableAddsToItsStock()
 	{
 		OpenShopWith(300);
