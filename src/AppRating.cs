@@ -1,3 +1,4 @@
+// Stand-in for the store's rating prompt: logs the message; shows no dialog, opens no store.
 using UnityEngine;
 
 /// <summary>

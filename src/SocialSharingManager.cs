@@ -1,3 +1,4 @@
+// Stand-in for the Facebook and Twitter sharing plug-in: logs the post and calls back; posts nowhere.
 using UnityEngine;
 
 /// <summary>
