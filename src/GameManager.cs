@@ -86,7 +86,7 @@ public class GameManager : MonoBehaviour
 	{
 		Reset();
 		// Stop des toyzers
-		foreach (GameObject toyzerObj in Managers.Game.currentLevelComponent.characters)
+		foreach (GameObject toyzerObj in new List<GameObject>(Managers.Game.currentLevelComponent.characters))
 		{
 			Behavior toyzer = toyzerObj.GetComponent<Behavior>();
 			toyzer.StopAction();
@@ -225,7 +225,7 @@ public class GameManager : MonoBehaviour
 	{
 	
 		// Stop des toyzers
-		foreach (GameObject toyzerObj in Managers.Game.currentLevelComponent.characters)
+		foreach (GameObject toyzerObj in new List<GameObject>(Managers.Game.currentLevelComponent.characters))
 		{
 			Behavior toyzer = toyzerObj.GetComponent<Behavior>();
 			toyzer.StopAction();

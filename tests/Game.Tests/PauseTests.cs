@@ -61,6 +61,24 @@ public class PauseTests : GameTest
 	}
 
 	[Fact]
+	public void RestartingWhileAnEnemyIsTazedTakesBackTheCandiesOfTheRun()
+	{
+		Saved((W.CURRENT_CANDIES, 100f));
+		StartRun();
+		WinCandies();
+		PlayUntil(() => Program.Find("Dad(Clone)")?.GetComponent<Animator>().GetInteger("actionType") == (int)ActionType.TAZED);   // the free charge, Mom still comes
+
+		Do("click PauseButton");
+		Do("click Restart");
+		Do("click PopupConfirm");
+		RunUntil(() => Watch(W.GAMES_PLAYED) == 2f && Managers.Game.isInGame());
+
+		Assert.Equal(100f, Watch(W.CURRENT_CANDIES));
+		Assert.Equal(1, Managers.Game.CurrentLevelIndex);
+		NoExceptions();
+	}
+
+	[Fact]
 	public void BackToTheRoomTakesBackTheCandiesOfTheRun()
 	{
 		Saved((W.CURRENT_CANDIES, 100f));
