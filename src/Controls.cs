@@ -316,6 +316,9 @@ public class Controls : MonoBehaviour
         previousSlingshot_limitedAmmunitions = false;
         previousSlingshot_currentAmmos = 0;
         previousSlingshot_projType = ProjectileType.none;
+        // The toyzer of the current upgrade level replaces the one of the last run.
+        DestroyToyzer();
+        CreateToyzer();
     }
 
     public void DestroySlingshot()

@@ -30,6 +30,19 @@ public class CaughtTests : GameTest
 	}
 
 	[Fact]
+	public void ATazerUpgradedBetweenRunsTazesTheSecondCatcherForFree()
+	{
+		Boot();
+		Managers.GameWatches.setWatchValue(W.TAZER_UPGRADE_LEVEL, 2f);   // bought in the shop
+		Play();
+		PlayUntil(() => Managers.IsSaveMeMenuShown() || Managers.Game.CurrentLevelIndex == 2);
+
+		Assert.False(Managers.IsSaveMeMenuShown());
+		Assert.Equal(2f, Watch(W.ENNEMY_KILLED));   // Dad and Mom
+		NoExceptions();
+	}
+
+	[Fact]
 	public void TheTazerAlsoKnocksOutTheCatchersNeighbours()
 	{
 		LDScene.Boot(Boot);
