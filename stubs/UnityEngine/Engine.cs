@@ -43,6 +43,8 @@ namespace UnityEngine
 		/// <summary>Runs one frame.</summary>
 		public static void Step()
 		{
+			// What a fed input (a click between frames) destroyed goes at the end of that input's frame, as in Unity.
+			RunDestroys();
 			frame++;
 			Time.realtime += FrameTime;
 			Time.now += FrameTime * Time.timeScale;

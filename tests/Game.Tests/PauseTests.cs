@@ -66,7 +66,8 @@ public class PauseTests : GameTest
 		Saved((W.CURRENT_CANDIES, 100f));
 		StartRun();
 		WinCandies();
-		PlayUntil(() => Program.Find("Dad(Clone)")?.GetComponent<Animator>().GetInteger("actionType") == (int)ActionType.TAZED);   // the free charge, Mom still comes
+		PlayUntil(() => Managers.IsSaveMeMenuShown());   // Dad tazed by the free charge, Mom catches
+		Do("click SaveMeButton");   // Mom is tazed for a battery
 
 		Do("click PauseButton");
 		Do("click Restart");
@@ -79,11 +80,13 @@ public class PauseTests : GameTest
 	}
 
 	[Fact]
-	public void BackToTheRoomTakesBackTheCandiesOfTheRun()
+	public void BackToTheRoomWhileAnEnemyIsTazedTakesBackTheCandiesOfTheRun()
 	{
 		Saved((W.CURRENT_CANDIES, 100f));
 		StartRun();
 		WinCandies();
+		PlayUntil(() => Managers.IsSaveMeMenuShown());
+		Do("click SaveMeButton");
 		Do("click PauseButton");
 		Do("click BackToRoom");
 		Do("click PopupConfirm");
