@@ -1,7 +1,8 @@
 // Not a Unity class: the frame loop and settings of the engine stand-in, driven by the start
-// (player/) and the tests. Engine.Step() runs one frame: pending Starts, FixedUpdate, Update, root
-// motion, coroutines, LateUpdate, OnGUI, the Destroys due, then the frame's input expires. It also
-// keeps the scene and the lifecycle.
+// (player/) and the tests. Engine.Step() runs one frame: the Destroys of input fed between frames,
+// pending Starts, FixedUpdate, Update, root motion, coroutines, LateUpdate, OnGUI, the Destroys due,
+// then the frame's input expires. It also keeps the scene and the lifecycle; the app's pause and
+// resume (ApplicationPause) and quit are sent from here.
 using System;
 using System.Collections;
 using System.Collections.Generic;
