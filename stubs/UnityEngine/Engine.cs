@@ -112,11 +112,11 @@ namespace UnityEngine
 			QuitRequested = true;
 		}
 
-		/// <summary>The OS sends the app to the background (true) or brings it back (false): OnApplicationPause to every component.</summary>
+		/// <summary>The OS sends the app to the background (true) or brings it back (false): OnApplicationPause to every active object.</summary>
 		public static void ApplicationPause(bool paused)
 		{
-			foreach (Component c in live.ToArray())
-				if (!c.destroyed && FindMessage(c.GetType(), "OnApplicationPause", paused) is MethodInfo m) Invoke(c, m, m.GetParameters().Length == 0 ? null : new object[] { paused });
+			foreach (GameObject go in scene.ToArray())
+				go.SendMessage("OnApplicationPause", paused);
 		}
 
 		internal static void Report(Exception e)

@@ -43,7 +43,7 @@ public class DeveloperTests : GameTest
 		Do("key joystick button 3");
 
 		Assert.Equal(1f, Watch(W.PROJECTILE_FIRED));
-		Assert.True(Object.FindSceneObjectsOfType(typeof(baseProjectile)).Cast<baseProjectile>().Single(p => p.launched).currentPercentPower > 0.3f);
+		Assert.True(InFlight().currentPercentPower > 0.3f);
 		Assert.Contains("PauseMenu(Clone)/PausePanel/Title: \"Pause\"", Screen);
 		NoExceptions();
 	}

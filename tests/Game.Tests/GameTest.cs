@@ -74,6 +74,10 @@ public abstract class GameTest : IDisposable
 
 	protected static T Find<T>(string path) where T : Component => Program.Find(path).GetComponent<T>();
 
+	/// <summary>The one shot fired and still flying.</summary>
+	protected static baseProjectile InFlight() =>
+		UnityEngine.Object.FindSceneObjectsOfType(typeof(baseProjectile)).Cast<baseProjectile>().Single(p => p.launched);
+
 	protected static float Watch(GameWatches.GameWatch watch) => Managers.GameWatches.getWatch(watch, true);
 
 	/// <summary>Runs frames until the condition holds (frames wait a little for the network), or fails after 20 s.</summary>

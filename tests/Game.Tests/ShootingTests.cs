@@ -166,9 +166,6 @@ public class ShootingTests : ShootingTest
 		Engine.Run(0.2f);
 		return shown;
 	}
-
-	static baseProjectile InFlight() =>
-		Object.FindSceneObjectsOfType(typeof(baseProjectile)).Cast<baseProjectile>().Single(p => p.launched);
 }
 
 /// <summary>Shots as a finger and the physics engine make them, for the shooting and destructible tests.</summary>
