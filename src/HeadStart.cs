@@ -30,6 +30,7 @@ public class HeadStart : MonoBehaviour {
 				// frame.
 				Managers.Controls.padHeadStartControls = false;
 				Managers.Game.HeadStartUse(big);
+				Managers.GameHUD().StopHeadStart(null);
 			}
 		
 		}
