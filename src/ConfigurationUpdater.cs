@@ -61,9 +61,10 @@ public class ConfigurationUpdater : MonoBehaviour
 	  lock(this){
       RelocateFilesIfNeeded();
       configuration = new Hashtable();
-      // The bundled copy is written when parsing fails, but this load keeps the partial table.
+      // The bundled copy is written and parsed when the stored file fails to parse.
       if(!PListManager.ParsePListFile(Utils.PersistantFilePath(ServerUtils.PriceFilename), ref configuration)){
       	CopyFiles();
+      	PListManager.ParsePListFile(Utils.PersistantFilePath(ServerUtils.PriceFilename), ref configuration);
       }
       if(configurationChanged!=null){
 		  configurationChanged();
