@@ -74,7 +74,7 @@ public class Hand : MonoBehaviour
         enableSlingshotDelay.enabled = true;
         enableSlingshotDelay.duration = 0.5f;
         enableSlingshotDelay.delay = 0.5f;
-        enableSlingshotDelay.from = gameObject.transform.localPosition;
+        enableSlingshotDelay.from = TweenHide.to;
         enableSlingshotDelay.to = originalPosition;        
     }
 

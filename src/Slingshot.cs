@@ -268,8 +268,8 @@ public class Slingshot : MonoBehaviour
     }
 
     /// <summary>
-    /// Two tweens run back to back: 0.5 s down by one unit, then after a 0.5 s delay back up. Both
-    /// start from the current position.
+    /// Two tweens run back to back: 0.5 s from the current position down to one unit below the
+    /// resting position, then after a 0.5 s delay from there back up.
     /// </summary>
     public void HideAndShow()
     {
@@ -286,7 +286,7 @@ public class Slingshot : MonoBehaviour
         tween2.enabled = true;
         tween2.duration = 0.5f;
         tween2.delay = 0.5f;
-        tween2.from = this.gameObject.transform.localPosition;
+        tween2.from = tween.to;
         tween2.to = this.originalPosition;
     }
 
