@@ -361,6 +361,8 @@ public class Slingshotback : MonoBehaviour
 				
 				// Détermination de l'angle Y selon la position du curseur
 				yAngle = ((camera.GetScreenHeight() / 3) - inputPosition.y) / yPixelPerDegree;
+				if(yAngle < -yAngleMax) yAngle = -yAngleMax;
+				if(yAngle > yAngleMax) yAngle = yAngleMax;
 				
 				dragEndPosition = inputPosition;
 			}
