@@ -55,6 +55,11 @@ public class TimeWatchCheck : ScoreCombo
 				finished = false;
 				values.Clear();
 			}
+			else if (increment >= valToReach)
+			{
+				// this increment alone reaches the target
+				scoreComboDone(this);
+			}
 			else
 			{
 				// add a new one
