@@ -224,8 +224,9 @@ public class Controls : MonoBehaviour
         EnableSlingshot();
         if (slingshot == null)
         {            
-            // Start is run again to rebuild the trajectory line and the screen-based values. Note
-            // that this makes another trajectoryLine instance.
+            // Start is run again to rebuild the trajectory line and the screen-based values; the old
+            // line goes first.
+            Destroy(trajectoryLine);
             Start();
         }
 
@@ -605,7 +606,8 @@ public class Controls : MonoBehaviour
         Vector3 absoluteTarget = slingshot.transform.rotation * direction + slingshotComponent.trajectory.transform.position;
 
         //We shoot a raycast in a straight line from the trajectory point and stop it at the first object it will hit (colliding go display object)
-        Physics.SphereCast(origin, slingshotComponent.projectile.GetComponent<SphereCollider>().radius, (absoluteTarget - origin).normalized, out hit);
+        if (!Physics.SphereCast(origin, slingshotComponent.projectile.GetComponent<SphereCollider>().radius, (absoluteTarget - origin).normalized, out hit))
+            return;
         lineRenderer.SetPosition(0, origin);
         lineRenderer.SetPosition(1, hit.point);
 
