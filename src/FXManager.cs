@@ -296,9 +296,8 @@ public class FXManager : MonoBehaviour
         alpha.duration=1.5f;
         alpha.eventReceiver = null;
         alpha.callWhenFinished = null;
-        // Each reuse adds another handler without removing the old one, so the same handler can
-        // stack up on a label that has been reused.
-        alpha.onFinished += DeactivateScore;
+        // Assigned, not added, so a reused label keeps a single handler.
+        alpha.onFinished = DeactivateScore;
         alpha.Reset();
 
     }
