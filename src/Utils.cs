@@ -70,6 +70,7 @@ public static class Utils
 		camera.targetTexture = null;
 
 		RenderTexture.active = null;
+		Object.Destroy(renderTexture);
 
 		return screenShot;
 	}
