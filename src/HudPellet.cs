@@ -82,9 +82,6 @@ public class HudPellet : MonoBehaviour {
 				int lastCount = currentBonus[i];
 				currentBonus[i] = cpt;
 				if(cpt != 0) {
-					// nb is incremented again here, so a slot whose count changed pushes the
-					// following slots one extra step up for this frame.
-					nb++;
 					// Going from zero to nonzero pops the button in from almost zero scale and
 					// sets its material and light colour for its type.
 					if(lastCount == 0) {
