@@ -505,12 +505,12 @@ public class TransactionManager : MonoBehaviour {
     public ArrayList ProductsForCategory(string catName) {
         ArrayList base1 = (ArrayList)shopCategories[catName];
         ArrayList retval = (ArrayList)base1.Clone();
-        foreach (string s in retval) {
+        foreach (string s in base1) {
             if ((s == "bonus_share_facebook" || s == "bonus_share_twitter")) {
-                base1.Remove(s);
+                retval.Remove(s);
             }
         }
-        return base1;
+        return retval;
     }
 
     public int MaxItemsInOneCategory() {
@@ -605,7 +605,7 @@ public class TransactionManager : MonoBehaviour {
                 return productId;
             }
         }
-        return "pack_battery_5";
+        return "pack_battery_4";
     }
 
     private void UpdateWatchIfNeeded(string productId) {
