@@ -80,6 +80,8 @@ public class ContextualPopupManager : MonoBehaviour {
 			{
 				// Only the first displayable offer is shown and counted.
 				contextualPopup.IncrementDisplay();
+				// An offer dismissed earlier left its handler; one is kept, so a purchase is tracked once.
+				Managers.TAM.purchaseComplete -= this.PopupPurchaseCompleted;
 				Managers.TAM.purchaseComplete += this.PopupPurchaseCompleted;
 				Managers.TAM.PopupProductPurchase(contextualPopup.popupProduct.ToString());
 			    break;

@@ -238,4 +238,19 @@ public class MenuTests : GameTest
 		Assert.Equal(700, Watch(W.CURRENT_CANDIES));
 		Assert.Contains("Flurry: event SHOP_BUY_AFTER_POPUP", log.ToString());
 	}
+
+	[Fact]
+	public void ADismissedOfferDoesNotTrackTheNextBoughtOneTwice()
+	{
+		Boot();
+		Managers.GameWatches.setWatchValue(W.CURRENT_CANDIES, 1000);
+		LoseThreeRuns();
+		Do("click PopupClose");
+		Do("click ToYourRoom");
+		RunUntil(() => Managers.Game.State is MenuState && Program.Find("MainMenu(Clone)") != null);
+		LoseThreeRuns();
+		Do("click PopupBuy");
+
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "Flurry: event SHOP_BUY_AFTER_POPUP"));
+	}
 }
