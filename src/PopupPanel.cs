@@ -57,7 +57,7 @@ public class PopupPanel: MonoBehaviour
 			
 			// Pad input stays locked until buttons 14 and 13 are both released. This stops a press
 			// still held from the previous screen from confirming or dismissing the popup on its
-			// first frame. Nothing shown here sets the latch back to false.
+			// first frame. Show sets the latch back to false, as the panel may be shown again.
 			if(canSwitchPad == false)
 			{
 				if(Input.GetKey("joystick button 14") == false && Input.GetKey("joystick button 13") == false )
@@ -88,6 +88,7 @@ public class PopupPanel: MonoBehaviour
 		public void Show(PopupPanelType popupType, PopupConfirmedDelegate _confirmedDelegate, PopupDismissedDelegate _dismissedDelegate = null, string text = "")
 		{
 			Managers.Controls.padPopUpControls = true;
+			canSwitchPad = false;
 			
 			// Callbacks from an earlier Show are cleared before the new ones are added, so only
 			// the latest pair fires. Adding a null delegate leaves the field null.
