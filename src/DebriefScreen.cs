@@ -327,7 +327,7 @@ public class DebriefScreen : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Builds the screen for one run; padButtons is appended here, so each Show adds entries again.
+	/// Builds the screen for one run; padButtons is filled again here, so each Show starts it afresh.
 	/// </summary>
 	public void Show() {
 
@@ -401,7 +401,7 @@ public class DebriefScreen : MonoBehaviour {
 		
 		loosePictureDict[CatcherType.Swat] = new KeyValuePair<string, List<string>>("menu_loose_swat",subtitles);
 
-		score.highlightDone += HighlightDone;
+		score.highlightDone = HighlightDone;
 
 
 		SubscribeShop();
@@ -437,6 +437,7 @@ public class DebriefScreen : MonoBehaviour {
 		AnimateCaughtLabel();
 
 		// Index 0 is always the continue button; the skip buttons follow.
+		padButtons.Clear ();
 		padButtons.Add (continueButton);
 
 		foreach (MissionButton button in missionScreen.skipButtons)
@@ -444,8 +445,7 @@ public class DebriefScreen : MonoBehaviour {
 			padButtons.Add (button);
 		}
 		
-		// padCurrentCursorIndex keeps its last value, so after a previous run it may point past
-		// the new entries.
+		// padCurrentCursorIndex keeps its last value, one of the same number of entries.
 		padCursor.gameObject.transform.position = padButtons[padCurrentCursorIndex].gameObject.GetComponentInChildren<PadAnchor>().gameObject.transform.position;
 		padCursor.gameObject.SetActive (false);
 
