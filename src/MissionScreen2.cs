@@ -522,7 +522,8 @@ public class MissionScreen2 : MonoBehaviour
 			}
 			
 			// We're going towards FF for fastforwarding
-			current = Mathf.Min(progression, current + (int)(Time.deltaTime * (skipping?200:100)));
+			// At least one point a frame, or a frame shorter than 1/100 s would truncate the step to 0.
+			current = Mathf.Min(progression, current + (int)Mathf.Max(1, Time.deltaTime * (skipping?200:100)));
 			
 			// A finished slot also waits for its check bounce to end before the loop is done.
 			increasingDone &= current == progression && (progression!=100 || checkAnimationFinished[i]==TRUE);	
