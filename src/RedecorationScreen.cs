@@ -36,19 +36,19 @@ public class RedecorationScreen: MonoBehaviour
 	
 	/// <summary>
 	/// Callback of the main fade. It starts the tweens of the three panels that Show kept at alpha
-	/// 0. Handlers are added with +=, so each Show adds another one.
+	/// 0. Handlers are set, not added, so a later Show does not repeat them.
 	/// </summary>
 	public void IsShown(UITweener tweener)
 	{
 		gradePanel.GetComponent<TweenScale>().Reset();
 		gradePanel.GetComponent<TweenScale>().enabled = true;
-		gradePanel.GetComponent<TweenScale>().onFinished += GradeShown;
+		gradePanel.GetComponent<TweenScale>().onFinished = GradeShown;
 		gradePanel.GetComponent<TweenAlpha>().Reset();
 		gradePanel.GetComponent<TweenAlpha>().enabled = true;
 		
 		annotationPanel.GetComponent<TweenScale>().Reset();
 		annotationPanel.GetComponent<TweenScale>().enabled = true;
-		annotationPanel.GetComponent<TweenScale>().onFinished += AnnotationShown;
+		annotationPanel.GetComponent<TweenScale>().onFinished = AnnotationShown;
 		annotationPanel.GetComponent<TweenAlpha>().Reset();
 		annotationPanel.GetComponent<TweenAlpha>().enabled = true;
 		
@@ -56,7 +56,7 @@ public class RedecorationScreen: MonoBehaviour
 		bonusPanel.GetComponent<TweenScale>().enabled = true;
 		bonusPanel.GetComponent<TweenAlpha>().Reset();
 		bonusPanel.GetComponent<TweenAlpha>().enabled = true;
-		bonusPanel.GetComponent<TweenAlpha>().onFinished += ShowButtons;
+		bonusPanel.GetComponent<TweenAlpha>().onFinished = ShowButtons;
 
 		Destroy(gameObject.GetComponent<TweenAlpha>());
 	}
