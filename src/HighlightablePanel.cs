@@ -105,7 +105,8 @@ public class HighlightablePanel : MonoBehaviour {
 
 	void Hide(UITweener t){
 		CleanBgTweens(null);
-
+		// Hides the panel too: called directly, no fade has brought Display's alpha of 1 down.
+		this.gameObject.GetComponent<UIPanel>().alpha = 0;
 	}
 
 	void HideAfter(float delay){
