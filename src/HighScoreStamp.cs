@@ -24,8 +24,8 @@ public class HighScoreStamp : MonoBehaviour {
 	public void Show() {
 		GetComponent<TweenScale>().Reset ();
 		GetComponent<TweenScale>().enabled = true;
-		// Adds a handler on each Show; showing twice plays the sound twice per finish.
-		GetComponent<TweenScale>().onFinished += StampShown;
+		// Sets the handler, so showing twice still plays the sound once per finish.
+		GetComponent<TweenScale>().onFinished = StampShown;
 		GetComponent<TweenAlpha>().Reset ();
 		GetComponent<TweenAlpha>().enabled = true;
 

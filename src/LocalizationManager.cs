@@ -8,6 +8,7 @@ public class LocalizationManager : MonoBehaviour
     private void Start()
     {
         LanguageManager.LoadLanguageFile(defaultLanguage);
+        lastUsedLanguage = defaultLanguage;
     }
     
     /// <summary>

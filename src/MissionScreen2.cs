@@ -59,7 +59,7 @@ public class MissionScreen2 : MonoBehaviour
 	/// About one pixel per 160 of screen width; e.g. 800 px wide gives ceil(5.0) = 5. Missions
 	/// slide out by this and back in from twice it.
 	/// </summary>
-	private int missionShift = Mathf.CeilToInt(Screen.width*0.00625f);
+	private int missionShift;
 	
 	private int skipMissionIndex = -1;
 	
@@ -73,6 +73,8 @@ public class MissionScreen2 : MonoBehaviour
 			
 	void Start()
 	{
+		// Read here: the engine does not allow screen queries in a field initializer.
+		missionShift = Mathf.CeilToInt(Screen.width*0.00625f);
 		// Unsubscribed in Desactivate, which OnDestroy calls; a purchase completing while this
 		// screen exists applies the pending skip.
 		Managers.TAM.purchaseComplete += ValidateMissionSkip;

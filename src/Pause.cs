@@ -122,6 +122,9 @@ public class Pause : MonoBehaviour {
 		
 		if(i < list.Count && list[i] != null)
 		{
+			// A slot that showed the end marker on an earlier pause shows the mission again.
+			this.inProgress[i].SetActive(true);
+			this.ends[i].SetActive(false);
 			string text = Localization.Localize(list[i].missionText);
 			uILabel.text = text;
 			this.progress[i].text = list[i].Progression.ToString() + "%";

@@ -18,9 +18,9 @@ public class PromoCodeButton : MonoBehaviour
 			Managers.CreatePopupPanel ().Show (PopupPanel.PopupPanelType.POPUP_ERROR, null, null, "WRONG_CODE");
 			return;
 		}
-		// The handler unsubscribes itself once the check finishes, so each submit adds exactly one
-		// subscription; submitting again before the reply arrives would subscribe twice and show
-		// the result twice.
+		// The handler unsubscribes itself once the check finishes; it is removed first, so
+		// submitting again before the reply arrives still leaves one subscription.
+		TorlevikResponseParser.promoCodeCheckFinished -= PromoCheckFinished;
 		TorlevikResponseParser.promoCodeCheckFinished += PromoCheckFinished;
 		Managers.TAM.CheckPromoCode (code);
 	}
@@ -61,8 +61,8 @@ public class PromoCodeButton : MonoBehaviour
 			Debug.Log ("Getting label");
 			UILabel label = input.label;
 			Debug.Log ("Setting empty text to label");
-			// Only the label text is cleared, not the UIInput value.
-			label.text = string.Empty;
+			// The UIInput value is cleared, and its label with it.
+			input.text = string.Empty;
 			Debug.Log ("Showing popup");
 
 			

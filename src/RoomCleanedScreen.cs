@@ -90,7 +90,7 @@ public class RoomCleanedScreen: MonoBehaviour
       tween.enabled = true;
       tween.from = 1;
       tween.to = 0;
-      tween.duration = 0.3f;
+      tween.duration = duration;
       // NGUI calls IsHidden by name on this object when the fade ends.
       tween.callWhenFinished = "IsHidden";
       tween.eventReceiver = gameObject;

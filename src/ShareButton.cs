@@ -25,6 +25,7 @@ public class ShareButton : MonoBehaviour {
 		screenshot.ReadPixels (new Rect (0, 0, rt.width, rt.height), 0, 0);
 		Debug.Log(screenshot);
 		byte[] bytes = screenshot.EncodeToPNG();
+		Destroy(screenshot);
 		// Posting uses the file name, so the PNG must be written first.
 		Utils.WritePersistantFile("redecorate.png", bytes);
 		

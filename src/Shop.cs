@@ -75,8 +75,8 @@ public class Shop : MonoBehaviour
 		wheel.ScrollToCategory (startCategory);
 
 	
-		// Subscriptions are removed in Close; a reopened shop runs Start only once, so they are
-		// not added again.
+		// Subscriptions are removed in Close, which also destroys the shop; a reopened shop is a
+		// new one, whose Start adds them again.
 		Managers.TAM.purchaseComplete += OnPurchaseComplete;
 		Managers.TAM.valuesRefreshed += Refresh;
 
