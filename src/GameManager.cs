@@ -47,6 +47,7 @@ public class GameManager : MonoBehaviour
 	public void Reset()
 	{
 		redecorationMode = false;
+		redecorationDuration = levelGeneration.redecorationDurationStart;
 
 		tierIdx = 0;
 		environmentIndex = 0;

@@ -78,6 +78,25 @@ public class RedecorationTests : GameTest
 		NoExceptions();
 	}
 
+	[Fact]
+	public void ARestartedRunsRedecorationRoomHasTheFullTime()
+	{
+		ReachRedecorationRoom();
+		RunUntil(() => Managers.Game.State is RedecorationBriefState);
+		RunUntil(() => Managers.Game.isInGame());
+		Do("click PauseButton");
+		Do("click Restart");
+		Do("click PopupConfirm");
+		RunUntil(() => Watch(W.GAMES_PLAYED) == 2f && Managers.Game.isInGame());
+
+		RoomTests.WinRoom();
+		Managers.Game.LevelWon();
+		RunUntil(() => Managers.Game.State is RedecorationBriefState);
+		RunUntil(() => Managers.Game.isInGame());
+		Engine.Step();
+		Assert.Contains("GameHUD(Clone)/Timer/Time: \"29\"", Screen);
+	}
+
 	/// <summary>Starts a run and wins its two rooms; the Bedroom's redecoration room comes next.</summary>
 	void ReachRedecorationRoom()
 	{
