@@ -44,7 +44,7 @@ public class PigeonProjectile : baseProjectile {
 
 	/// <summary>
 	/// Picks the live character closest to the line from the launch point through the current
-	/// position, not the one closest to the bird itself.
+	/// position, not the one closest to the bird itself, leaving out the character just hit.
 	/// </summary>
 	private GameObject GetClosestTarget()
 	{
@@ -55,7 +55,7 @@ public class PigeonProjectile : baseProjectile {
 		foreach (GameObject target in Managers.Game.currentLevel.GetComponent<Level>().characters)
 		{
 			Behavior behavior = target.GetComponent<Behavior>();
-			if (target.activeInHierarchy && behavior.lifePoints > 0)
+			if (target.activeInHierarchy && behavior.lifePoints > 0 && target != this.target)
 			{
 				Vector3 initialToTarget = (target.transform.position - projectileInitialPosition);
 				// Project onto the flight direction, then shift back to world space so the
@@ -83,6 +83,7 @@ public class PigeonProjectile : baseProjectile {
         {
 			hasHit = true; //Projectile hits a character
 			physicsDriven = true;
+			target = behavior.gameObject;
 			Managers.GameWatches.incrementWatch(GameWatches.GameWatch.ENNEMY_PIGEONED, 1);
 			numberOfTargetsHit ++;
 		}

@@ -165,4 +165,25 @@ public class SpecialAmmoTests : RoomPlayTest
 		Assert.True(pigeon && Vector3.Distance(pigeon.transform.position, at) > 0f);
 		NoExceptions();
 	}
+
+	[Fact]
+	public void APigeonThatHitsAnEnemyFliesOnToTheNextOne()
+	{
+		StartRun();
+		Behavior dad = Enemy("Dad");
+		Behavior mom = Enemy("Mom");
+		Load(ProjectileType.pigeon, "Pigeon");
+		Shoot(dx: 200);
+		PigeonProjectile pigeon = Object.FindSceneObjectsOfType(typeof(PigeonProjectile)).Cast<PigeonProjectile>().Single(p => p.launched);
+		Transform dadHead = CharacterHelper.GetHeadTransform(dad.gameObject);
+		for (int frame = 0; frame < 100 && Vector3.Distance(pigeon.transform.position, dadHead.position) > 0.3f; frame++)
+			Engine.Step();
+		HitWithShot("Dad(Clone)/Hips/Chest/Head");
+
+		Transform momHead = CharacterHelper.GetHeadTransform(mom.gameObject);
+		for (int frame = 0; frame < 100 && Vector3.Distance(pigeon.transform.position, momHead.position) > 0.3f; frame++)
+			Engine.Step();
+		Assert.True(Vector3.Distance(pigeon.transform.position, momHead.position) <= 0.3f);
+		NoExceptions();
+	}
 }
