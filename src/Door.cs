@@ -63,7 +63,8 @@ public class Door: MonoBehaviour
 
 	public void CloseNotAnimated()
 	{
-		// Jumps straight to the closed pose and calls no callback.
+		// Jumps straight to the closed pose, stops any animation and calls no callback.
+		done = true;
 		transform.eulerAngles = new Vector3(0, initialRotation, 0);
 	}
 
