@@ -33,7 +33,8 @@ public class Glow : MonoBehaviour
 	{
 		for(int i = 0; i < renderers.Count; i++)
 		{
-			renderers[i].material.color = originalColors[i];
+			if (renderers[i] != null)
+				renderers[i].material.color = originalColors[i];
 		}
 		// Destroy is deferred, so the callback below still runs.
 		Destroy(this);
