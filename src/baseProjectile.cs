@@ -109,8 +109,11 @@ public class baseProjectile : MonoBehaviour
 			TrailRenderer trail = (TrailRenderer)gameObject.GetComponent(typeof(TrailRenderer));
 			float decrement = Time.deltaTime / trajectoryLifeTime;
 			alpha = Mathf.Max(0.0f, alpha - decrement);
-			Color newcolor = new Color(trail.material.color.r, trail.material.color.g, trail.material.color.b, alpha);
-			trail.material.SetColor("_Color", newcolor);
+			if (trail != null)
+			{
+				Color newcolor = new Color(trail.material.color.r, trail.material.color.g, trail.material.color.b, alpha);
+				trail.material.SetColor("_Color", newcolor);
+			}
 		}
 
 		UpdatePowerRotation();
