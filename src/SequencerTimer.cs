@@ -11,9 +11,10 @@ public class SequencerTimer : SequencerNode {
     // Update is called once per frame
     void Update () {
         accum += Time.deltaTime;
-        // Fires every frame after the delay, since accum keeps growing.
+        // Fires once after the delay, then the node turns itself off.
         if (accum > delay) {
             TriggerOutput ("fire");
+            enabled = false;
         }
     }
 
