@@ -21,6 +21,7 @@ public class cameraDeath : MonoBehaviour
     private Quaternion endRotation;
 
     private float lerpTime;
+    private float lastRealtime;
     public float zoomDistance = 0.3f;
 
     private float bulletTimeFactor = 1.0f;
@@ -38,9 +39,10 @@ public class cameraDeath : MonoBehaviour
 
     void Update()
     {
-        // fixedDeltaTime advances at a fixed rate that does not follow timeScale, so the movement
-        // timing does not depend on bullet time.
-        lerpTime += Time.fixedDeltaTime;
+        // The real time since the last frame does not follow timeScale, so the movement timing
+        // depends neither on bullet time nor on the frame rate.
+        lerpTime += Time.realtimeSinceStartup - lastRealtime;
+        lastRealtime = Time.realtimeSinceStartup;
 
         if (!isAtDestination)
         {
