@@ -151,6 +151,7 @@ public class Coon : EnnemyProjectile
         if (straight)
         {						
             // In straight mode the enemy faces along minus z regardless of any lateral offset.
+            directionToTargetOnPlane.x = 0;
             directionToTargetOnPlane.z = -1;
         }
 
