@@ -51,7 +51,8 @@ public class FreezeBlock : Fracture
 
 	public void ResetTimer()
 	{
-		if (destroyed)
+		// Once fading out, the freeze ends as planned.
+		if (destroyed || isFadeout)
 			return;
 
 		currentFreezeTime = freezeDuration;
