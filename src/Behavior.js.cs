@@ -445,6 +445,7 @@ public class Behavior : MonoBehaviour
 
 			Managers.Game.currentLevelComponent.AttachToLevel(equippement);
 			equippement = null;
+			equipedWeapon = null;
 		}
 	}
 
@@ -836,8 +837,8 @@ public class Behavior : MonoBehaviour
 
 	public void Freeze(float duration, float radius) {
 
-		// A second freeze while frozen only restarts the timer; the duration and radius given are
-		// ignored.
+		// A second freeze while frozen only restarts the timer (not once the block fades out); the
+		// duration and radius given are ignored.
 		if(freezed) {
 			FreezeBlock fb = freezeFX.GetComponent<FreezeBlock>();
 			fb.ResetTimer();
@@ -866,10 +867,9 @@ public class Behavior : MonoBehaviour
 		// ratio 0 keeps the original look, ratio 1 stops the animator and adds 0.4 blue.
 		animator.speed = Mathf.Lerp(speedBeforeFreeze,0,ratio);
 
-		// The blue target comes from the first renderer's colour and is applied to all renderers.
-		float blue = Mathf.Lerp(initialColors[0].b, initialColors[0].b + 0.4f, ratio);
-		
+		// Each renderer's blue target comes from its own original colour.
 		for(int i = 0; i< skinnedMeshRenderers.Length; i+= 1) {
+			float blue = Mathf.Lerp(initialColors[i].b, initialColors[i].b + 0.4f, ratio);
 			skinnedMeshRenderers[i].material.color = new Color(initialColors[i].r,initialColors[i].g,blue,initialColors[i].a);
 		}
 	}
