@@ -101,7 +101,8 @@ public class SequencerGraph : MonoBehaviour {
             string nodeName = (string) table3["name"];
             SequencerNode node = (SequencerNode) nodes[nodeName];
             ArrayList inputs = (ArrayList) table3["inputs"];
-            if (inputs != null)
+            // A node the factory rejected has no entry, and its connections are skipped.
+            if (node != null && inputs != null)
             {
                 foreach (string input in inputs)
                 {
@@ -110,6 +111,8 @@ public class SequencerGraph : MonoBehaviour {
                     string targetConnectorName = podInfo[0];
                     SequencerConnector targetConnector = InputConnector(node, targetConnectorName);
                     SequencerNode targetNode = (SequencerNode) nodes[podInfo[1]];
+                    if (targetNode == null)
+                        continue;
                     SequencerConnector sourceConnector = OutputConnector(targetNode, podInfo[2]);
                     sourceConnector.connectTo(targetConnector);
                 }
