@@ -37,6 +37,9 @@ public class LevelTransitionTranslation : LevelTransition
 		var levelTransitionTime = (transitionDuration - 2 * characterTransitionRatio);
 		
 		var cam = GameObject.Find("Main Camera");
+		// The camera tweens of the last transition, long finished, make way for the new ones.
+		foreach (UITweener tween in cam.GetComponents<UITweener>())
+			Object.Destroy(tween);
 		
 		// Zoom de la camera pour preparer la transition
 		var pos = (TweenPosition) cam.AddComponent("TweenPosition");
