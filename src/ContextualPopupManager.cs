@@ -67,6 +67,14 @@ public class ContextualPopupManager : MonoBehaviour {
 	    TrackingManager.SendEvent("SHOP_BUY_AFTER_POPUP");
 		// Unsubscribes itself so one purchase is tracked once.
 		Managers.TAM.purchaseComplete -= this.PopupPurchaseCompleted;
+		Managers.TAM.purchaseCanceled -= this.PopupPurchaseCanceled;
+	}
+	
+	void PopupPurchaseCanceled()
+	{
+		// A dismissed offer leaves no handler to track a later, unrelated purchase.
+		Managers.TAM.purchaseComplete -= this.PopupPurchaseCompleted;
+		Managers.TAM.purchaseCanceled -= this.PopupPurchaseCanceled;
 	}
 	
 	public void DisplayContextualPopup()
@@ -80,9 +88,11 @@ public class ContextualPopupManager : MonoBehaviour {
 			{
 				// Only the first displayable offer is shown and counted.
 				contextualPopup.IncrementDisplay();
-				// An offer dismissed earlier left its handler; one is kept, so a purchase is tracked once.
+				// An earlier offer confirmed but not bought may have left its handlers; one of each is kept.
 				Managers.TAM.purchaseComplete -= this.PopupPurchaseCompleted;
 				Managers.TAM.purchaseComplete += this.PopupPurchaseCompleted;
+				Managers.TAM.purchaseCanceled -= this.PopupPurchaseCanceled;
+				Managers.TAM.purchaseCanceled += this.PopupPurchaseCanceled;
 				Managers.TAM.PopupProductPurchase(contextualPopup.popupProduct.ToString());
 			    break;
 			}

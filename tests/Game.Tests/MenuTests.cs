@@ -240,7 +240,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void ADismissedOfferDoesNotTrackTheNextBoughtOneTwice()
+	public void ADismissedOfferDoesNotTrackALaterShopPurchase()
 	{
 		Boot();
 		Managers.GameWatches.setWatchValue(W.CURRENT_CANDIES, 1000);
@@ -248,9 +248,10 @@ public class MenuTests : GameTest
 		Do("click PopupClose");
 		Do("click ToYourRoom");
 		RunUntil(() => Managers.Game.State is MenuState && Program.Find("MainMenu(Clone)") != null);
-		LoseThreeRuns();
-		Do("click PopupBuy");
+		Do("click ShopButton");
+		Do("click ButtonPanel/Buy");
 
-		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "Flurry: event SHOP_BUY_AFTER_POPUP"));
+		Assert.Equal(1f, Watch(W.SLINGSHOT_UPGRADE_LEVEL));
+		Assert.DoesNotContain("Flurry: event SHOP_BUY_AFTER_POPUP", log.ToString());
 	}
 }
