@@ -153,9 +153,7 @@ public class SpecialAmmoTests : RoomPlayTest
 		PigeonProjectile pigeon = Object.FindSceneObjectsOfType(typeof(PigeonProjectile)).Cast<PigeonProjectile>().Single(p => p.launched);
 		Transform head = CharacterHelper.GetHeadTransform(dad.gameObject);
 		Assert.True(pigeon.transform.position.x < -0.2f);
-		for (int frame = 0; frame < 100 && Vector3.Distance(pigeon.transform.position, head.position) > 0.3f; frame++)
-			Engine.Step();
-		Assert.True(Vector3.Distance(pigeon.transform.position, head.position) <= 0.3f);
+		PlayUntil(() => Vector3.Distance(pigeon.transform.position, head.position) <= 0.3f, 2f);
 
 		HitWithShot("Dad(Clone)/Hips/Chest/Head");
 		Assert.Equal(80, dad.lifePoints);
@@ -174,16 +172,13 @@ public class SpecialAmmoTests : RoomPlayTest
 		Behavior mom = Enemy("Mom");
 		Load(ProjectileType.pigeon, "Pigeon");
 		Shoot(dx: 200);
-		PigeonProjectile pigeon = Object.FindSceneObjectsOfType(typeof(PigeonProjectile)).Cast<PigeonProjectile>().Single(p => p.launched);
+		baseProjectile pigeon = InFlight();
 		Transform dadHead = CharacterHelper.GetHeadTransform(dad.gameObject);
-		for (int frame = 0; frame < 100 && Vector3.Distance(pigeon.transform.position, dadHead.position) > 0.3f; frame++)
-			Engine.Step();
+		PlayUntil(() => Vector3.Distance(pigeon.transform.position, dadHead.position) <= 0.3f, 2f);
 		HitWithShot("Dad(Clone)/Hips/Chest/Head");
 
 		Transform momHead = CharacterHelper.GetHeadTransform(mom.gameObject);
-		for (int frame = 0; frame < 100 && Vector3.Distance(pigeon.transform.position, momHead.position) > 0.3f; frame++)
-			Engine.Step();
-		Assert.True(Vector3.Distance(pigeon.transform.position, momHead.position) <= 0.3f);
+		PlayUntil(() => Vector3.Distance(pigeon.transform.position, momHead.position) <= 0.3f, 2f);
 		NoExceptions();
 	}
 }
