@@ -75,7 +75,7 @@ public class HudTimer : MonoBehaviour {
 			Start();
 		}
 		isShaking = false;
-		Shake shake = (Shake)gameObject.GetComponent<Shake>();
+		Shake shake = gameObject.GetComponent<Shake>();
 		if(shake)
 		{
 			UnityEngine.Object.Destroy(shake);
