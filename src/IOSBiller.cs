@@ -16,7 +16,7 @@ public class IOSBiller : TorlevikBiller {
 	
 	public override void Purchase (string productId)
 	{
-		Debug.Log((object)"IOS BILLER PURCHASE");
+		Debug.Log("IOS BILLER PURCHASE");
 		
 		RegisterDelegates();
 	}
