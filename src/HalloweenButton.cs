@@ -50,8 +50,8 @@ public class HalloweenButton : MonoBehaviour
 		this.LabelButton.Localize();
 		Debug.Log("SKIN: " + Managers.Game.skinManager.currentSkin);
 		// Every ElementModifier in the scene re-applies its textures for the new skin.
-		ElementModifier[] array = (ElementModifier[])UnityEngine.Object.FindSceneObjectsOfType(typeof(ElementModifier));
-		foreach (ElementModifier elementModifier in array)
+		ElementModifier[] modifiers = (ElementModifier[])UnityEngine.Object.FindSceneObjectsOfType(typeof(ElementModifier));
+		foreach (ElementModifier elementModifier in modifiers)
 		{
 			elementModifier.Change();
 		}
