@@ -14,7 +14,7 @@ public class LaunchMenuBehavior : MainMenuBehaviour
 	{
 		// This needs an object named PlayButton with a StartButton; a raycast hit acts as a
 		// non-pad click.
-		StartButton component = GameObject.Find("PlayButton").GetComponent<StartButton>();
-		component.ClickButton(false);
+		StartButton startButton = GameObject.Find("PlayButton").GetComponent<StartButton>();
+		startButton.ClickButton(false);
 	}
 }
