@@ -35,18 +35,19 @@ public class LevelTransitionUp : LevelTransition
 		// current level's position.
 		this.nextLevel.transform.position = new UnityEngine.Vector3(0f, this.nextLevel.transform.position.y - this.levelDistance, this.nextLevel.transform.position.z);
 		UnityEngine.Debug.Log("Setting up level " + this.nextLevel.ToString());
-		// With a duration of 1, num is 0.1 and num2 is 0.8, so each tween lasts 0.9.
-		float num = 0.2f * this.transitionDuration / 2f;
-		float num2 = this.transitionDuration - 2f * num;
+		// With a duration of 1, characterTransitionRatio is 0.1 and levelTransitionTime is 0.8, so each
+		// tween lasts 0.9.
+		float characterTransitionRatio = 0.2f * this.transitionDuration / 2f;
+		float levelTransitionTime = this.transitionDuration - 2f * characterTransitionRatio;
 		TweenPosition tweenPosition = this.currentLevel.AddComponent("TweenPosition") as TweenPosition;
 		tweenPosition.enabled = true;
-		tweenPosition.duration = num2 + num;
+		tweenPosition.duration = levelTransitionTime + characterTransitionRatio;
 		tweenPosition.method = UITweener.Method.EaseOut;
 		tweenPosition.from = new UnityEngine.Vector3(this.currentLevel.transform.position.x, this.currentLevel.transform.position.y, this.currentLevel.transform.position.z);
 		tweenPosition.to = new UnityEngine.Vector3(this.currentLevel.transform.position.x, this.currentLevel.transform.position.y + this.levelDistance, this.currentLevel.transform.position.z);
 		TweenPosition tweenPosition2 = this.nextLevel.AddComponent("TweenPosition") as TweenPosition;
 		tweenPosition2.enabled = true;
-		tweenPosition2.duration = num2 + num;
+		tweenPosition2.duration = levelTransitionTime + characterTransitionRatio;
 		// Only the incoming level's tween reports completion to the game state.
 		tweenPosition2.callWhenFinished = "TransitionFinished";
 		tweenPosition2.eventReceiver = Managers.Game.State.gameObject;
