@@ -367,13 +367,13 @@ public class Level : MonoBehaviour {
 		// Spawn points the sequencer reserves for bonuses get no random object.
 		GenerateObjects(spawnCoon, sequencer.GetBonusSpawnPoints());
 
-		Destructible[] chunks = gameObject.GetComponentsInChildren<Destructible>();
+		Destructible[] destructibles = gameObject.GetComponentsInChildren<Destructible>();
 		// Counted after GenerateObjects, so it covers every Destructible under the level at this
 		// point, minus the ignored ones.
 		redecorationItems = 0;
-		for (int i = 0; i < chunks.Length; i++)
+		for (int i = 0; i < destructibles.Length; i++)
 		{
-			if (chunks[i].ignoreInRedecorationGrade == false)
+			if (destructibles[i].ignoreInRedecorationGrade == false)
 				redecorationItems++;
 		}
 		Debug.Log("Nb Obj : " + redecorationItems);
