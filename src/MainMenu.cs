@@ -129,8 +129,8 @@ public class MainMenu : MonoBehaviour
 			float timeBeforeQuit = 0.5f;
 			
 			Managers.DisableInteractions();
-			timertest += Time.deltaTime;
-			if(timertest >= timeBeforeQuit)
+			quitDelayTimer += Time.deltaTime;
+			if(quitDelayTimer >= timeBeforeQuit)
 			{
 				Application.Quit();
 			}
@@ -348,7 +348,7 @@ public class MainMenu : MonoBehaviour
 	}
 	
 	bool quitGameRequested = false; 
-	float timertest =0;
+	float quitDelayTimer =0;
 	
 	void QuitGame()
 	{
@@ -634,14 +634,14 @@ public class MainMenu : MonoBehaviour
 		}
     }	
     
-    public void EnableButtons(bool flag)
+    public void EnableButtons(bool enable)
     {
 		UIButton[] currentButtons;
 		currentButtons = gameObject.GetComponentsInChildren<UIButton>();
 
 		foreach (UIButton button in currentButtons)
 		{
-			button.isEnabled = flag;
+			button.isEnabled = enable;
 		}
     }
     
