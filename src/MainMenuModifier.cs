@@ -19,15 +19,15 @@ public class MainMenuModifier : ElementModifier
 
 	public override void Change()
 	{
-		UnityEngine.MeshRenderer component = base.GetComponent<UnityEngine.MeshRenderer>();
+		UnityEngine.MeshRenderer meshRenderer = base.GetComponent<UnityEngine.MeshRenderer>();
 		// Any skin other than CLASSIC uses the Halloween texture.
 		if (Managers.Game.skinManager.currentSkin == SGSkin.CLASSIC)
 		{
-			Managers.Game.skinManager.ChangeSkinElement(component, this.materialIndex, this.classicSkinTexture);
+			Managers.Game.skinManager.ChangeSkinElement(meshRenderer, this.materialIndex, this.classicSkinTexture);
 		}
 		else
 		{
-			Managers.Game.skinManager.ChangeSkinElement(component, this.materialIndex, this.halloweenSkinTexture);
+			Managers.Game.skinManager.ChangeSkinElement(meshRenderer, this.materialIndex, this.halloweenSkinTexture);
 		}
 	}
 }
