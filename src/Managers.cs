@@ -119,7 +119,7 @@ public class Managers : MonoBehaviour
         GameObject goFXManager = (GameObject)Instantiate(prefabFXManager);
         GameObject goDecalSystem = (GameObject)Instantiate(prefabDecalSystem);
         GameObject goMissionManager = (GameObject)Instantiate( prefabMissionManager );
-        GameObject goMusicScoreManager = (GameObject)Instantiate(prefabGameWatches);
+        GameObject goGameWatches = (GameObject)Instantiate(prefabGameWatches);
         GameObject goContextualPopupManager = (GameObject) Instantiate(prefabContextualPopupManager);
         GameObject goAssetConfigurator = (GameObject) Instantiate( prefabAssetConfigurator );
         GameObject goLocalizationManager = (GameObject) Instantiate( prefabLocalization );
@@ -149,7 +149,7 @@ public class Managers : MonoBehaviour
         goFXManager.transform.parent = transform;
         goDecalSystem.transform.parent = transform;
         goMissionManager.transform.parent = transform;
-        goMusicScoreManager.transform.parent = transform;
+        goGameWatches.transform.parent = transform;
         goContextualPopupManager.transform.parent = transform;
         goAssetConfigurator.transform.parent = transform;
         goLocalizationManager.transform.parent = transform;
@@ -177,7 +177,7 @@ public class Managers : MonoBehaviour
         configManager = goGUIConfig.GetComponent<GUIConfig>();
         fxManager = goFXManager.GetComponent<FXManager>();
         decalSystem = goDecalSystem.GetComponent<DecalSystem>();
-        gameWatches = goMusicScoreManager.GetComponent<GameWatches.GameWatches>();
+        gameWatches = goGameWatches.GetComponent<GameWatches.GameWatches>();
         contextualPopupManager = goContextualPopupManager.GetComponent<ContextualPopupManager>();
         assetConfig = goAssetConfigurator.GetComponent<AssetConfigurator>();
         missionManager = goMissionManager.GetComponent<MissionManager>();
