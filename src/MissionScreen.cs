@@ -206,7 +206,7 @@ public class MissionScreen : IgnoreTimeScale
     {
         // Starts one screen width to the right so the slide ends at x = 0. Progress is called when
         // it ends, and finished missions are only animated after the screen is in place.
-        child.gameObject.transform.localPosition = new Vector3(child.gameObject.transform.localPosition.x + (float)Screen.width, child.gameObject.transform.localPosition.y, child.gameObject.transform.localPosition.z);
+        child.gameObject.transform.localPosition = new Vector3(child.gameObject.transform.localPosition.x + Screen.width, child.gameObject.transform.localPosition.y, child.gameObject.transform.localPosition.z);
         Show(true);
         SlideIn aSlideIn = child.gameObject.GetComponent<SlideIn>();
         aSlideIn.from = child.gameObject.transform.localPosition;
@@ -221,7 +221,7 @@ public class MissionScreen : IgnoreTimeScale
     {
         SlideOut aSlideOut = child.gameObject.gameObject.GetComponent<SlideOut>();
         aSlideOut.from = new Vector3(0.0f, child.gameObject.transform.localPosition.y, child.gameObject.transform.localPosition.z);
-        aSlideOut.to = new Vector3(child.gameObject.transform.localPosition.x - (float)Screen.width, child.gameObject.transform.localPosition.y, child.gameObject.transform.localPosition.z);
+        aSlideOut.to = new Vector3(child.gameObject.transform.localPosition.x - Screen.width, child.gameObject.transform.localPosition.y, child.gameObject.transform.localPosition.z);
         aSlideOut.Reset();
         aSlideOut.enabled = true;
     }
@@ -235,7 +235,7 @@ public class MissionScreen : IgnoreTimeScale
         FadeMissionsIn(0.1f);
         RefreshLevel();
         // A level takes three XP points. For example, 2 points fill two thirds of the bar.
-        progress.fillAmount = Managers.MissionManager.CurrentXPInLevel / (float)3.0f;
+        progress.fillAmount = Managers.MissionManager.CurrentXPInLevel / 3.0f;
         xpCount.text = Managers.MissionManager.CurrentXPInLevel + "/ 3";
     }
 
@@ -390,7 +390,7 @@ public class MissionScreen : IgnoreTimeScale
         else
         {
             // When no gain is animating, the bar follows the manager's stored XP.
-            progress.fillAmount = Managers.MissionManager.CurrentXPInLevel / (float)3.0f;
+            progress.fillAmount = Managers.MissionManager.CurrentXPInLevel / 3.0f;
         }
     }
 }
