@@ -100,8 +100,7 @@ public class MissionScreen : IgnoreTimeScale
             UILabel label = aCheck.GetComponentInChildren<UILabel>();
             if (i < missions.Count && missions[i] != null)
             {
-                string test = Localization.Localize(missions[i].missionText);
-                label.text = test;
+                label.text = Localization.Localize(missions[i].missionText);
                 // A mission at 100% shows no percentage, since its check mark marks it as done.
                 if (missions[i].DisplayProgression && missions[i].Progression != 100)
                 {
@@ -127,8 +126,7 @@ public class MissionScreen : IgnoreTimeScale
             }
             else
             {
-                string test = Localization.Localize("EMPTY_MISSION");
-                label.text = test;
+                label.text = Localization.Localize("EMPTY_MISSION");
                 progressionLabels[i].text = string.Empty;
                 SetCheckMarkActive(i, false);
                 this.missions[i].isChecked = false;
