@@ -501,8 +501,6 @@ public class MissionScreen2 : MonoBehaviour
 
 	private void IncreasePercentagesAndTick(ref bool increasingDone, ref bool missionFinished)
 	{
-		bool TRUE = true;
-		
 		increasingDone = true;
 		
 		for (int i = 0; i < Managers.MissionManager.currentMissions.Count; i++)
@@ -528,7 +526,7 @@ public class MissionScreen2 : MonoBehaviour
 			current = Mathf.Min(progression, current + (int)Mathf.Max(1, Time.deltaTime * (skipping?200:100)));
 			
 			// A finished slot also waits for its check bounce to end before the loop is done.
-			increasingDone &= current == progression && (progression!=100 || checkAnimationFinished[i]==TRUE);	
+			increasingDone &= current == progression && (progression!=100 || checkAnimationFinished[i]);	
 			missionFinished |= current == 100;
 			
 			if (missionProgressLabels[i].text!=string.Empty)
