@@ -115,11 +115,11 @@ public class MissionScreen2 : MonoBehaviour
 		
 		UILabel missionLabel = null;
 		
-		foreach (UILabel temp in allLabels)
+		foreach (UILabel label in allLabels)
 		{
-			if (temp.gameObject.name == "MissionText")
+			if (label.gameObject.name == "MissionText")
 			{
-				missionLabel = temp;
+				missionLabel = label;
 			}
 		}
 		
@@ -166,7 +166,7 @@ public class MissionScreen2 : MonoBehaviour
 	
 	private void SetProgress()
 	{
-		int level = Managers.MissionManager.CurrentXPInLevel;
+		int xpInLevel = Managers.MissionManager.CurrentXPInLevel;
 			
 		for (int i = 0; i < 3; i++)
 		{
@@ -174,7 +174,7 @@ public class MissionScreen2 : MonoBehaviour
 		}
 		
 		// CurrentXPInLevel must not exceed 3, or indexing the three gauge checkboxes throws.
-		for (int i = 0; i < level; i++)
+		for (int i = 0; i < xpInLevel; i++)
 		{
 			progressCheckboxes[i].isChecked = true;	
 		}
