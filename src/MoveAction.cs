@@ -107,10 +107,10 @@ public class MoveAction : Action
 		if (towardsCatchPoint && Utils.isNear2D(behavior.gameObject.transform.position, desiredPosition, closeDistanceAlert)) {
 			if (alert == null) {
 
-				GameObject chargingAlert = Managers.FXManager.warningAlert;
-				if (chargingAlert)
+				GameObject warningAlert = Managers.FXManager.warningAlert;
+				if (warningAlert)
 				{
-					alert = GameObject.Instantiate(chargingAlert) as GameObject;
+					alert = GameObject.Instantiate(warningAlert) as GameObject;
 					// Reparent it to attach to the enemy
 					alert.transform.parent = behavior.gameObject.transform;
 
