@@ -229,14 +229,14 @@ public class PigeonProjectile : baseProjectile {
 	{
 		int level = (int)Managers.GameWatches.getWatch(GameWatches.GameWatch.PELLET_PIGEON_UPGRADE_LEVEL, true);
 
-		return damage * Managers.Game.pigeonDamageBonus[(int)level];
+		return damage * Managers.Game.pigeonDamageBonus[level];
 	}
 
 	protected override float RealImpactForce()
 	{
 		int level = (int)Managers.GameWatches.getWatch(GameWatches.GameWatch.PELLET_PIGEON_UPGRADE_LEVEL, true);
 
-		return impactForce * Managers.Game.pigeonImpactForceBonus[(int)level];
+		return impactForce * Managers.Game.pigeonImpactForceBonus[level];
 	}
 
 }
