@@ -117,20 +117,19 @@ public class Pause : MonoBehaviour {
 	/// </summary>
 	private void SetMissionValue(int i, bool newVisible) {
 
-		List<Mission> list = Managers.MissionManager.currentMissions;
-		UILabel uILabel = this.missionTexts[i];
+		List<Mission> missions = Managers.MissionManager.currentMissions;
+		UILabel missionLabel = this.missionTexts[i];
 		
-		if(i < list.Count && list[i] != null)
+		if(i < missions.Count && missions[i] != null)
 		{
 			// A slot that showed the end marker on an earlier pause shows the mission again.
 			this.inProgress[i].SetActive(true);
 			this.ends[i].SetActive(false);
-			string text = Localization.Localize(list[i].missionText);
-			uILabel.text = text;
-			this.progress[i].text = list[i].Progression.ToString() + "%";
+			missionLabel.text = Localization.Localize(missions[i].missionText);
+			this.progress[i].text = missions[i].Progression.ToString() + "%";
 			
 			// A finished mission shows a checkmark instead of "100%".
-			if(list[i].Progression == 100)
+			if(missions[i].Progression == 100)
 			{
 				this.progress[i].text = string.Empty;
 				this.checkmarks[i].gameObject.SetActive(true);
