@@ -101,7 +101,7 @@ public class Pause : MonoBehaviour {
 		tweener.duration = 0.3f;
 		// The tween removes itself when it ends so repeated pauses do not stack TweenAlpha
 		// components.
-		tweener.onFinished = (UITweener.OnFinished)System.Delegate.Combine( tweener.onFinished, new UITweener.OnFinished( DestroyTweener ) );
+		tweener.onFinished += new UITweener.OnFinished( DestroyTweener );
 
 		this.SetMissionValues();
 		
