@@ -33,8 +33,7 @@ public class PromoCodeUnlockScreen : MonoBehaviour
 		screen.gameObject.SetActive (true);
 		// Throws if bonusKind has no entry, which is why Awake must fill both maps before Show is
 		// called.
-		string text = count.ToString () + " " + Localization.Localize (bonusLoc [bonusKind]);
-		winCount.text = text;
+		winCount.text = count.ToString () + " " + Localization.Localize (bonusLoc [bonusKind]);
 		// Models are switched on here and only switched off in Hide, so two Show calls without a
 		// Hide leave both models visible.
 		bonusModel [bonusKind].SetActive (true);
