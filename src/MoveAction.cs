@@ -71,14 +71,14 @@ public class MoveAction : Action
 		if (!decelerate)
 		{
 			// Calculate needed speeds
-			Vector2 prevDirection = new Vector2(desiredPosition.x - behavior.gameObject.transform.position.x, desiredPosition.z - behavior.gameObject.transform.position.z);
+			Vector2 toDesiredPosition = new Vector2(desiredPosition.x - behavior.gameObject.transform.position.x, desiredPosition.z - behavior.gameObject.transform.position.z);
 			// Full speed until within 0.2 units, then a linear fall-off: at 0.1 units it is 0.5.
-			desiredForwardSpeed = Mathf.Min(prevDirection.magnitude * 5f, 1f);
+			desiredForwardSpeed = Mathf.Min(toDesiredPosition.magnitude * 5f, 1f);
 
-			float angle = Vector2.Angle(new Vector2(0.0f, -1.0f), prevDirection);
+			float angle = Vector2.Angle(new Vector2(0.0f, -1.0f), toDesiredPosition);
 			// The angle is measured from (0,-1), so moving straight toward -z gives 0 and moving
 			// sideways gives ±1. Moving behind can reach a magnitude of 2.
-			desiredStrafeSpeed = (angle / 90f) * Mathf.Sign(-prevDirection.x);
+			desiredStrafeSpeed = (angle / 90f) * Mathf.Sign(-toDesiredPosition.x);
 		}
 		else 
 		{
