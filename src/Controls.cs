@@ -133,12 +133,12 @@ public class Controls : MonoBehaviour
     {
         while (true)
         {
-            string[] test = Input.GetJoystickNames();
+            string[] joystickNames = Input.GetJoystickNames();
             
-            if (test.Length == 0 || !Utils.IsXperiaDevice())
+            if (joystickNames.Length == 0 || !Utils.IsXperiaDevice())
             {
                 padControlStatus = false;			
-			}else if ( test.Length > 0)
+			}else if ( joystickNames.Length > 0)
             {
                 padControlStatus = true;
             }
@@ -428,7 +428,7 @@ public class Controls : MonoBehaviour
         }
     }
 
-    public void EnableBreathingMotion(bool flag)
+    public void EnableBreathingMotion(bool enable)
     {
     }
 
@@ -528,8 +528,8 @@ public class Controls : MonoBehaviour
             trajectoryLine.renderer.enabled = showTrajectory;
 
             //create line renderer
-            LineRenderer LineRenderer = trajectoryLine.GetComponent<LineRenderer>();
-            LineRenderer.SetVertexCount(2);
+            LineRenderer lineRenderer = trajectoryLine.GetComponent<LineRenderer>();
+            lineRenderer.SetVertexCount(2);
       
              //Calculate UI visor
             float t_localTime = Mathf.Min(dragTime, slingshotComponent.reloadingCurve[slingshotComponent.reloadingCurve.length - 1].time);
@@ -546,7 +546,7 @@ public class Controls : MonoBehaviour
                 // gradient toward higher power.
                 Color topColor = ColorFromPower(Mathf.Min(percentPower + (1.0f / powerColors.Length), 1));
                 Color bottomColor = ColorFromPower(percentPower);
-                LineRenderer.SetColors(topColor, bottomColor);
+                lineRenderer.SetColors(topColor, bottomColor);
 
                 chargingVisor.SetProgress(1.0f - percentPower);
             }
@@ -558,10 +558,10 @@ public class Controls : MonoBehaviour
                 percentPower = 1.0f;
                 Color topColor = ColorFromPower(Mathf.Min(percentPower + (1.0f / powerColors.Length), 1));
                 Color bottomColor = ColorFromPower(percentPower);
-                LineRenderer.SetColors(topColor, bottomColor);
+                lineRenderer.SetColors(topColor, bottomColor);
             }
 
-            AnimatedTexture anim = LineRenderer.GetComponent<AnimatedTexture>();            
+            AnimatedTexture anim = lineRenderer.GetComponent<AnimatedTexture>();            
             anim.velocity = Mathf.Lerp(minTrajectorySpeed, maxTrajectorySpeed, percentPower);           
            
             //Starting point
@@ -569,10 +569,10 @@ public class Controls : MonoBehaviour
             {                
                 //Indicating power pellet
                 slingshotComponent.SetProjectileHaloPower(percentPower);           
-                LineRenderer.SetPosition(0, slingshotComponent.projectile.transform.position);
+                lineRenderer.SetPosition(0, slingshotComponent.projectile.transform.position);
 
                 //Calculating the trajectory
-                DrawTrajectory(LineRenderer);
+                DrawTrajectory(lineRenderer);
             }
         }
         else
