@@ -739,8 +739,8 @@ public class GameManager : MonoBehaviour
 	
 	public string GetRedecorationGradeSprite(RedecorationGrade grade) {
 		// Relies on the grade enum running from A at 0. Grade C gives "menu_grade_c".
-		char b = (char)((int)'a' + GradeIndex (grade));
-		return "menu_grade_" + b;
+		char letter = (char)((int)'a' + GradeIndex (grade));
+		return "menu_grade_" + letter;
 	}
 
 	public string GetRedecorationGradeAnnotation(RedecorationGrade grade) {
