@@ -341,8 +341,8 @@ public class baseProjectile : MonoBehaviour
 	
 	protected virtual void HitCharacter(GameObject colliderObject, int _damage, Vector3 position, bool mainTarget)
 	{
-		var b = colliderObject.transform.root.GetComponent<Behavior>();
-		b.BeenHit(colliderObject.name, _damage, projectileType, mainTarget, currentPercentPower);
+		var character = colliderObject.transform.root.GetComponent<Behavior>();
+		character.BeenHit(colliderObject.name, _damage, projectileType, mainTarget, currentPercentPower);
 
 		Managers.Game.IncreaseScoreForCharacterHit(colliderObject.name, colliderObject.transform.root.gameObject, position, currentPercentPower, RealDamage());
 	}
