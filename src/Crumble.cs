@@ -13,11 +13,11 @@ public class Crumble : Destructible
 		// Collected once at Start. Every descendant except the root becomes a piece, so children
 		// added later never fall.
 		pieces = new List<GameObject>();
-		foreach (Transform arrow in gameObject.GetComponentsInChildren<Transform>())
+		foreach (Transform child in gameObject.GetComponentsInChildren<Transform>())
 		{
-			if (arrow == gameObject.transform)
+			if (child == gameObject.transform)
 				continue;
-			pieces.Add(arrow.gameObject);
+			pieces.Add(child.gameObject);
 		}
 	}
 
@@ -25,20 +25,20 @@ public class Crumble : Destructible
 	{
 		// After this only the pieces collide.
 		Destroy(gameObject.collider);
-		foreach (GameObject arrow in pieces)
+		foreach (GameObject piece in pieces)
 		{
 			// Pieces destroyed since Start leave null entries.
-			if (arrow == null)
+			if (piece == null)
 				continue;
 
-			if (arrow.rigidbody == null)
+			if (piece.rigidbody == null)
 			{
-				arrow.AddComponent<Rigidbody>();
+				piece.AddComponent<Rigidbody>();
 			}
 			
-			arrow.rigidbody.mass = piecesMass;
-			arrow.rigidbody.interpolation = RigidbodyInterpolation.Interpolate;
-			arrow.rigidbody.collisionDetectionMode = CollisionDetectionMode.Continuous;
+			piece.rigidbody.mass = piecesMass;
+			piece.rigidbody.interpolation = RigidbodyInterpolation.Interpolate;
+			piece.rigidbody.collisionDetectionMode = CollisionDetectionMode.Continuous;
 		}
 		
 		// Returns null, so the caller applies no impulse and the pieces just fall.
