@@ -15,15 +15,15 @@ public class DebriefMenuButtonDelegate : MonoBehaviour
 	private void OpenCloseOptionsSticker()
 	{
 		// This needs an object named StickerDebrief that has a StickerDebriefPanel.
-		StickerDebriefPanel component = GameObject.Find("StickerDebrief").GetComponent<StickerDebriefPanel>();
+		StickerDebriefPanel stickerPanel = GameObject.Find("StickerDebrief").GetComponent<StickerDebriefPanel>();
 		// Clicking while the panel is opening closes it; any other state opens it.
-		if (component.IsOpening())
+		if (stickerPanel.IsOpening())
 		{
-			component.ClosePanel();
+			stickerPanel.ClosePanel();
 		}
 		else
 		{
-			component.OpenPanel();
+			stickerPanel.OpenPanel();
 		}
 	}
 
@@ -32,13 +32,12 @@ public class DebriefMenuButtonDelegate : MonoBehaviour
 		// Facebook and Twitter post the same text, built from the localized format and the total
 		// score.
 		string message = string.Format(Localization.Localize("SHARE_SCORE_FACEBOOK"), Managers.Game.totalScore);
-		DebriefMenuButtonTag debriefMenuButtonTag = this.buttonTag;
-		if (debriefMenuButtonTag != DebriefMenuButtonTag.DEBRIEF_MENU_FACEBOOK)
+		if (this.buttonTag != DebriefMenuButtonTag.DEBRIEF_MENU_FACEBOOK)
 		{
-			if (debriefMenuButtonTag != DebriefMenuButtonTag.DEBRIEF_MENU_TWITTER)
+			if (this.buttonTag != DebriefMenuButtonTag.DEBRIEF_MENU_TWITTER)
 			{
 				// Any other tag does nothing.
-				if (debriefMenuButtonTag == DebriefMenuButtonTag.DEBRIEF_MENU_OPTIONS)
+				if (this.buttonTag == DebriefMenuButtonTag.DEBRIEF_MENU_OPTIONS)
 				{
 					this.OpenCloseOptionsSticker();
 				}
