@@ -454,10 +454,10 @@ public class DebriefScreen : MonoBehaviour {
 		if (AppRating.canPrompForAppRating()) {
 			// The in-game time watch is read in seconds here; 1800 moves the next prompt 30
 			// minutes on.
-			int timeInTicks = (int)Managers.GameWatches.getWatch(GameWatches.GameWatch.IN_GAME_TIME, true);
-			int tickNextRatingTicks = (int)Managers.GameWatches.getWatch(GameWatches.GameWatch.GAME_TIME_NEXT_RATING, true);
-			if (timeInTicks >= tickNextRatingTicks) {
-				Managers.GameWatches.setWatchValue(GameWatches.GameWatch.GAME_TIME_NEXT_RATING,tickNextRatingTicks+1800);
+			int gameTime = (int)Managers.GameWatches.getWatch(GameWatches.GameWatch.IN_GAME_TIME, true);
+			int gameTimeNextRating = (int)Managers.GameWatches.getWatch(GameWatches.GameWatch.GAME_TIME_NEXT_RATING, true);
+			if (gameTime >= gameTimeNextRating) {
+				Managers.GameWatches.setWatchValue(GameWatches.GameWatch.GAME_TIME_NEXT_RATING,gameTimeNextRating+1800);
 				
 				AppRating.promptAppRating(Localization.instance.Get("APP_RATING_GAME_TIME"));
 			}
@@ -558,20 +558,20 @@ public class DebriefScreen : MonoBehaviour {
 
 	void SlideOut(MonoBehaviour widget, bool registerForEndEvent) {
 			
-			SlideOut slideIn = widget.gameObject.GetComponent<SlideOut>();
-			slideIn.from = widget.transform.localPosition;
-			slideIn.to = new Vector3(widget.transform.localPosition.x-Screen.width,
+			SlideOut slideOut = widget.gameObject.GetComponent<SlideOut>();
+			slideOut.from = widget.transform.localPosition;
+			slideOut.to = new Vector3(widget.transform.localPosition.x-Screen.width,
 			                         widget.transform.localPosition.y,
 			                         widget.transform.localPosition.z);
 
 			if (registerForEndEvent) {
 				// Only one of the slid-out widgets should start the part2 slide-in, or it would
 				// run twice.
-				slideIn.callWhenFinished = "SlideDebriefPanelIn";
-				slideIn.eventReceiver = gameObject;
+				slideOut.callWhenFinished = "SlideDebriefPanelIn";
+				slideOut.eventReceiver = gameObject;
 			}
-			slideIn.Reset();
-			slideIn.enabled = true;
+			slideOut.Reset();
+			slideOut.enabled = true;
 	}
 	void SlideToDebrief() {
 	
@@ -620,16 +620,16 @@ public class DebriefScreen : MonoBehaviour {
 	}
 
 	private void SlideOutPart2(string functionToCall) {
-		SlideOut slideIn = part2.gameObject.GetComponent<SlideOut>();
-		slideIn.from = part2.transform.localPosition;
-		slideIn.to = new Vector3(part2.transform.localPosition.x-Screen.width,
+		SlideOut slideOut = part2.gameObject.GetComponent<SlideOut>();
+		slideOut.from = part2.transform.localPosition;
+		slideOut.to = new Vector3(part2.transform.localPosition.x-Screen.width,
 		                         part2.transform.localPosition.y,
 		                         part2.transform.localPosition.z);
 		// Called by name on this object once the slide ends; must be a method here.
-		slideIn.callWhenFinished = functionToCall;
-		slideIn.eventReceiver = gameObject;
-		slideIn.Reset();
-		slideIn.enabled = true;
+		slideOut.callWhenFinished = functionToCall;
+		slideOut.eventReceiver = gameObject;
+		slideOut.Reset();
+		slideOut.enabled = true;
 	}
 	
 	
