@@ -94,13 +94,13 @@ public class DebriefScreen_old : MonoBehaviour
 	void StartLabelAnim()
 	{
 		loseLabel.transform.localPosition = Vector3.zero;
-		TweenPosition scale = (TweenPosition)loseLabel.AddComponent( "TweenPosition" );
-		scale.enabled = true;
-		scale.method = UITweener.Method.EaseInOut;
-		scale.duration = 2;
-		scale.delay = 1;
-		scale.from = Vector3.zero;
-		scale.to = new Vector3(0, 130, 0);
+		TweenPosition tween = (TweenPosition)loseLabel.AddComponent( "TweenPosition" );
+		tween.enabled = true;
+		tween.method = UITweener.Method.EaseInOut;
+		tween.duration = 2;
+		tween.delay = 1;
+		tween.from = Vector3.zero;
+		tween.to = new Vector3(0, 130, 0);
 	}
 
 	void StartPanelsAnim()
