@@ -140,9 +140,9 @@ public class FXManager : MonoBehaviour
         AddBonusFeedback(Bonus.BonusType.candy, numberOfCandies, position);
     }
 
-    public void AddBatteryFeedback(int numberOfCandies, Vector3 position)
+    public void AddBatteryFeedback(int numberOfBatteries, Vector3 position)
     {
-        AddBonusFeedback(Bonus.BonusType.battery, numberOfCandies, position);
+        AddBonusFeedback(Bonus.BonusType.battery, numberOfBatteries, position);
     }
 
     public void BeginScoreFeedback()
