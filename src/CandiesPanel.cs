@@ -92,7 +92,7 @@ public class CandiesPanel : MonoBehaviour
 		if(currentTime > 0){
 			currentTime -= Time.deltaTime;
 			float scoreToApply = ((totalTime - currentTime) / totalTime * (aimValue-startValue) + startValue);
-			setValue((int)Mathf.Min((float)aimValue, scoreToApply));
+			setValue((int)Mathf.Min(aimValue, scoreToApply));
 		}else{
 			if(currentValue != aimValue){
 				setValue(aimValue);
