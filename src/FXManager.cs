@@ -166,7 +166,7 @@ public class FXManager : MonoBehaviour
         position.x += 1 * UnityEngine.Random.insideUnitCircle.x;
         position.y += 1 * UnityEngine.Random.insideUnitCircle.y;
         yield return new WaitForSeconds(delay);
-        DoAddScoreFeedback((int)hash["value"], position, (ScoreColor)(unchecked((int)(hash["color"]))), (bool)hash["glow"]);
+        DoAddScoreFeedback((int)hash["value"], position, (ScoreColor)hash["color"], (bool)hash["glow"]);
     }
 
     public void EndScoreFeedback()
