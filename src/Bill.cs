@@ -50,7 +50,7 @@ public class Bill : MonoBehaviour
 
 	int ScoreToDisplay(){
 		if(this.scoreType == ScoreType.SCORE_NOW)
-			return (int)((Managers.Game.totalScore > 9999999) ? 9999999 : Managers.Game.totalScore);
+			return (Managers.Game.totalScore > 9999999) ? 9999999 : Managers.Game.totalScore;
 		else
 			return (int)((Managers.GameWatches.getWatch(GameWatches.GameWatch.MAX_SCORE) > 9999999) ? 9999999 : Managers.GameWatches.getWatch(GameWatches.GameWatch.MAX_SCORE));
 	}
