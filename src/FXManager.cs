@@ -140,9 +140,9 @@ public class FXManager : MonoBehaviour
         AddBonusFeedback(Bonus.BonusType.candy, numberOfCandies, position);
     }
 
-    public void AddBatteryFeedback(int numberOfCandies, Vector3 position)
+    public void AddBatteryFeedback(int numberOfBatteries, Vector3 position)
     {
-        AddBonusFeedback(Bonus.BonusType.battery, numberOfCandies, position);
+        AddBonusFeedback(Bonus.BonusType.battery, numberOfBatteries, position);
     }
 
     public void BeginScoreFeedback()
@@ -166,7 +166,7 @@ public class FXManager : MonoBehaviour
         position.x += 1 * UnityEngine.Random.insideUnitCircle.x;
         position.y += 1 * UnityEngine.Random.insideUnitCircle.y;
         yield return new WaitForSeconds(delay);
-        DoAddScoreFeedback((int)hash["value"], position, (ScoreColor)(unchecked((int)(hash["color"]))), (bool)hash["glow"]);
+        DoAddScoreFeedback((int)hash["value"], position, (ScoreColor)hash["color"], (bool)hash["glow"]);
     }
 
     public void EndScoreFeedback()
