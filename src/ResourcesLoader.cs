@@ -9,9 +9,7 @@ public class ResourcesLoader {
 	protected static GameObject LoadGameObject(string objectPath) {
 		Object objectResource = Resources.Load(objectPath, typeof(GameObject));
 		if(objectResource != null) {
-			GameObject loadedGameObject;
-			loadedGameObject = Object.Instantiate(objectResource) as GameObject;
-			return loadedGameObject;
+			return Object.Instantiate(objectResource) as GameObject;
 		}
 		
 		return null;
@@ -20,10 +18,7 @@ public class ResourcesLoader {
 	protected static GameObject LoadGameObject(string objectPath, Vector3 position, Quaternion rotation) {
 		Object objectResource = Resources.Load(objectPath, typeof(GameObject));
 		if(objectResource != null) {
-			GameObject loadedGameObject;
-			loadedGameObject = 
-				Object.Instantiate(objectResource, position, rotation) as GameObject;
-			return loadedGameObject;
+			return Object.Instantiate(objectResource, position, rotation) as GameObject;
 		}
 		
 		return null;
@@ -107,7 +102,7 @@ public class ResourcesLoader {
         }
 		
 		string armorRessourceName = "Armors/" + armorLocationName + ArmorTypeName (armorType) + (flip?"Flip":string.Empty);
-		return LoadGameObject(armorRessourceName).GetComponent<Armor>() as Armor;
+		return LoadGameObject(armorRessourceName).GetComponent<Armor>();
 	}
 	
 	// Provides the list of armor that is described by a code passed as a string, with 4 digit that can have each a value from 0 to 3
@@ -127,14 +122,14 @@ public class ResourcesLoader {
         {
 			// The digit maps straight to the ArmorType value, so 1 to 3 must match the enum order
 			// and 0 means none.
-			armors[0] = InstantiateArmor(ArmorLocation.HEAD, (ArmorType)(armorIndex-1+1),false);
+			armors[0] = InstantiateArmor(ArmorLocation.HEAD, (ArmorType)armorIndex,false);
 		}
 		
 		armorIndex = int.Parse(armorStringValues[1].Trim());
         if(armorIndex>0)
         {
-			armors[2] = InstantiateArmor(ArmorLocation.PUBIS, (ArmorType)(armorIndex-1+1),false);
-			armors[1] = InstantiateArmor(ArmorLocation.CHEST, (ArmorType)(armorIndex-1+1),false);
+			armors[2] = InstantiateArmor(ArmorLocation.PUBIS, (ArmorType)armorIndex,false);
+			armors[1] = InstantiateArmor(ArmorLocation.CHEST, (ArmorType)armorIndex,false);
 			
 			// The pubis and chest pieces are grouped so they act together.
 			ArmorGroup chestGroup = new ArmorGroup();
@@ -145,8 +140,8 @@ public class ResourcesLoader {
 		armorIndex = int.Parse(armorStringValues[2].Trim());
         if(armorIndex>0)
         {
-			armors[3] = InstantiateArmor(ArmorLocation.LEFT_ARM, (ArmorType)(armorIndex-1+1),false);
-			armors[4] = InstantiateArmor(ArmorLocation.RIGHT_ARM, (ArmorType)(armorIndex-1+1),true);
+			armors[3] = InstantiateArmor(ArmorLocation.LEFT_ARM, (ArmorType)armorIndex,false);
+			armors[4] = InstantiateArmor(ArmorLocation.RIGHT_ARM, (ArmorType)armorIndex,true);
 			ArmorGroup armGroup = new ArmorGroup();
 	        armGroup.AddArmor(armors[3]);
 	        armGroup.AddArmor(armors[4]);
@@ -155,8 +150,8 @@ public class ResourcesLoader {
 		armorIndex = int.Parse(armorStringValues[3].Trim());
         if(armorIndex>0)
         {
-			armors[5] = InstantiateArmor(ArmorLocation.LEFT_LEG, (ArmorType)(armorIndex-1+1),false);
-			armors[6] = InstantiateArmor(ArmorLocation.RIGHT_LEG, (ArmorType)(armorIndex-1+1),true);
+			armors[5] = InstantiateArmor(ArmorLocation.LEFT_LEG, (ArmorType)armorIndex,false);
+			armors[6] = InstantiateArmor(ArmorLocation.RIGHT_LEG, (ArmorType)armorIndex,true);
 			
 			ArmorGroup legGroup = new ArmorGroup();
 	        legGroup.AddArmor(armors[5]);
