@@ -74,9 +74,9 @@ public class SaveMeScreen : IgnoreTimeScale
 
 		// Batteries are spent only if enough are owned; otherwise the missing amount is offered
 		// for purchase while the game is paused.
-		int s = (int)Managers.GameWatches.getWatch(GameWatches.GameWatch.BATTERY_COUNT, true);
+		int batteryCount = (int)Managers.GameWatches.getWatch(GameWatches.GameWatch.BATTERY_COUNT, true);
 
-		if(s >= batteriesNeeded)
+		if(batteryCount >= batteriesNeeded)
 		{
 			Managers.GameWatches.incrementWatch(GameWatches.GameWatch.LAST_CHANCE_USED);
 			Managers.GameWatches.incrementWatch(GameWatches.GameWatch.BATTERY_COUNT, -batteriesNeeded); 
@@ -86,7 +86,7 @@ public class SaveMeScreen : IgnoreTimeScale
 		}
 		else
 		{
-			string product = Managers.TAM.DetermineBatteryProduct(batteriesNeeded - s);
+			string product = Managers.TAM.DetermineBatteryProduct(batteriesNeeded - batteryCount);
 			pausedForShopping = true;
 			// The game stays frozen until a purchase outcome calls ExitPopup, which restores the
 			// time scale and clears all three purchase callbacks.
