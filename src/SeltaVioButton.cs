@@ -99,13 +99,13 @@ public class SeltaVioButton : MonoBehaviour
     /// Instantiates the prefab from Resources. Color and size are applied at Start through Refresh,
     /// not here.
     /// </summary>
-    public static GameObject Button(SGButtonColor col, Vector2 s) 
+    public static GameObject Button(SGButtonColor col, Vector2 size) 
     {
-        GameObject b = (GameObject) GameObject.Instantiate(Resources.Load("UIPrefabs/SeltaVioButton",typeof(GameObject)) as GameObject);
-        b.transform.localScale 				= new Vector3(1f, 1f, 1f);
-        b.GetComponent<SeltaVioButton>().color = col;
-        b.GetComponent<SeltaVioButton>().size = s;
-        return b;
+        GameObject button = (GameObject) GameObject.Instantiate(Resources.Load("UIPrefabs/SeltaVioButton",typeof(GameObject)));
+        button.transform.localScale 				= new Vector3(1f, 1f, 1f);
+        button.GetComponent<SeltaVioButton>().color = col;
+        button.GetComponent<SeltaVioButton>().size = size;
+        return button;
     }
 
     public void Refresh() 
@@ -142,7 +142,7 @@ public class SeltaVioButton : MonoBehaviour
     /// </summary>
     protected virtual void RefreshLabel()
     {
-        this.label.GetComponent<UILocalize>().enabled = txt.Length > 0 ? true : false;
+        this.label.GetComponent<UILocalize>().enabled = txt.Length > 0;
         if (this.label.GetComponent<UILocalize>().enabled)
         {
             this.label.GetComponent<UILocalize>().key = txt;
@@ -186,10 +186,10 @@ public class SeltaVioButton : MonoBehaviour
     {
         UIButton button = this.gameObject.AddComponent<UIButton>();
         button.tweenTarget = this.background.gameObject;
-        ((UIButtonColor)button).hover = Color.white;
-        ((UIButtonColor)button).defaultColor = Color.white;
-        ((UIButtonColor)button).pressed = new Color(0.75f, 0.75f, 0.75f, 1.0f);
-        ((UIButtonColor)button).duration = 0.15f;
+        button.hover = Color.white;
+        button.defaultColor = Color.white;
+        button.pressed = new Color(0.75f, 0.75f, 0.75f, 1.0f);
+        button.duration = 0.15f;
         button.disabledColor = Color.white;
         button.enabled = true;
 
