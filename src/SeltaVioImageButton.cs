@@ -46,10 +46,10 @@ public class SeltaVioImageButton : MonoBehaviour
     {
         UIButton button = this.gameObject.AddComponent<UIButton>();
         button.tweenTarget = this.background.gameObject;
-        ((UIButtonColor)button).hover = Color.white;
-        ((UIButtonColor)button).defaultColor = Color.white;
-        ((UIButtonColor)button).pressed = new Color(0.75f, 0.75f, 0.75f, 1.0f);
-        ((UIButtonColor)button).duration = 0.15f;
+        button.hover = Color.white;
+        button.defaultColor = Color.white;
+        button.pressed = new Color(0.75f, 0.75f, 0.75f, 1.0f);
+        button.duration = 0.15f;
         button.disabledColor = Color.white;
         button.enabled = true;
 
