@@ -19,10 +19,10 @@ public class SequencerCharacter : SequencerNode {
 		SeltaVio.Path path = sp.PathWithName (spawnPath);
 		
 		CharacterArchetype archetypeEnum = GetArchetype ();
-        GameObject lgo = level.InstantiateLevelEnemy (model, archetypeEnum, armor);
+        GameObject enemyObject = level.InstantiateLevelEnemy (model, archetypeEnum, armor);
 		// The behaviour holds this node so a death can call CharacterIsDead.
-		lgo.GetComponent<Behavior>().sequencerNode = this;
-		sp.Spawn (lgo, path);
+		enemyObject.GetComponent<Behavior>().sequencerNode = this;
+		sp.Spawn (enemyObject, path);
     }
 
     public string GetSpawnPoint() {
