@@ -67,10 +67,10 @@ public class SequencerGraph : MonoBehaviour {
         exitObject.AddComponent<SequencerExit>();
         SequencerExit exitNode = (SequencerExit) AttachNodeObject(exitObject);
 
-        ArrayList table = (ArrayList) graph["nodes"];
-        foreach (Hashtable table2 in table)
+        ArrayList nodeList = (ArrayList) graph["nodes"];
+        foreach (Hashtable nodeTable in nodeList)
         {
-            GameObject newNodeObject = SequencerNodeFactory.CreateNode(table2);
+            GameObject newNodeObject = SequencerNodeFactory.CreateNode(nodeTable);
 
             if (newNodeObject != null)
             {
@@ -96,11 +96,11 @@ public class SequencerGraph : MonoBehaviour {
         }
       
         // Second pass so every named node exists before inputs reference it.
-        foreach (Hashtable table3 in table) 
+        foreach (Hashtable nodeTable in nodeList) 
         {
-            string nodeName = (string) table3["name"];
+            string nodeName = (string) nodeTable["name"];
             SequencerNode node = (SequencerNode) nodes[nodeName];
-            ArrayList inputs = (ArrayList) table3["inputs"];
+            ArrayList inputs = (ArrayList) nodeTable["inputs"];
             // A node the factory rejected has no entry, and its connections are skipped.
             if (node != null && inputs != null)
             {
