@@ -34,10 +34,10 @@ public static class ServerUtils
 		}
 	}
 
-	private static void RequestComplete(TorlevikRequest r)
+	private static void RequestComplete(TorlevikRequest request)
 	{
         Debug.Log("Request complete");
-		TorlevikResponseParser.Parse(r);		
+		TorlevikResponseParser.Parse(request);		
 
 		// Dequeue after parsing, so that any request the parser enqueues waits behind the current
 		// head and is not sent early.
@@ -47,11 +47,11 @@ public static class ServerUtils
 		
 	}
 
-	private static void RequestFailed(TorlevikRequest r)
+	private static void RequestFailed(TorlevikRequest request)
 	{
 		// A retrying request stays at the head, so NextRequest sends it again; it repeats until it
 		// succeeds.
-		if(!r.shouldRetry)
+		if(!request.shouldRetry)
 		{
 			requestsQueue.Dequeue();
 
@@ -71,21 +71,21 @@ public static class ServerUtils
         Debug.Log("Sending");
 		// The environment segment is inserted between base and page, e.g. ".../core/" + "dev" +
 		// "/GetUser.php".
-		string u = url+target + "/" + page;
+		string requestUrl = url+target + "/" + page;
 		
-		GameObject r = new GameObject("Request(" + u + ")");
-		TorlevikRequest h = r.AddComponent<TorlevikRequest>();
+		GameObject requestObject = new GameObject("Request(" + requestUrl + ")");
+		TorlevikRequest request = requestObject.AddComponent<TorlevikRequest>();
 		
-		h.Configure(u, parameters);
-		h.shouldRetry = retry;
-		h.requestComplete += RequestComplete;
-		h.requestFailed += RequestFailed;
+		request.Configure(requestUrl, parameters);
+		request.shouldRetry = retry;
+		request.requestComplete += RequestComplete;
+		request.requestFailed += RequestFailed;
 
-		requestsQueue.Enqueue(h);
+		requestsQueue.Enqueue(request);
 
 		// Sends at once only if the queue was empty before; otherwise RequestComplete or
 		// RequestFailed sends it later.
-		if(requestsQueue.Count<=1) h.Send();
+		if(requestsQueue.Count<=1) request.Send();
 	}
 	
 	private static void SendRequest(string pagename, Dictionary<string,string> parameters, bool retry)
@@ -118,7 +118,7 @@ public static class ServerUtils
 		string deviceId = SystemInfo.deviceUniqueIdentifier;
 		string appVersion = "1.0.0";
 		string bundleId = "com.torlevik.seltavio";
-		string l = "fr";		
+		string language = "fr";		
 
 		string pagename = "SetUserInfos.php";
 
@@ -126,7 +126,7 @@ public static class ServerUtils
 		param.Add("DeviceId",deviceId);
 		param.Add("ApplicationVersion",appVersion);
 		param.Add("BundleId",bundleId);
-		param.Add("Language",l);
+		param.Add("Language",language);
 		param.Add("DeviceType",platform);
 		
 		SendInfosRequest(pagename,param,false);
