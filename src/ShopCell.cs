@@ -42,8 +42,7 @@ public class ShopCell : MonoBehaviour {
 		for(int i=0;i<upgradeSpritesCount;i++) {
 			string levelName="Level"+(i+1);
 			GameObject level=levelsPanel.transform.FindChild(levelName).gameObject;
-			UISprite level_script=level.GetComponent<UISprite>();
-			levels[i]=level_script;
+			levels[i]=level.GetComponent<UISprite>();
 		}
 
 		this.limitedPromoPanel = this.DefaultLimitedPromoPanel;
@@ -222,14 +221,14 @@ public class ShopCell : MonoBehaviour {
 
 	public void SetFlipX(bool flip) {
 		Vector3 angle = this.backgroundSprite.gameObject.transform.localEulerAngles;
-		this.backgroundSprite.gameObject.transform.localEulerAngles = new Vector3(angle.x, (float) (flip ? 180 : 0), angle.z);
-		this.lockedBackground.gameObject.transform.localEulerAngles = new Vector3(angle.x, (float) (flip ? 180 : 0), angle.z);
+		this.backgroundSprite.gameObject.transform.localEulerAngles = new Vector3(angle.x, flip ? 180 : 0, angle.z);
+		this.lockedBackground.gameObject.transform.localEulerAngles = new Vector3(angle.x, flip ? 180 : 0, angle.z);
 	}
 
 	public void SetFlipY(bool flip) {
 		Vector3 angle = this.backgroundSprite.gameObject.transform.localEulerAngles;
-		this.backgroundSprite.gameObject.transform.localEulerAngles = new Vector3((float) (flip ? 180 : 0), angle.y, angle.z);
-		this.lockedBackground.gameObject.transform.localEulerAngles = new Vector3((float) (flip ? 180 : 0), angle.y, angle.z);
+		this.backgroundSprite.gameObject.transform.localEulerAngles = new Vector3(flip ? 180 : 0, angle.y, angle.z);
+		this.lockedBackground.gameObject.transform.localEulerAngles = new Vector3(flip ? 180 : 0, angle.y, angle.z);
 	}
 
 	public void Refresh(string title, string desc) {
