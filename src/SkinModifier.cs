@@ -20,16 +20,16 @@ public class SkinModifier : ElementModifier
 
 	public override void Change()
 	{
-		UnityEngine.MeshRenderer component = base.GetComponent<UnityEngine.MeshRenderer>();
+		UnityEngine.MeshRenderer meshRenderer = base.GetComponent<UnityEngine.MeshRenderer>();
 		Level level = NGUITools.FindInParents<Level>(base.gameObject);
 		// Main menu objects have no level parent, so the bedroom environment is used.
 		if (this.isMainMenu)
 		{
-			Managers.Game.skinManager.ChangeSkinElement(component, LevelEnvironment.Bedroom, this.materialIndex, this.roomtype);
+			Managers.Game.skinManager.ChangeSkinElement(meshRenderer, LevelEnvironment.Bedroom, this.materialIndex, this.roomtype);
 		}
 		else
 		{
-			Managers.Game.skinManager.ChangeSkinElement(component, level, this.materialIndex, this.roomtype);
+			Managers.Game.skinManager.ChangeSkinElement(meshRenderer, level, this.materialIndex, this.roomtype);
 		}
 	}
 }
