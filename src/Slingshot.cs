@@ -231,9 +231,9 @@ public class Slingshot : MonoBehaviour
 
     public void SetSlingshotAlpha(float alphaVal)
     {
-        GameObject gameObject = this.gameObject.GetComponentInChildren<SkinnedMeshRenderer>().gameObject;
-        Color renderColor = gameObject.renderer.material.color;
-        gameObject.renderer.material.color = new Color(renderColor.r, renderColor.g, renderColor.b, alphaVal);
+        GameObject meshObject = this.gameObject.GetComponentInChildren<SkinnedMeshRenderer>().gameObject;
+        Color renderColor = meshObject.renderer.material.color;
+        meshObject.renderer.material.color = new Color(renderColor.r, renderColor.g, renderColor.b, alphaVal);
     }
 
     /// <summary>
@@ -273,21 +273,21 @@ public class Slingshot : MonoBehaviour
     /// </summary>
     public void HideAndShow()
     {
-        TweenPosition tween = (TweenPosition)this.gameObject.AddComponent("TweenPosition");
-        tween.eventReceiver = this.gameObject;
-        tween.enabled = true;
-        tween.duration = 0.5f;
-        tween.delay = 0.0f;
-        tween.from = this.gameObject.transform.localPosition;
-        tween.to = this.originalPosition + new Vector3(0.0f, -1.0f, 0.0f);
+        TweenPosition hideTween = (TweenPosition)this.gameObject.AddComponent("TweenPosition");
+        hideTween.eventReceiver = this.gameObject;
+        hideTween.enabled = true;
+        hideTween.duration = 0.5f;
+        hideTween.delay = 0.0f;
+        hideTween.from = this.gameObject.transform.localPosition;
+        hideTween.to = this.originalPosition + new Vector3(0.0f, -1.0f, 0.0f);
 
-        TweenPosition tween2 = (TweenPosition)this.gameObject.AddComponent("TweenPosition");
-        tween2.eventReceiver = this.gameObject;
-        tween2.enabled = true;
-        tween2.duration = 0.5f;
-        tween2.delay = 0.5f;
-        tween2.from = tween.to;
-        tween2.to = this.originalPosition;
+        TweenPosition showTween = (TweenPosition)this.gameObject.AddComponent("TweenPosition");
+        showTween.eventReceiver = this.gameObject;
+        showTween.enabled = true;
+        showTween.duration = 0.5f;
+        showTween.delay = 0.5f;
+        showTween.from = hideTween.to;
+        showTween.to = this.originalPosition;
     }
 
     /// <summary>
