@@ -64,9 +64,9 @@ public class Slingshotback : MonoBehaviour
 		trajectoryArray = new ArrayList(drawSteps);
         for (int i = 0; i < drawSteps; i++) 
 		{
-			GameObject gameObject = (GameObject)Instantiate(trajectoryObject);
-			gameObject.renderer.enabled = false;
-			trajectoryArray.Add(gameObject);
+			GameObject marker = (GameObject)Instantiate(trajectoryObject);
+			marker.renderer.enabled = false;
+			trajectoryArray.Add(marker);
 		}
 		// Three quarters of the screen height spans the full vertical aim range, e.g. 1280 px *
 		// 0.75 / 90 degrees gives about 10.7 px per degree.
@@ -75,15 +75,15 @@ public class Slingshotback : MonoBehaviour
 		// The lateral limit is widened by xAngleMax so the camera can turn this far before the aim
 		// angle reaches its own limit.
 		cameraLateralAngle += xAngleMax; // on rajoute le xMax pour pouvoir bouger la camera max angle en premier
-		pixelBorderLeft = (float)camera.GetScreenWidth() * dragBorderPercentage / 100.0f;
-		pixelBorderRight = (float)camera.GetScreenWidth() - pixelBorderLeft;
+		pixelBorderLeft = camera.GetScreenWidth() * dragBorderPercentage / 100.0f;
+		pixelBorderRight = camera.GetScreenWidth() - pixelBorderLeft;
 		// Here the whole screen width spans the horizontal aim range; resetCam uses the width
 		// minus both borders, so the sensitivity changes after the first reset.
 		xPixelPerDegree = camera.GetScreenWidth() / (xAngleMax * 2.0f);
 		initialTrajectoryRotation = trajectoire.transform.rotation;
 		// The crosshair rests at the horizontal centre, one third up from the bottom, which is
 		// also where a drag must start.
-		dragEndPosition = new Vector2((float)camera.GetScreenWidth() / 2.0f, (float)camera.GetScreenHeight() / 3.0f);
+		dragEndPosition = new Vector2(camera.GetScreenWidth() / 2.0f, camera.GetScreenHeight() / 3.0f);
 		
 		// On instancie le lance-pierre
 		GameObject instantiatedLancePierre = (GameObject)Instantiate(lancePierre, lancePierreSpawner.transform.position, lancePierreSpawner.transform.rotation);
@@ -105,9 +105,9 @@ public class Slingshotback : MonoBehaviour
 	{
 		xAngleMax = xAngleMaxSave;
 		cameraXRotation = 0;
-		pixelBorderLeft = (float)camera.GetScreenWidth() * dragBorderPercentage / 100.0f;
-		pixelBorderRight = (float)camera.GetScreenWidth() - pixelBorderLeft;
-		xPixelPerDegree = (float)(camera.GetScreenWidth() - 2 * pixelBorderLeft) / (xAngleMax * 2.0f);
+		pixelBorderLeft = camera.GetScreenWidth() * dragBorderPercentage / 100.0f;
+		pixelBorderRight = camera.GetScreenWidth() - pixelBorderLeft;
+		xPixelPerDegree = (camera.GetScreenWidth() - 2 * pixelBorderLeft) / (xAngleMax * 2.0f);
 		
 		trajectoire.transform.rotation = initialTrajectoryRotation;
 		pivot.transform.rotation = Quaternion.identity;
@@ -129,13 +129,13 @@ public class Slingshotback : MonoBehaviour
 	/// </summary>
 	private bool rotateCamera() 
 	{
-		float tmpRotation = cameraXRotation;
-		if (tmpRotation < 0)
-			tmpRotation = 360 + tmpRotation;
+		float targetRotation = cameraXRotation;
+		if (targetRotation < 0)
+			targetRotation = 360 + targetRotation;
 		// The 0.01 degree tolerance avoids applying tiny corrective rotations every frame.
-		if (pivot.transform.rotation.eulerAngles.y < tmpRotation - 0.01f || pivot.transform.rotation.eulerAngles.y > tmpRotation + 0.01f)
+		if (pivot.transform.rotation.eulerAngles.y < targetRotation - 0.01f || pivot.transform.rotation.eulerAngles.y > targetRotation + 0.01f)
 		{
-			float rotateBy = tmpRotation - pivot.transform.rotation.eulerAngles.y;
+			float rotateBy = targetRotation - pivot.transform.rotation.eulerAngles.y;
 			pivot.transform.Rotate(0,rotateBy,0);
 			return true;
 		}
@@ -164,7 +164,7 @@ public class Slingshotback : MonoBehaviour
 		
 		// Make another
 		dragStarted=false;
-		dragEndPosition = new Vector2((float)camera.GetScreenWidth() / 2.0f, (float)camera.GetScreenHeight() / 3.0f);
+		dragEndPosition = new Vector2(camera.GetScreenWidth() / 2.0f, camera.GetScreenHeight() / 3.0f);
 		
 		GameObject launchedProjectile = (GameObject)Instantiate(
 			useAlternative ? alternativeProjectile : projectile,
@@ -214,13 +214,13 @@ public class Slingshotback : MonoBehaviour
 		{
 			// Markers are placed 0.5 units apart along the local forward axis of the trajectory,
 			// so this is a straight aim line, not a ballistic arc.
-			Vector3 vt = new Vector3(0.0f, 0, 0);
+			Vector3 offset = new Vector3(0.0f, 0, 0);
             for (int i = 0; i < drawSteps; i++) 
 			{
 				((GameObject)trajectoryArray[i]).renderer.enabled = true;
 				
-				((GameObject)trajectoryArray[i]).transform.position = trajectoire.transform.rotation * vt + trajectoire.transform.position;
-				vt.z += 0.5f;
+				((GameObject)trajectoryArray[i]).transform.position = trajectoire.transform.rotation * offset + trajectoire.transform.position;
+				offset.z += 0.5f;
 			}
 		}
 		else
@@ -281,8 +281,8 @@ public class Slingshotback : MonoBehaviour
 					&& tapIphone.position.y < camera.GetScreenHeight() / 3 + (Screen.width * 0.2f) )
 					{
 						dragStarted = true;
-						previousMousePosition = new Vector2((float)camera.GetScreenWidth() / 2.0f, (float)camera.GetScreenHeight() / 3.0f);
-						dragEndPosition = new Vector2(camera.GetScreenWidth() / 2, (float)camera.GetScreenHeight() / 3);
+						previousMousePosition = new Vector2(camera.GetScreenWidth() / 2.0f, camera.GetScreenHeight() / 3.0f);
+						dragEndPosition = new Vector2(camera.GetScreenWidth() / 2, camera.GetScreenHeight() / 3);
 						trajectoire.transform.rotation = this.initialTrajectoryRotation;
 						rotateTrajectory(this.cameraXRotation);
 						xAngle = 0;
@@ -316,7 +316,7 @@ public class Slingshotback : MonoBehaviour
 			{
 				dragStarted = true;
 				previousMousePosition = new Vector2(camera.GetScreenWidth() / 2, camera.GetScreenHeight() / 3);
-				dragEndPosition = new Vector2(camera.GetScreenWidth() / 2, (float)camera.GetScreenHeight() / 3);
+				dragEndPosition = new Vector2(camera.GetScreenWidth() / 2, camera.GetScreenHeight() / 3);
 				trajectoire.transform.rotation = this.initialTrajectoryRotation;
 				rotateTrajectory(this.cameraXRotation);
 				xAngle = 0;
