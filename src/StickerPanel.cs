@@ -48,7 +48,7 @@ public class StickerPanel : MonoBehaviour {
 		SoundButton soundButton = Managers.MainMenuHUD().soundButton.GetComponent<SoundButton>();
 		// The sound icon is refreshed from the saved volume each time the panel finishes opening,
 		// since SetButton needs exactly 1, 0.5 or 0.
-		soundButton.SetButton((float)Managers.GameWatches.getWatch(GameWatches.GameWatch.SOUND_VOLUME, true));
+		soundButton.SetButton(Managers.GameWatches.getWatch(GameWatches.GameWatch.SOUND_VOLUME, true));
 	}
 	
 	// Open sticker tween animation
