@@ -121,8 +121,7 @@ public class Toyzer : MonoBehaviour
 				return costs[i];
 			}
 
-			int k = costs[costs.Count-1];
-			return k;
+			return costs[costs.Count-1];
 		}
 
 	}
@@ -151,11 +150,10 @@ public class Toyzer : MonoBehaviour
 			choosingAction = true;
 			currentBehavior = _behavior;
 			Managers.Controls.Catch();
-			int batterNeeded = GetBatteriesNeededCount();
-			Managers.SaveMeMenu().batteriesNeeded = batterNeeded;
+			Managers.SaveMeMenu().batteriesNeeded = GetBatteriesNeededCount();
 			// The handler is added to the menu instance; Hide destroys that menu afterwards, so
 			// the subscription does not build up.
-			Managers.SaveMeMenu().screenClosed += new SaveMeScreen.ScreenClosed(ScreenClosed);
+			Managers.SaveMeMenu().screenClosed += ScreenClosed;
 			Managers.SaveMeMenu().Show();
 		}
 	}
