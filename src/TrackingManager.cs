@@ -17,19 +17,19 @@ public class TrackingManager : MonoBehaviour
 	/// <summary>
 	/// The event name is written to the log before being sent.
 	/// </summary>
-	public static void SendEvent( string s )
+	public static void SendEvent( string eventName )
 	{
-		Debug.Log("Flurry Send Event : " + s);
-		FlurryAndroid.logEvent(s);
+		Debug.Log("Flurry Send Event : " + eventName);
+		FlurryAndroid.logEvent(eventName);
 		
 	}
 	
 	/// <summary>
 	/// Unlike the single-argument overload, this writes nothing to the log.
 	/// </summary>
-	public static void SendEvent( string s, Dictionary<string, string> param )
+	public static void SendEvent( string eventName, Dictionary<string, string> param )
 	{
-		FlurryAndroid.logEvent(s, param);
+		FlurryAndroid.logEvent(eventName, param);
 
 	}
 	
