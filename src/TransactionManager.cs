@@ -464,8 +464,8 @@ public class TransactionManager : MonoBehaviour {
         }
         Dictionary<string, System.DateTime> endDatesDict = ConsumableLimitedPromo(productId) ? consumablesPromotionsEndDates : promotionsEndDates;
 
-        System.DateTime enndAte = endDatesDict[FullProductId(productId)];
-        return enndAte.Subtract(System.DateTime.Now);
+        System.DateTime endDate = endDatesDict[FullProductId(productId)];
+        return endDate.Subtract(System.DateTime.Now);
     }
 
     public bool ProductUnderAnnouncement(string productId) {
@@ -503,9 +503,9 @@ public class TransactionManager : MonoBehaviour {
     }
 
     public ArrayList ProductsForCategory(string catName) {
-        ArrayList base1 = (ArrayList)shopCategories[catName];
-        ArrayList retval = (ArrayList)base1.Clone();
-        foreach (string s in base1) {
+        ArrayList categoryProducts = (ArrayList)shopCategories[catName];
+        ArrayList retval = (ArrayList)categoryProducts.Clone();
+        foreach (string s in categoryProducts) {
             if ((s == "bonus_share_facebook" || s == "bonus_share_twitter")) {
                 retval.Remove(s);
             }
