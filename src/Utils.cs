@@ -40,9 +40,7 @@ public static class Utils
 
 	public static float computeDirection(Vector3 start, Vector3 end)
 	{
-		float toRet = 0;
-
-		return toRet;
+		return 0;
 	}
 	
 	//Take a screenshot according the capture camera your give in parameters
