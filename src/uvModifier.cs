@@ -13,13 +13,12 @@ public class uvModifier : MonoBehaviour
 		// Index 0 keeps the mesh's own UVs; index 2 shifts U by 0.33.
 		if (this.atlasIndex != 0 && mesh)
 		{
-			Vector2[] array = new Vector2[mesh.vertices.Length];
-			array = mesh.uv;
-			for (int i = 0; i < array.Length; i++)
+			Vector2[] uvs = mesh.uv;
+			for (int i = 0; i < uvs.Length; i++)
 			{
-				array[i] = new Vector2(array[i].x + (float)this.atlasIndex * this.xOffset, array[i].y);
+				uvs[i] = new Vector2(uvs[i].x + this.atlasIndex * this.xOffset, uvs[i].y);
 			}
-			mesh.uv = array;
+			mesh.uv = uvs;
 		}
 		// Removing itself makes sure the shift is applied only once.
 		UnityEngine.Object.Destroy(this);
