@@ -23,19 +23,19 @@ public class GooglePlayBiller : TorlevikBiller {
 	private void RegisterDelegates() {
 		if(delegatesRegistered) {return;}
 		delegatesRegistered = true;
-		Debug.Log((object)"INITIALIZE BILLING");
+		Debug.Log("INITIALIZE BILLING");
 		GoogleIAB.init(publicKey);
 
 		GoogleIABManager.billingSupportedEvent += () => {
-			Debug.Log((object)"Billing Supported");
+			Debug.Log("Billing Supported");
 		};
 
 		GoogleIABManager.billingNotSupportedEvent += (string arg1) => {
-			Debug.Log((object)("Billing Not Supported : "+arg1));
+			Debug.Log("Billing Not Supported : "+arg1);
 		};
 
 		GoogleIABManager.queryInventorySucceededEvent += (List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) => {
-			Debug.Log((object)("Inventory Succeed"));
+			Debug.Log("Inventory Succeed");
 			string[] consumableToConsume = new string[purchases.Count];
 			int j =0;
 
@@ -63,14 +63,14 @@ public class GooglePlayBiller : TorlevikBiller {
 		};
 		
 		GoogleIABManager.queryInventoryFailedEvent += (string arg1) => {
-			Debug.Log((object)("Inventory Failed"));
+			Debug.Log("Inventory Failed");
 		};
 		
 		GoogleIABManager.purchaseCompleteAwaitingVerificationEvent += (string arg1, string arg2) => {
 		};
 
 		GoogleIABManager.purchaseSucceededEvent += (obj) => {
-			Debug.Log((object)("Purchase Succeeded Event: "+obj));
+			Debug.Log("Purchase Succeeded Event: "+obj);
 			if(obj.productId != "gp_pack_stop_ad" && obj.productId != "gp_candies_doubler") { GoogleIAB.consumeProduct(obj.productId); } // !!! Exception for Double Candies
 			if(TorlevikStore.Instance.onPurchaseComplete!=null) {TorlevikStore.Instance.onPurchaseComplete(obj.productId.Replace("gp_",string.Empty));}
 			Input.ResetInputAxes();
@@ -78,25 +78,25 @@ public class GooglePlayBiller : TorlevikBiller {
 		};
 
 		GoogleIABManager.purchaseFailedEvent += (string arg1) => {
-			Debug.Log((object)("Purchase Failed Event: "+arg1));
+			Debug.Log("Purchase Failed Event: "+arg1);
 			if(TorlevikStore.Instance.onPurchaseFailed!=null) { TorlevikStore.Instance.onPurchaseFailed(precedentSku); }
 			Input.ResetInputAxes();
 			Managers.EnableInteractions();
 		};
 
 		GoogleIABManager.consumePurchaseSucceededEvent += (obj) => {
-			Debug.Log((object)("CONSUME SUCCESS"));
+			Debug.Log("CONSUME SUCCESS");
 		};
 		
 		GoogleIABManager.consumePurchaseFailedEvent += (string arg1) => {
-			Debug.Log((object)("CONSUME FAILED"));
+			Debug.Log("CONSUME FAILED");
 		};
 
 	}
 
 	public override void Purchase (string productId)
 	{
-		Debug.Log((object)"IOS BILLER PURCHASE");		
+		Debug.Log("IOS BILLER PURCHASE");		
 		
 		Managers.DisableInteractions();
 		GoogleIAB.purchaseProduct("gp_"+productId);

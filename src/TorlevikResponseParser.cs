@@ -43,7 +43,7 @@ public static class TorlevikResponseParser {
 	
 	
 	public static void Parse(TorlevikRequest request) {
-		Debug.Log((object)"Got response");
+		Debug.Log("Got response");
 		string tResponse = request.response.text;
 		if(tResponse.Length >0) {
 			object JsonObject = SeltaVio.Json.Deserialize(tResponse);
@@ -59,7 +59,7 @@ public static class TorlevikResponseParser {
 					Managers.GameWatches.setWatchValue(GameWatches.GameWatch.SHOP_USER_RETRIEVED,1);
 					Managers.GameWatches.SaveWatches();
 				}
-				Debug.Log((object)("User ID Found : "+user));
+				Debug.Log("User ID Found : "+user);
 			}
 			
 			else if(responseKey.Equals("storepurchase")) {
@@ -73,14 +73,14 @@ public static class TorlevikResponseParser {
 			}
 			
 			else if(responseKey.Equals("checkmultiplepromocodes")) {
-				Debug.Log((object)"Got response : checkmultiplepromocodes");
+				Debug.Log("Got response : checkmultiplepromocodes");
 				List<string> unlockedProducts = new List<string>();
 				
 				foreach(Dictionary<string,string> dict in data) {
 					
-					Debug.Log((object)"Dict : ");
-					foreach(string key in dict.Keys) { Debug.Log((object)("Key is : "+key)); }
-					foreach(string value in dict.Values) { Debug.Log((object)("Value is : "+value)); }
+					Debug.Log("Dict : ");
+					foreach(string key in dict.Keys) { Debug.Log("Key is : "+key); }
+					foreach(string value in dict.Values) { Debug.Log("Value is : "+value); }
 					
 					
 					if(BoolParser.GetValue(dict["correctCode"])) { unlockedProducts.Add(dict["idProd"]); }
@@ -90,8 +90,8 @@ public static class TorlevikResponseParser {
 				
 			}
 		} else {
-			Debug.Log((object)"Empty response");
-			Debug.Log((object)request);
+			Debug.Log("Empty response");
+			Debug.Log(request);
 			if(requestFailed!=null) { requestFailed(); }
 		}
 		
